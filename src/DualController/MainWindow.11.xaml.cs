@@ -10,27 +10,12 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Threading;
 using npsLogger;
-using NS_DCPipeLine;
-using DRMProcess;
-using SettingsProcess;
-using CustomEncryptProcess;
 using DualDual_Controller.Common;
-using DualController2_0.UIConstants;
-using DualController.Common;
 using Dual_Controller.DCModeInfoManager;
-using Dual_Controller.MessageHandler;
-using Dual_Controller.Connectivity;
-using DualController2_0.UIConstants;
-using DualController2_0.MainScreen;
 using Dual_Controller.ConnecManager;
-using Dual_Controller.UIConstants;
-using Dual_Controller.WindowsLayouts;
-using NS_CONFIG_MANAGER_PROVIDER;
 using Dual_Controller.EdgeHandler;
 using Dual_Controller.Win32APIPorting;
-using DualController2_0.Utility;
 using Dual_Controller_2._0.UIConstants;
-using DualController2_0.AppInitializer;
 
 
 namespace DualController

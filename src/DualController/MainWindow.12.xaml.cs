@@ -14,24 +14,18 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.IO;
 //-------------Dual_Controller-----------------//
-using Dual_Controller.SysResourceInfo;
-using Dual_Controller.NetConnManager;
 using Dual_Controller.WindowsMsg;
-using Dual_Controller.SysState;
 using Dual_Controller.ConnecManager;
 using Dual_Controller.Win32APIPorting;
 using Dual_Controller.SubPCCanvasPosition;
 using Dual_Controller.EdgeHandler;
 using Dual_Controller.DCNetworkCardInfo;
 using DualDual_Controller.Common;
+using static DualDual_Controller.Common.DualControllerCommon;
 //---------------------------------------------//
 //-------------Dual_Controller_2.0-------------//
 using Dual_Controller_2._0.PopUpWindow;
-using Dual_Controller_2._0.DataStorage;
 using Dual_Controller_2._0.UIConstants;
-using Dual_Controller_2._0.UILogic;
-using Dual_Controller_2._0.FileRecoveryAndCleanup;
-using Dual_Controller_2._0.WindowsProcessInfo;
 //---------------------------------------------//
 
 

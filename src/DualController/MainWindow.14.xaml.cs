@@ -8,15 +8,13 @@ using Dual_Controller.Win32APIPorting;
 using System.Drawing;
 using Dual_Controller.DCStackAPI;
 using npsLogger;
-using Dual_Controller.ConnecStack;
 using DualDual_Controller.Common;
+using static DualDual_Controller.Common.DualControllerCommon;
 using System.Threading;
 using DualController.DDCCISDKCommand;
 using Microsoft.Win32;
-using IWshRuntimeLibrary;
 using Dual_Controller.EdgeHandler;
 using Dual_Controller_2._0.PopUpWindow;
-using Dual_Controller_2._0.ResourceStringNotifier;
 using Dual_Controller_2._0.UIConstants;
 using System.IO;
 

@@ -1,4 +1,5 @@
 using System;
+using Dual_Controller_2._0;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows;
@@ -8,8 +9,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Dual_Controller.ConnecManager;
 using Dual_Controller.MonitorDPISetting;
-using DualController.ModeSelectioninfo;
-using DualController.Properties;
 using System.Runtime.InteropServices;
 using Dual_Controller.Win32APIPorting;
 using System.Windows.Interop;
@@ -17,9 +16,7 @@ using DualController.DDCCISDKCommand;
 using System.IO;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using Dual_Controller.DCNotifyIcon;
 using System.Drawing;
-using Dual_Controller.DBManager;
 using Dual_Controller.DCNetworkCardInfo;
 using Dual_Controller;
 using Dual_Controller.SubPCCanvasPosition;
@@ -28,37 +25,19 @@ using Dual_Controller_2._0.UIConstants;
 using System.Windows.Resources;
 using System.Windows.Media.Animation;
 using System.Threading;
-using Dual_Controller.DCMacAddress;
-using DualController.ModeSettings;
-using Dual_Controller.CommonAPIs;
 using Dual_Controller.DCStackAPI;
-using Dual_Controller.MonitorToggle;
-using DualController.ConfirmationWindow;
 using npsLogger;
 
 using Dual_Controller_2._0.MonitorSettingPopUp;
 using DualDual_Controller.Common;
-using Dual_Controller_1._0.UIConstants;
 
-using Dual_Controller.RegistryHandler;
 using Dual_Controller.EdgeHandler;
-using Dual_Controller.OSCompatibility;
 
 using System.Windows.Threading;
-using Dual_Controller.UIMessageEvent;
-using Dual_Controller.UIMessageEvent.NetworkErrorEventController;
-using Dual_Controller.CheckEventController;
-using Dual_Controller.CopyClipBoardDataMobile;
 using System.Windows.Media.Effects;
-using Dual_Controller.WinUSB_Monitor;
-using Dual_Controller.DualControllerWindowHandler;
-using Dual_Controller_2._0.USBAoaUIHandler;
 using Dual_Controller.UserGuideForPC;
-using Dual_Controller.SubNetDevices;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
-using Dual_Controller.CopyClipBoardData;
-using System.ComponentModel.Composition;
 
 namespace DualController
 {

@@ -1,8 +1,6 @@
 namespace DualController
 {
-    using DualController.UserControls.PCIcons;
     using DualDual_Controller.Common;
-    using DualDual_Controller.Common.WinsockCommunicator;
     using Dual_Controller_2._0.UIConstants;
     using Microsoft.Win32;
     using System;
@@ -94,7 +92,7 @@ namespace DualController
             // Check if the dragged control is overlapped with other controls.
             if (HasSubPCOverlapped(sender)) 
             {
-                quabevikLogger.Logger.Tracer_Log("Overlapping found. Swapping achieved... Returning !!!");
+                npsLogger.Logger.Tracer_Log("Overlapping found. Swapping achieved... Returning !!!");
             } 
             else if (m_lstDirectlyConnectedToMainPC.Count() == m_lstSubPCControls.Count()) // all already connected with main pc
             {

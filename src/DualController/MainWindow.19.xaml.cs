@@ -10,7 +10,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using Dual_Controller.ConnecManager;
-using Dual_Controller.PCNameChangeWindow;
 using Dual_Controller_2._0.PopUpWindow;
 using Dual_Controller.SubPCCanvasPosition;
 using Dual_Controller.SubPCListInfo;

@@ -245,6 +245,7 @@ namespace DualController
             m_Handle = TempVar0.Handle;
 
             Dual_Controller.ConnecManager.ConnectionManager.m_hMainWndHandle = m_Handle;
+            HwndSource.FromHwnd(m_Handle).AddHook(WndProc);
         }
 
         /// <summary>

@@ -1,16 +1,11 @@
 using Dual_Controller.ConnecManager;
 using Dual_Controller.EdgeHandler;
-using Dual_Controller.Handler;
-using Dual_Controller.INIHandler;
 using Dual_Controller.WindowsMsg;
 using Dual_Controller.Win32APIPorting;
 using DualDual_Controller.Common;
 using static DualDual_Controller.Common.DualControllerCommon;
-using Dual_Controller_2._0.DualController_WPF_ControlLib;
-using Dual_Controller_2._0.SplashWindow;
+using T_OS_TYPE = DualDual_Controller.Common.DualControllerCommon.T_E_OS_TYPE;
 using Dual_Controller_2._0.UIConstants;
-using Dual_Controller_2._0.UserControls;
-using Dual_Controller_2._0.Hooking;
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -18,24 +13,10 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using netDumbster.smtp;
 using Dual_Controller.DCStackAPI;
-using System.ServiceModel;
-using NetMQ;
-using netDumbster;
-using Dual_Controller.Network.Client;
-using Dual_Controller.Network.Client_NetMq;
-using Dual_Controller._7Zip.Compress.Zip;
-using Dual_Controller.Network.Server;
-using mentalis_club.Network;
-using mentalis_club.Message;
 using Dual_Controller_2._0.PopUpWindow;
 using System.Windows.Interop;
-using Newtonsoft.Json;
 using System.Windows.Automation;
-using Dual_Controller.MultiGUQ;
-using Newtonsoft.Json.Linq;
-using Dual_Controller.OTAUpdate;
 
 namespace DualController
 {

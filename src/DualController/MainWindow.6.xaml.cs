@@ -11,35 +11,16 @@ using System.IO.Ports;
 using Microsoft.Win32;
 
 using System.Xml.XPath;
-using Dual_Controller.RegistryManager;
-using Dual_Controller.DCOSIntegration;
 using Dual_Controller_2._0.UIConstants;
+using UIConstants = Dual_Controller_2._0.UIConstants;
 using Dual_Controller_2._0.PopUpWindow;
 using Dual_Controller.DCModeInfoManager;
-using Dual_Controller.ProductInfoManager;
 using Dual_Controller.ConnecManager;
 using Dual_Controller.DCStackAPI;
 using Dual_Controller.DCNetworkCardInfo;
 using DualDual_Controller.Common;
 using System.Windows.Threading;
-using Dual_Controller_2._0.SubPcConnectionTimeout;
-using Dual_Controller_2._0.ElementsListBoxDisovery;
-using Dual_Controller_2._0.UICanvasAPI;
-using Dual_Controller_2._0.GUIUtilities;
-using Dual_Controller_2._0.AdavanceMonitorInformation;
-using DualControllerCommonAPILib;
-using Dual_Controller_2._0.PCConfiguration;
 using Dual_Controller.EdgeHandler;
-using Dual_Controller.ServerModeHandler;
-using Dual_Controller.HardwareActivityManager;
-using Dual_Controller.ClientModeHandler;
-using Dual_Controller.CommonModeHandler;
-using Dual_Controller.MulticastServerModeHandler;
-using Dual_Controller.FileTransferManager;
-using Dual_Controller.ScreenThumbNailInfo;
-using Dual_Controller.FileTransferClient;
-using Dual_Controller.CommonClientServerConnectionManager;
-using Dual_Controller.HotKeyManager;
 
 namespace DualController
 {
@@ -50,30 +31,16 @@ namespace DualController
     {
 
         // File Transfer Registered Message -> Start
-        private int m_nFileTransferInPtogress;
 
-        private IDictionary<string, string> m_DictonaryFileTransferInfo;
-        private static bool g_bFileTransferStatus;
         // File Transfer Registered Message -> End
 
-        private Dual_Controller.DCModeInfoManager.DCModeInfoManager m_objModeInfo;
-        private static Dual_Controller.ConnecManager.ConnectionManager m_objConnectionManager;
-        private Dual_Controller.DCNetworkCardInfo.DCNetworkcardInfo m_objDCNetworkCardInfo;
-        public bool m_bIsAuthenticationPopupShown;
-        private static bool m_bIsPCEnteredIntoDPM;//DPM Handling In PC -> START
-        private bool bAbruptMainPCClosed;
         
        
         
-        private static DualDual_Controller.Common.DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK pStatus;
-        private static DualDual_Controller.Common.DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK g_CurrentAbruptlyClosedMasterPCInfo;
 
-        private List<DualDual_Controller.Common.DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST>
-            m_lstSubPCControls;
 
 
         // This flag is set on LB-DownLeft and Mouse-Left-Up event
-        private bool m_bIsLeftButtonDown;
 
         /// <summary>
         /// Handles a sub PC side request from a main PC. All replies go back through
@@ -393,7 +360,7 @@ namespace DualController
         public long OnReceiveMultipleMasterTCPConnectionStatusRegistredMessage(IntPtr wParam, IntPtr lParam)
         {
 
-            dravaRo.Logger.Tracer_Log("[OnReceiveMultipleMasterTCPConnectionStatusRegistredMessage] Start");
+            npsLogger.Logger.Tracer_Log("[OnReceiveMultipleMasterTCPConnectionStatusRegistredMessage] Start");
 
             DualDual_Controller.Common.DualControllerCommon.T_S_DUALCONTROL_MULTILE_MAIN_PC_CONNECTION_STATE_INFO stInfo = new DualDual_Controller.Common.DualControllerCommon.T_S_DUALCONTROL_MULTILE_MAIN_PC_CONNECTION_STATE_INFO();
             stInfo.Clear();
@@ -408,7 +375,7 @@ namespace DualController
 
             HandleMultipleMainPCConnectionStateInfo(stInfo);
 
-            dravaRo.Logger.Tracer_Log("[OnReceiveMultipleMasterTCPConnectionStatusRegistredMessage] End");
+            npsLogger.Logger.Tracer_Log("[OnReceiveMultipleMasterTCPConnectionStatusRegistredMessage] End");
 
             return 0;
         }
@@ -423,7 +390,7 @@ namespace DualController
 
             // This logs the length of the address, not the address itself.
             strLogMsg = String.Format("[HandleMultipleMainPCConnectionStateInfo -> 1] Start for IP ==== {0}", i_stConnectionStatus.ucarrIPAddress.Length);
-            dravaRo.Logger.Tracer_Log(strLogMsg);
+            npsLogger.Logger.Tracer_Log(strLogMsg);
 
             bool bRes = false;
 
@@ -436,7 +403,7 @@ namespace DualController
                 #region Handling Server Mode
                 if (DualDual_Controller.Common.DualControllerCommon.T_E_CONNECTION_MODE.eServerMode == UIConstants.UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode)
                 {
-                    dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 2] Connection mode is eServerMode");
+                    npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 2] Connection mode is eServerMode");
 
                     /// Any disconnection reports for this sub PC, related to current running mode.
                     if (bRes)
@@ -489,7 +456,7 @@ namespace DualController
                             /// Cancel, Reset, Close TransferInfo for the turned off sub pc as it is in the history list
                             ///
                             strLogMsg = String.Format("[JDOE] [HandleMultipleMainPCConnectionStateInfo] Turned off Sub PC is = {0}", stSubPC.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress);
-                            dravaRo.Logger.Tracer_Log(strLogMsg);
+                            npsLogger.Logger.Tracer_Log(strLogMsg);
 
                             string strCurrentIPAddress = m_objDCNetworkCardInfo.GetCurrentIPAddress();
                             string getMappingKey = "";
@@ -565,7 +532,7 @@ namespace DualController
                             m_objConnectionManager.CloseExitsingFileTransferClientProcess();
 
                             strLogMsg = String.Format("[JDOE] [HandleMultipleMainPCConnectionStateInfo] Calling Stop connection for IP = {0}", stSubPC.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress);
-                            dravaRo.Logger.Tracer_Log(strLogMsg);
+                            npsLogger.Logger.Tracer_Log(strLogMsg);
                             m_objConnectionManager.StopNetworkConnectionTCPClientManager(stSubPC.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress);
                             ///
                             /// Update the status of the subpc to offline.
@@ -625,7 +592,7 @@ namespace DualController
                             m_objConnectionManager.RemoveDeviceInfo(i_stConnectionStatus.ucarrIPAddress);
                             RemoveDeviceFromDiscoveryList(i_stConnectionStatus.ucarrIPAddress);
                         }
-                        dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 3] Cleaned up Sub PC code for Main PC");
+                        npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 3] Cleaned up Sub PC code for Main PC");
                     }
                 }
                 #endregion Handling Server Mode
@@ -633,15 +600,15 @@ namespace DualController
                 else if (DualDual_Controller.Common.DualControllerCommon.T_E_CONNECTION_MODE.eClientMode == UIConstants.UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode ||
                          DualDual_Controller.Common.DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer == UIConstants.UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode)
                 {
-                    dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 4] eConnectionMode is eClientMode or eMultiCastServer");
+                    npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 4] eConnectionMode is eClientMode or eMultiCastServer");
                     // Handling Disconnection Here
                     if (bRes == true && i_stConnectionStatus.eConnectionState == 0)
                     {
-                        dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 5] eConnectionState is 0");
+                        npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 5] eConnectionState is 0");
 
                         if (m_objConnectionManager.IsControlledbyMainPC())
                         {
-                            dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 6] IsControlledbyMainPC is true");
+                            npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 6] IsControlledbyMainPC is true");
 
                             DualDual_Controller.Common.DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK pInfo = m_objConnectionManager.GetCurrentControllerdMasterPCInfo();
 
@@ -650,7 +617,7 @@ namespace DualController
                             // the list.
                             if (pInfo.stDeviceConfiguration.ucarrMacAddress.CompareTo(i_stConnectionStatus.ucarrIPAddress) == 0)
                             {
-                                dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 7] Sub PC is same as the IP whose requested to disconnect is received ");
+                                npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 7] Sub PC is same as the IP whose requested to disconnect is received ");
                                 // The progress flag is captured before the cancel, so the failure
                                 // balloon reflects a transfer that was really running.
                                 int getfiletransferInfo = m_nFileTransferInPtogress;
@@ -670,32 +637,32 @@ namespace DualController
                             }
                             else
                             {
-                                dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 8] RemoveMasterPC called");
+                                npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 8] RemoveMasterPC called");
                                 m_objConnectionManager.RemoveMasterPC(i_stConnectionStatus.ucarrIPAddress);
                             }
 
                         }
                         else
                         {
-                            dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 9] RemoveMasterPC called");
+                            npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 9] RemoveMasterPC called");
                             m_objConnectionManager.RemoveMasterPC(i_stConnectionStatus.ucarrIPAddress);
                         }
                     }
                     // Handling MDM OFF
                     else if (bRes == true && 3 == i_stConnectionStatus.eConnectionState)
                     {
-                        dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 10] eConnectionState is 3");
+                        npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 10] eConnectionState is 3");
 
                         if (m_objConnectionManager.IsControlledbyMainPC())
                         {
-                            dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 11] IsControlledbyMainPC is true");
+                            npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 11] IsControlledbyMainPC is true");
                             DualDual_Controller.Common.DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK pInfo = m_objConnectionManager.GetCurrentControllerdMasterPCInfo();
 
                             // With state 3, a main PC that is not the controller is left in the
                             // list, unlike with state 0.
                             if (pInfo.stDeviceConfiguration.ucarrMacAddress.CompareTo(i_stConnectionStatus.ucarrIPAddress) == 0)
                             {
-                                dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 12] Sub PC is same as the IP whose requested to disconnect is received ");
+                                npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 12] Sub PC is same as the IP whose requested to disconnect is received ");
                                 HandleMasterPCDisconnection(DualDual_Controller.Common.DualControllerCommon.T_E_SUBPC_MASTER_PC_CONNECT_STATUS.eConnectionForceRemove, i_stConnectionStatus.ucarrIPAddress);
                                 m_objConnectionManager.UpdateControlledStateInfo(false);
                                 pStatus.Clear();
@@ -705,16 +672,16 @@ namespace DualController
                     // Disconnection Fix for Network card disconnect on Non-PC Sysem After abrubt exti.
                     else if (bRes == true && 4 == i_stConnectionStatus.eConnectionState)
                     {
-                        dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 13] eConnectionState is 4");
+                        npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 13] eConnectionState is 4");
 
                         /// Handles any disconnection request, if the main PC not reports about the same.
                         /// 
                         if (true == bAbruptMainPCClosed)
                         {
-                            dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 14] bAbruptMainPCClosed is true");
+                            npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 14] bAbruptMainPCClosed is true");
                             if (g_CurrentAbruptlyClosedMasterPCInfo.stDeviceConfiguration.ucarrMacAddress.CompareTo(i_stConnectionStatus.ucarrIPAddress) == 0)
                             {
-                                dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 15] Sub PC is same as the IP whose requested to disconnect is received ");
+                                npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 15] Sub PC is same as the IP whose requested to disconnect is received ");
                                 HandleMasterPCDisconnection(DualDual_Controller.Common.DualControllerCommon.T_E_SUBPC_MASTER_PC_CONNECT_STATUS.eConnectionForceRemove, i_stConnectionStatus.ucarrIPAddress);
                                 pStatus.Clear();
                                 bAbruptMainPCClosed = false;
@@ -725,7 +692,7 @@ namespace DualController
                 }
                 #endregion Handling Client & Multicast Server Mode
             }
-            dravaRo.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 16] End");
+            npsLogger.Logger.Tracer_Log("[HandleMultipleMainPCConnectionStateInfo -> 16] End");
         }
 
         /// <summary>
@@ -751,7 +718,7 @@ namespace DualController
         /// </summary>
         private void HandleMasterPCDisconnection(DualDual_Controller.Common.DualControllerCommon.T_E_SUBPC_MASTER_PC_CONNECT_STATUS i_eState, String i_strIPAddress)
         {
-            dravaRo.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 1] Start");
+            npsLogger.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 1] Start");
 
             bool bRes = m_objConnectionManager.IsAppManagerInitialized();
             if (bRes == true)
@@ -765,7 +732,7 @@ namespace DualController
                     {
                         if (bRes == true)
                         {
-                            dravaRo.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 2] eConnectionFailed");
+                            npsLogger.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 2] eConnectionFailed");
 
                             g_bFileTransferStatus = false;
                             Dual_Controller_2._0.UIConstants.UIStatusManager.m_stDCCurrentModeInformation.FileTransferStatus = false;
@@ -783,7 +750,7 @@ namespace DualController
                         {
                             if (bRes == true)
                             {
-                                dravaRo.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 3] eConnectionForceRemove");
+                                npsLogger.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 3] eConnectionForceRemove");
 
                                 Dual_Controller_2._0.UIConstants.UIStatusManager.m_stDCCurrentModeInformation.FileTransferStatus = false;
                                 m_objConnectionManager.RemoveMasterPC(i_strIPAddress);
@@ -797,7 +764,7 @@ namespace DualController
                     }
                     break;
             }
-            dravaRo.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 1] End");
+            npsLogger.Logger.Tracer_Log("[HandleMasterPCDisconnection -> 1] End");
         }
 
         public long OnRecieveMouseMoveRegisteredMessage(IntPtr wParam, IntPtr lParam)

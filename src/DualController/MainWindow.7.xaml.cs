@@ -22,7 +22,7 @@ namespace DualController
             {
                 if (win is Dual_Controller_2._0.NetworkCardSelectWindow.NetworkCardSelect)
                 {
-                    quabevikLogger.Logger.Tracer_Log("Netwrok Card window is open");
+                    npsLogger.Logger.Tracer_Log("Netwrok Card window is open");
                     return win;
                 }
             }

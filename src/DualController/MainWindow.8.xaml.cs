@@ -1,12 +1,7 @@
-using Dual_Controller.Client;
 using Dual_Controller.ConnecManager;
 using Dual_Controller.EdgeHandler;
-using Dual_Controller.KeyLogger;
 using Dual_Controller.Win32APIPorting;
 using DualDual_Controller.Common;
-using DualDual_Controller.VirtualDesktop;
-using DualDual_Controller.VirtualDesktop.WindowsAPI;
-using DualDual_Controller.VirtualDesktop.WindowsAPI.Interfaces;
 using System;
 using System.IO.Ports;
 using System.Windows;

@@ -1,7 +1,6 @@
 namespace DualController
 {
     using Dual_Controller.SubPCCanvasPosition;
-    using systemHelper;
     using System;
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
@@ -13,48 +12,14 @@ namespace DualController
     using Dual_Controller;
     using DualDual_Controller;
     using Dual_Controller.Win32APIPorting;
-    using Dual_Controller.RemoteAccessManager;
-    using Dual_Controller.SessionControl;
     using Dual_Controller.ConnecManager;
-    using Dual_Controller.ConnectionManager;
     using Dual_Controller.EdgeHandler;
-    using Dual_controller.HDMIDP_DetectionManager;
-    using dravaRo;
+    using npsLogger;
     using Microsoft.Win32;
-    using DualController.TransparentWindows;
-    using DPProvider;
-    using DualController.Properties;
     using Dual_Controller_2._0.UIConstants;
     using System.Windows.Interop;
-    using DPWindow;
-    using DualController.ConfigManager;
     using System.Management;
-    using DualController.AppLaunch;
-    using DualController.UserLogin;
-    using DualController.UIComponents.AppLaunch.ViewModels;
-    using DualController.UIComponents.AppLaunch.Views;
-    using DualController.MCUManagement;
-    using DualController.UIComponents.Scheduler.ViewModels;
-    using DualController.UIComponents.Scheduler.Views;
-    using DualController.Scheduler;
-    using DualController.Helpers;
-    using DualController.MatrixSwitchManager;
     using System.Windows.Media.Effects;
-    using DualController.Common;
-    using DualController.MessageBox;
-    using DualController.MultiLanguageManager;
-    using DualController.NetworkConnectionManager;
-    using DualController.SwitchingControlManager;
-    using DualController.UIComponents.ChangeLogs;
-    using DualController.UIComponents.Configuration.ViewModels;
-    using DualController.UIComponents.Configuration.Views;
-    using calberen.ArchitectureDetails;
-    using DualController.Caching;
-    using Dual_Controller.Utilities;
-    using DualController.UIComponents.SubPC;
-    using DualController.Logging;
-    using DualController.Mapping;
-    using DualController.UIViewModel;
     using System.Windows.Controls.Primitives;
 
     /// <summary>
@@ -77,12 +42,10 @@ namespace DualController
         /// mobile timer.
         /// </summary>
         Win32API.Win32Point m_ptMouseDuringKMSwich;
-        private static Dual_Controller.ConnecManager.ConnectionManager m_objConnectionManager = null;
         /// <summary>
         /// Sub PC configuration entries searched by IP address to find the OS type of the switch
         /// target.
         /// </summary>
-        private static List<SubPCCanvasPositionInfo.T_S_SUBPCCANVASPOSITION> m_lstPCConfigurationSubPCData;
 
         /// <summary>
         /// Handles the edge-reached message raised by the auto edge handler. wParam carries the

@@ -2,40 +2,23 @@ namespace DualController
 {
     using Dual_Controller;
     using Dual_Controller.ConnecManager;
-    using Dual_Controller.Constants;
-    using Dual_Controller.DataLister;
     using Dual_Controller.DCModeInfoManager;
     using Dual_Controller.DCNetworkCardInfo;
-    using Dual_Controller.DCUIInerFaceWrapper;
-    using Dual_Controller.FingerPrintGenerationImpl;
-    using Dual_Controller.FlexFileTransfer;
     using Dual_Controller.LicenseInfoImpl;
     using Dual_Controller.MainPCSubPCToggleBtnMgr;
     using Dual_Controller.MonitorDPISetting;
-    using Dual_Controller.MonitorHotPlug;
     using Dual_Controller_2._0.MonitorSettingPopUp;
-    using Dual_Controller.MQTTHandler;
-    using Dual_Controller.MQTTHandlerFactory;
     using DualController.Opacity;
-    using Dual_Controller.PCICommands;
     using Dual_Controller.SettingsWindow;
     using Dual_Controller.SubPCCanvasPosition;
     using Dual_Controller.SubPCListInfo;
-    using Dual_Controller.USBMonitor;
     using Dual_Controller.UserGuideForPC;
     using Dual_Controller.Win32APIPorting;
-    using Dual_Controller.Win32APIPorting.Constants;
     using Dual_Controller_2._0.UIConstants;
-    using DualController.ConfigFilePropertyValue;
     using DualController.DDCCISDKCommand;
     using DualController.FileTransferInfo;
-    using DualController.SharedMemory;
-    using DualController.SubPCAPMUListener;
     using DualDual_Controller.Common;
-    using DualDual_Controller.JSONParserFramework;
     using static DualDual_Controller.Common.DualControllerCommon;
-    using MgtAPILibraryForCs;
-    using OnScreen_Display;
     using QUAROLIX.DisplayTopologyManagement;
     using Microsoft.Win32;
     using System;
@@ -102,7 +85,6 @@ namespace DualController
 
         private DispatcherTimer m_objRefreshButtonTimer;
 
-        private DispatcherTimer m_objSwitchKMTimerToMobile;
 
         private DispatcherTimer m_objValidateIPAddress;
 
@@ -130,7 +112,6 @@ namespace DualController
 
         private DisplayTopologyManager m_objTopologyManager;
 
-        public bool m_bIsDisplayChangeIsInProgress;
 
         public bool m_bIsDisplayChangeEventReceived;
 
@@ -232,7 +213,6 @@ namespace DualController
 
         private int m_nPrevSelectedIndex = -1;
 
-        private Win32API.Win32Point m_ptMouseDuringKMSwich = new Win32API.Win32Point();
 
         private string m_strClipBoradTextForApplication = string.Empty;
 
@@ -433,6 +413,7 @@ namespace DualController
                 m_objDCCloseTimer = new DispatcherTimer();
                 m_objDCCloseTimer.Interval = new TimeSpan(0, 0, 0, 0, 1000);
                 m_objDCCloseTimer.Tick += DCClose_Dispatch_Timer;
+                m_objDCCloseTimer.Start();
             }
 
             return bIsUserAgreementStatusReceived;
@@ -554,6 +535,11 @@ namespace DualController
         private void DualControllerStack_Dispatch_Timer(object sender, EventArgs e)
         {
             m_objDualControllerStackTimer.Stop();
+            // Nothing starts until the licence agreement has been accepted.
+            if (!ShowUserLicenseAgreement())
+            {
+                return;
+            }
             SetFileEncryptionFlag("1");
             LaunchDCInPrevMode();
             this.Opacity = 1.0;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using DualControllerGUILibrary;
 using System.IO;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;       // Marshal
@@ -14,13 +13,10 @@ using System.Windows.Threading;
 using System.Net;
 using System.Net.Sockets;
 using Dual_Controller.SubPCListInfo;
-using Dual_Controller.ExceptionHandling;
 using System.IO.IsolatedStorage;
 using npsLogger;
-using Dual_Controller.FltStackModule;
 using Dual_Controller_2._0.Properties;
 using Dual_Controller_2._0.UIConstants;
-using Dual_Controller.Dialogbox;
 using DualDual_Controller.Common;
 
 

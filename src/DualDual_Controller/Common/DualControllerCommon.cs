@@ -198,7 +198,8 @@ namespace DualDual_Controller.Common
             eMultiCastServer,
             eMultiCastClient,
             eUDPServer,
-            eUDPClient
+            eUDPClient,
+            eUnInitialized
         }
 
         public enum T_E_MOUSE_POSITION
@@ -298,7 +299,37 @@ namespace DualDual_Controller.Common
             eFileType_Complete,
             eFileType_DragDrop,
             eFileType_BalloonMsg,
-            eFileType_DragDropDestName
+            eFileType_DragDropDestName,
+            eFileType_Completed,
+            eFileType_FileInfo,
+            eFileType_StartFileInitationSrcPC,
+            eFileType_FIleDstPCInitiationInfo,
+            eFileType_DragDropNotifyDstpcForFT,
+            eFileType_NextFTAreNotAllowedSrcOrDstPCFTProgress,
+            eFileType_DragDrop_PasteStart,
+            eFileType_PasteEnd,
+            eFileProcessRestrict,
+            eGET_DESTINATION_PC_IP_ADDRESS
+        }
+
+        public enum T_E_FILE_TRANSFER_ACTION
+        {
+            eCopyFile,
+            ePasteFolder,
+            eFileType_AppClipBoardPaste,
+            eFileType_AppMouseDragDrop
+        }
+
+        public enum T_E_FILE_TRANSFER_STATE
+        {
+            eFileType_Idle,
+            eFileType_Progress
+        }
+
+        public enum T_E_FILE_TRANSFER_STATUS
+        {
+            eFILE_TRANSFER_NONE,
+            eFILE_TRANSFER_START
         }
 
         public enum T_E_CLIPBOAD_COPY_STATUS
@@ -437,7 +468,8 @@ namespace DualDual_Controller.Common
         {
             eNASTATE,
             eCONNECTEDSTATE,
-            eDISCONNECTEDSTATE
+            eDISCONNECTEDSTATE,
+            eSubPCContextActive
         }
 
         public enum T_E_DUALCONTROL_PC_CONNECTION_STATE

@@ -23,7 +23,7 @@ namespace Dual_Controller.ConnecStatusManager
         /// Empties the exception list without taking the mutex, so it must run before any other
         /// thread uses the list.
         /// </summary>
-        void InitializeConnectionStatusManager()
+        internal void InitializeConnectionStatusManager()
         {
             g_MasterPCExceptionList.Clear();
         }
@@ -32,7 +32,7 @@ namespace Dual_Controller.ConnecStatusManager
         /// Adds connected  master PC to Exception list
         /// </summary>
         /// <param name="i_ptrIPAddress">IP Address of Master PC to add</param>
-        DualControlError.T_E_KM_ERROR AddMasterPCInToExceptionList(string i_ptrIPAddress)
+        internal DualControlError.T_E_KM_ERROR AddMasterPCInToExceptionList(string i_ptrIPAddress)
         {
             DualControlError.T_E_KM_ERROR eKMError = DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS;
 
@@ -67,7 +67,7 @@ namespace Dual_Controller.ConnecStatusManager
         /// Removes master PC from Exception List
         /// </summary>
         /// <param name="i_ptrIPAddress">IP address of master PC</param>
-        DualControlError.T_E_KM_ERROR RemoveMasterPCFromExceptionList(string i_ptrIPAddress)
+        internal DualControlError.T_E_KM_ERROR RemoveMasterPCFromExceptionList(string i_ptrIPAddress)
         {
             DualControlError.T_E_KM_ERROR eKMError = DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS;
 
@@ -109,7 +109,7 @@ namespace Dual_Controller.ConnecStatusManager
         /// Is Master PC existing in Exception List
         /// </summary>
         /// <param name="i_ptrSourceAddress">Master PC IP address.</param>
-        bool IsMasterPCExistInExceptionList(string i_ptrSourceAddress)
+        internal bool IsMasterPCExistInExceptionList(string i_ptrSourceAddress)
         {
             //check for null conditions
             if (i_ptrSourceAddress == null || i_ptrSourceAddress.Length == 0)

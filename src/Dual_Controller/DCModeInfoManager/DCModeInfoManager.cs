@@ -200,7 +200,7 @@ namespace Dual_Controller.DCModeInfoManager
             string strPublicDocumentFolderPath = "";
             if (false == fileIOHandler.GetWindowsFolderPath(Win32API.eWINDOWSFOLDERPATH.CSIDL_COMMON_DOCUMENTS, ref strPublicDocumentFolderPath))
             {
-                dravaRo.Logger.Tracer_Log("Failed to get public document folder path");
+                npsLogger.Logger.Tracer_Log("Failed to get public document folder path");
                 return false;
             }
 
@@ -238,7 +238,7 @@ namespace Dual_Controller.DCModeInfoManager
 
             if (false == SaveSettingsParameterData(strWriteFilePath, vSettingsInformationList))
             {
-                dravaRo.Logger.Tracer_Log("Failed to set AutoStart updated value");
+                npsLogger.Logger.Tracer_Log("Failed to set AutoStart updated value");
                 return false;
             }
 
@@ -332,7 +332,7 @@ namespace Dual_Controller.DCModeInfoManager
 
             if (false == FormatSettingsParameterData(listSettingsParameterList, ref strFormattedDCGlobalData))
             {
-                dravaRo.Logger.Tracer_Log("Unable to preparte format data to write in settings config file.");
+                npsLogger.Logger.Tracer_Log("Unable to preparte format data to write in settings config file.");
                 return false;
             }
 

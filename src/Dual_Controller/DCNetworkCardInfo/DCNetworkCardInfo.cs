@@ -8,7 +8,6 @@ using System.Threading;
 
 using Dual_Controller;
 using Dual_Controller.Win32APIPorting;
-using Dual_Controller.DeviceCommunication;
 using Dual_Controller.WindowsMsg;
 using Dual_Controller.NetworkCardSelectPopup;
 using DualDual_Controller.Common;

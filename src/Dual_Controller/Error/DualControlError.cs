@@ -15,6 +15,7 @@ namespace Dual_Controller.Error
         {
             //success
             eKMERROR_SUCCESS = 0,
+            eKMERROR_NONE = eKMERROR_SUCCESS,
 
             //Errors during Application initialization
             eKMERROR_APPL_KMSDK_INIT_FAILED = 1,

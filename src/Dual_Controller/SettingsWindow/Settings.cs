@@ -1,8 +1,8 @@
 namespace Dual_Controller.SettingsWindow
 {
     using DualController.FileIOHadlerImpl;
+    using npsLogger;
     using Dual_Controller.Win32APIPorting;
-    using quabevikLogger;
     using System;
     using System.Collections.Generic;
     using System.Linq;

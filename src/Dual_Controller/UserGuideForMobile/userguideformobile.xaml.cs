@@ -4,17 +4,13 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Input;
-using MonitorCtrl_DDCLibrary;
 using System.Security.Cryptography;
 using System.Windows.Markup;
 using System.Xml.Serialization;
 using System.Management;
 using System.Net.NetworkInformation;
 using System.Windows.Threading;
-using Utility;
-using Dual_Controller.SplashScreenNS;
 using DualController;
-using DualConsole;
 
 namespace Dual_Controller.UserGuideForMobile
 {

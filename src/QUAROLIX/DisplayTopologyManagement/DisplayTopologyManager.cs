@@ -4,7 +4,6 @@ using System.Linq;
 // Customized
 using System.Runtime.InteropServices;
 using QUAROLIX.CCDManager;
-using QUAROLIX.GenericHelperFunctions;
 
 namespace QUAROLIX.DisplayTopologyManagement
 {
@@ -47,7 +46,7 @@ namespace QUAROLIX.DisplayTopologyManagement
             
             // The buffer sizes are queried with the ALL_PATHS flag, but the counts are then passed
             // to a query with QDC_DATABASE_CURRENT. The call may update the counts in place.
-            int nStatus = CCDAPI.GetDisplayConfigBufferSizes((UInt32)CCD.QDC.ALL_PATHS, out nNumPathArrayElements, out nNumModeInfoArrayElements);
+            int nStatus = CCDAPI.GetDisplayConfigBufferSizes((UInt32)CCDAPI.QDC_ALL_PATHS, out nNumPathArrayElements, out nNumModeInfoArrayElements);
             if (nStatus != (int)ERROR_SUCCESS)
             {
                 return false;
@@ -71,7 +70,7 @@ namespace QUAROLIX.DisplayTopologyManagement
            
             // Only the CLONE topology id counts as mirrored. Extend, internal or external-only
             // topologies all report false.
-            if ((UInt32)CCD.DISPLAYCONFIG_TOPOLOGY_ID.CLONE == nCurrentTopology)//Clone mode
+            if ((UInt32)CCDAPI.DISPLAYCONFIG_TOPOLOGY_ID.DISPLAYCONFIG_TOPOLOGY_CLONE == nCurrentTopology)//Clone mode
             {
                 m_bIsCloneModeEnabled = true;
             }
