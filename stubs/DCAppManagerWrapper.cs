@@ -25,6 +25,7 @@ namespace Dual_Controller.DCStackAPI
             {
                 return DualControlError.T_E_KM_ERROR.eKMERROR_SOURCE_IP_ADDRESS_IS_NULL;
             }
+            CloseAllTCPClients();
             m_bAppManagerInitialized = true;
             return DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS;
         }
@@ -54,7 +55,8 @@ namespace Dual_Controller.DCStackAPI
         }
 
         /// <summary>
-        /// Opens a TCP link to the PC at the address; an address that already has one is refused.
+        /// Opens a TCP link to the PC at the address; an address that already has one is reported
+        /// as already connected.
         /// </summary>
         public static DualControlError.T_E_KM_ERROR StartTCPClient(string strIPAddress)
         {
@@ -66,7 +68,7 @@ namespace Dual_Controller.DCStackAPI
             {
                 if (m_lstTCPClients.Contains(strIPAddress))
                 {
-                    return DualControlError.T_E_KM_ERROR.eKMERROR_SUB_PC_ADDRESS_ALREADY_EXIST;
+                    return DualControlError.T_E_KM_ERROR.eKMERROR_SUBPC_ALREADY_CONNECTED;
                 }
                 m_lstTCPClients.Add(strIPAddress);
             }

@@ -182,6 +182,11 @@ namespace DualController
             objMonitorSettingPopUp.Show();
         }
 
+        private void Btn_NetworkCard_Click(object sender, RoutedEventArgs e)
+        {
+            LaunchNetworkAdapterDialog();
+        }
+
         /// <summary>
         /// Lets the user pick the network card when the PC has more than one.
         /// </summary>
@@ -196,14 +201,15 @@ namespace DualController
             }
             ShowShadowWindow();
             NetworkCardSelect objNetworkCardSelect = new NetworkCardSelect(this);
-            objNetworkCardSelect.UpdateNetworkCardInfo(m_objDCNetworkCardInfo.GetCurrentIPAddress());
+            objNetworkCardSelect.UpdateNetworkCardInfo(m_objDCNetworkCardInfo.GetPreviousNetworkMacAddress());
             objNetworkCardSelect.Owner = this;
             objNetworkCardSelect.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             objNetworkCardSelect.Show();
         }
 
         /// <summary>
-        /// With auto update on, a newer version is announced in the tray.
+        /// With auto update on, a newer version is announced in the tray. The check runs off the
+        /// UI thread, since it asks the update server.
         /// </summary>
         private void IsSoftwareUpdateAvailable()
         {
@@ -212,13 +218,17 @@ namespace DualController
             {
                 return;
             }
-            UIStatusManager.TE_SOFTWARE_UPDATE_ERROR eStatus = UIStatusManager.TE_SOFTWARE_UPDATE_ERROR.eNoHigherVersion;
-            string strDownloadURL = "";
-            new SoftwareDownload().CheckSoftwareUpdateAvailability(ref eStatus, ref strDownloadURL);
-            m_bIsSoftwareUpdateAvailable = (eStatus == UIStatusManager.TE_SOFTWARE_UPDATE_ERROR.eHigherVersionAvailbale);
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                UIStatusManager.TE_SOFTWARE_UPDATE_ERROR eStatus = UIStatusManager.TE_SOFTWARE_UPDATE_ERROR.eNoHigherVersion;
+                string strDownloadURL = "";
+                new SoftwareDownload().CheckSoftwareUpdateAvailability(ref eStatus, ref strDownloadURL);
+                if (eStatus == UIStatusManager.TE_SOFTWARE_UPDATE_ERROR.eHigherVersionAvailbale)
+                {
+                    Dispatcher.BeginInvoke(new Action(() => ShowBalloonMessage("A newer version is available: " + strDownloadURL)));
+                }
+            });
         }
-
-        private bool m_bIsSoftwareUpdateAvailable;
 
         /// <summary>
         /// Shows or hides the see-through window laid over the main PC's screen while a sub PC

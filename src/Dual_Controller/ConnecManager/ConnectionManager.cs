@@ -66,8 +66,6 @@ namespace Dual_Controller.ConnecManager
 
         private bool m_bIsControlledByMainPC;
 
-        private DualControllerCommon.T_E_SUBPC_MASTER_PC_CONNECT_STATUS m_eMasterNetworkConnectionStatus;
-
         private AutoEdgeHandler EdgeHandler
         {
             get
@@ -649,9 +647,16 @@ namespace Dual_Controller.ConnecManager
             m_bIsControlledByMainPC = false;
         }
 
+        /// <summary>
+        /// The link to the main PC failed or was taken away: this sub PC is no longer driven by it.
+        /// </summary>
         public void SetSubPCMasterNetworkConnectionStatus(DualControllerCommon.T_E_SUBPC_MASTER_PC_CONNECT_STATUS eStatus)
         {
-            m_eMasterNetworkConnectionStatus = eStatus;
+            if (eStatus == DualControllerCommon.T_E_SUBPC_MASTER_PC_CONNECT_STATUS.eConnectionFailed
+                || eStatus == DualControllerCommon.T_E_SUBPC_MASTER_PC_CONNECT_STATUS.eConnectionForceRemove)
+            {
+                m_bIsControlledByMainPC = false;
+            }
         }
 
         public void CloseTCPClientConnection()

@@ -1,0 +1,176 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using Dual_Controller.ConnecManager;
+using Dual_Controller.Error;
+using Dual_Controller.Pinger;
+using DualDual_Controller.Common;
+using Xunit;
+using static Dual_Controller.ConnecManager.InformationManager;
+using KM = Dual_Controller.Error.DualControlError.T_E_KM_ERROR;
+
+namespace DualController.Tests
+{
+    /// <summary>
+    /// ConnectionManager as the main window drives it: started, then the stack started.
+    /// </summary>
+    public class ConnectionManagerTests : TestFolder
+    {
+        private const string SUBPC_IP = "10.0.0.21";
+
+        private readonly ConnectionManager m_objConnectionManager = new ConnectionManager();
+
+        public ConnectionManagerTests()
+        {
+            m_objConnectionManager.InitializeConnectionManager();
+            DualControllerCommon.T_S_CONNECTION_CONFIGURATION stConfig = new DualControllerCommon.T_S_CONNECTION_CONFIGURATION();
+            stConfig.eConncetionMode = DualControllerCommon.T_E_CONNECTION_MODE.eServerMode;
+            m_objConnectionManager.InitializeDualControlStackForMasterSlaveMode(stConfig, "", "10.0.0.1");
+        }
+
+        [Fact]
+        public void PinIssuedToAMainPCMatchesOnlyThatPCAndThatPin()
+        {
+            string strKey = "";
+            m_objConnectionManager.GenerateOTP(ref strKey);
+            Assert.Matches("^[0-9]{4}$", strKey);
+
+            m_objConnectionManager.UpdateCurrentAuthenticationKey("MAINPC-ID", strKey);
+            string strUniqueID = "MAINPC-ID";
+            string strOtherID = "OTHER-ID";
+            int nKey = int.Parse(strKey);
+            Assert.True(m_objConnectionManager.IsKeyMatches(ref strUniqueID, nKey));
+            Assert.False(m_objConnectionManager.IsKeyMatches(ref strUniqueID, (nKey + 1) % 10000));
+            Assert.False(m_objConnectionManager.IsKeyMatches(ref strOtherID, nKey));
+
+            m_objConnectionManager.ClearCurrentKeyInfo();
+            Assert.False(m_objConnectionManager.IsKeyMatches(ref strUniqueID, nKey));
+        }
+
+        [Fact]
+        public void VerifiedPinIsKeptAsThePairingKeyUntilDeleted()
+        {
+            int nSavedKey = 0;
+            Assert.False(m_objConnectionManager.IsKeyExists("MAINPC-ID", ref nSavedKey));
+
+            m_objConnectionManager.UpdateCurrentAuthenticationKey("MAINPC-ID", "1234");
+            m_objConnectionManager.SaveKeyInformation();
+            m_objConnectionManager.UpdateCurrentAuthenticationKey("MAINPC-ID", "5678");
+            m_objConnectionManager.SaveKeyInformation();
+
+            Assert.True(m_objConnectionManager.IsKeyExists("MAINPC-ID", ref nSavedKey));
+            Assert.Equal(5678, nSavedKey);
+
+            m_objConnectionManager.DeleteKey("MAINPC-ID", "5678");
+            Assert.False(m_objConnectionManager.IsKeyExists("MAINPC-ID", ref nSavedKey));
+        }
+
+        [Fact]
+        public void SubPCIsConnectedOnceCountedAndRemoved()
+        {
+            Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.StartNetworkConnectionTCPClientManager(SUBPC_IP, "SUBPC"));
+            Assert.Equal(KM.eKMERROR_SUBPC_ALREADY_CONNECTED, m_objConnectionManager.StartNetworkConnectionTCPClientManager(SUBPC_IP, "SUBPC"));
+            Assert.Equal(1, m_objConnectionManager.GetConnectedSubPCCount());
+
+            DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK stLatest = new DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK();
+            m_objConnectionManager.GetLatestControlledSubPCStatusInfo(ref stLatest);
+            Assert.Equal(SUBPC_IP, stLatest.stDeviceConfiguration.ucarrMacAddress);
+
+            m_objConnectionManager.StopNetworkConnectionTCPClientManager(SUBPC_IP);
+            Assert.Equal(0, m_objConnectionManager.GetConnectedSubPCCount());
+        }
+
+        [Fact]
+        public void PinGoesOnlyToAConnectedSubPC()
+        {
+            DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK stSubPC = new DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK();
+            stSubPC.Clear();
+            stSubPC.stDeviceConfiguration.ucarrMacAddress = SUBPC_IP;
+            Assert.Equal(KM.eKMERROR_NW_SERVER_DOWN, m_objConnectionManager.SendAuthenticationKeyInfo(ref stSubPC));
+
+            m_objConnectionManager.StartNetworkConnectionTCPClientManager(SUBPC_IP, "SUBPC");
+            Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.SendAuthenticationKeyInfo(ref stSubPC));
+
+            m_objConnectionManager.ProcessSubPCDisconnectRoutineOnMasterModeChange(DualControllerCommon.T_E_DISCONNECT_EVENT_TYPE.eDisconnect_ToggleOff);
+            Assert.Equal(0, m_objConnectionManager.GetConnectedSubPCCount());
+            Assert.Equal(KM.eKMERROR_NW_SERVER_DOWN, m_objConnectionManager.SendAuthenticationKeyInfo(ref stSubPC));
+        }
+
+        [Fact]
+        public void KeyboardAndMouseGoToTheSubPCAndComeBack()
+        {
+            m_objConnectionManager.StartNetworkConnectionTCPClientManager(SUBPC_IP, "SUBPC");
+            Assert.True(m_objConnectionManager.IsControlwithMainPC());
+
+            m_objConnectionManager.SetActiveSubPCIPAddressUsingHotKey();
+            Assert.Equal(SUBPC_IP, m_objConnectionManager.GetSubPCControlIPAddress());
+            m_objConnectionManager.SetActiveSubPCIPAddressUsingHotKey();
+            Assert.True(m_objConnectionManager.IsControlwithMainPC());
+
+            m_objConnectionManager.SetActivePCIPAddress(SUBPC_IP, (int)DualControllerCommon.T_E_OS_TYPE.eWINDOWS_OS_10, false);
+            Assert.False(m_objConnectionManager.IsControlwithMainPC());
+            m_objConnectionManager.ReSetActiveSubPCIPAddressOnConnectionReject(false);
+            Assert.True(m_objConnectionManager.IsControlwithMainPC());
+        }
+
+        [Fact]
+        public void SubPCKeepsTheMainPCThatControlsItUntilItIsRemoved()
+        {
+            Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.NotifyMasterIPAddressReceived("10.0.0.9"));
+            Assert.Equal(KM.eKMERROR_SUBPC_ALREADY_CONNECTED, m_objConnectionManager.NotifyMasterIPAddressReceived("10.0.0.9"));
+
+            DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK stMainPC = new DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK();
+            stMainPC.Clear();
+            stMainPC.stDeviceConfiguration.ucarrMacAddress = "10.0.0.9";
+            m_objConnectionManager.UpdateCurrentConntrolledMasterInfo(ref stMainPC, true);
+            Assert.True(m_objConnectionManager.IsControlledbyMainPC());
+            Assert.True(m_objConnectionManager.IfPreviousMasterPCConnectionExist());
+
+            m_objConnectionManager.RemoveMasterPC("10.0.0.9");
+            Assert.False(m_objConnectionManager.IsControlledbyMainPC());
+            Assert.False(m_objConnectionManager.IfPreviousMasterPCConnectionExist());
+            Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.NotifyMasterIPAddressReceived("10.0.0.9"));
+        }
+
+        [Fact]
+        public void AutoStartListKeepsOneEntryPerSubPCAndFollowsItsNewAddress()
+        {
+            m_objConnectionManager.SaveSubPCInfo(SUBPC_IP, 9, "SUBPC", "SUBPC-ID");
+            m_objConnectionManager.SaveSubPCInfo(SUBPC_IP, 9, "SUBPC", "SUBPC-ID");
+
+            DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION stDevice = new DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION();
+            stDevice.Clear();
+            stDevice.ucarrUniqueID = "SUBPC-ID";
+            stDevice.ucarrMacAddress = "10.0.0.22";
+            m_objConnectionManager.ModifyAndUpdateAutoStartListForNewIP(stDevice);
+
+            string strError = "";
+            List<T_S_AUTOSTART_INFO> lstAutoStart = new List<T_S_AUTOSTART_INFO>();
+            Assert.True(ConnectionManager.m_objInformationMananager.ReadAutoStartSubPCInfo(ref lstAutoStart, ref strError));
+            T_S_AUTOSTART_INFO stInfo = Assert.Single(lstAutoStart);
+            Assert.Equal("10.0.0.22", stInfo.subPCIPAddress);
+            Assert.Equal("SUBPC", stInfo.strHostName);
+            Assert.Equal(9, stInfo.OsType);
+        }
+
+        [Fact]
+        public void PingerListTakesEachPCOnceAndDropsIt()
+        {
+            m_objConnectionManager.AddIPToPingerList(SUBPC_IP);
+            m_objConnectionManager.AddIPToPingerList(SUBPC_IP);
+            m_objConnectionManager.AddIPToPingerList("10.0.0.22");
+            Assert.Equal(2, PingerList().Count);
+
+            m_objConnectionManager.RemoveParticularPCFromPingerList(SUBPC_IP);
+            Assert.Equal(1, PingerList().Count);
+            m_objConnectionManager.RemoveAllIPFromPingerList();
+            Assert.Equal(0, PingerList().Count);
+        }
+
+        private ICollection PingerList()
+        {
+            object objPinger = typeof(ConnectionManager).GetField("m_objNetPinger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_objConnectionManager);
+            return (ICollection)typeof(NetPinger).GetField("m_lstNetPingerList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objPinger);
+        }
+    }
+}
