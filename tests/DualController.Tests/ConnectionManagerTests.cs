@@ -159,18 +159,18 @@ namespace DualController.Tests
             m_objConnectionManager.AddIPToPingerList(SUBPC_IP);
             m_objConnectionManager.AddIPToPingerList(SUBPC_IP);
             m_objConnectionManager.AddIPToPingerList("10.0.0.22");
-            Assert.Equal(2, PingerList().Count);
+            Assert.Equal(2, ((ICollection)PingerList()).Count);
 
             m_objConnectionManager.RemoveParticularPCFromPingerList(SUBPC_IP);
-            Assert.Equal(1, PingerList().Count);
+            Assert.Single(PingerList());
             m_objConnectionManager.RemoveAllIPFromPingerList();
-            Assert.Equal(0, PingerList().Count);
+            Assert.Empty(PingerList());
         }
 
-        private ICollection PingerList()
+        private IEnumerable PingerList()
         {
             object objPinger = typeof(ConnectionManager).GetField("m_objNetPinger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_objConnectionManager);
-            return (ICollection)typeof(NetPinger).GetField("m_lstNetPingerList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objPinger);
+            return (IEnumerable)typeof(NetPinger).GetField("m_lstNetPingerList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objPinger);
         }
     }
 }

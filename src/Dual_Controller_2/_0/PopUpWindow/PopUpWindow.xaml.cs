@@ -44,8 +44,6 @@ namespace Dual_Controller_2._0.PopUpWindow
 
         private int m_nRemainingSeconds;
 
-        private bool m_bIsConfirmed;
-
         public PopUpWindow(MainWindow i_objMainWindow, int i_nOption, bool i_bShowCloseButton)
             : this(i_objMainWindow, i_nOption, i_bShowCloseButton, "")
         {
@@ -137,7 +135,7 @@ namespace Dual_Controller_2._0.PopUpWindow
             PopUp_CountDownTxtBlk.Text = m_nRemainingSeconds.ToString();
             if (m_nRemainingSeconds <= 0)
             {
-                Close();
+                CloseWithChoice(false);
             }
         }
 
@@ -169,40 +167,44 @@ namespace Dual_Controller_2._0.PopUpWindow
                     }
                     break;
             }
-            m_bIsConfirmed = true;
-            Close();
+            CloseWithChoice(true);
         }
 
         private void PopUp_CloseBtn_Click(object sender, RoutedEventArgs e)
         {
-            Close();
+            CloseWithChoice(false);
         }
 
         /// <summary>
-        /// Hands the choice to the main window once the pop-up has closed, by whatever button.
+        /// The user's answer (a button or the countdown running out) goes to the main window
+        /// through the method of this option. A pop-up the main window closes itself answers
+        /// nothing, and the main window then hides the shadow itself.
         /// </summary>
-        private void Window_Closed(object sender, EventArgs e)
+        private void CloseWithChoice(bool bIsConfirmed)
         {
-            StopCountDownTimer();
+            Close();
             m_objMainWindow.CollapseShadowBackgroudVisibility();
             switch ((WindowType)m_nOption)
             {
                 case WindowType.ModeChangeConfirmationScreen:
-                    m_objMainWindow.ShouldModeNeedToBeUpdated(m_bIsConfirmed);
+                    m_objMainWindow.ShouldModeNeedToBeUpdated(bIsConfirmed);
+                    break;
+                case WindowType.SubPCShowPINScreen:
+                    m_objMainWindow.SubPCAuthenticationPopUpwindowClosed();
                     break;
                 case WindowType.MainPCEnterPINScreen:
-                    if (m_bIsConfirmed)
+                    if (bIsConfirmed)
                         m_objMainWindow.MainPCAuthenticationPopUpConfirmButtonClicked();
                     else
                         m_objMainWindow.MainPCSideAuthenticationPopUpwindowClosed();
                     break;
                 case WindowType.ManualIPAddressInputScreen:
-                    if (m_bIsConfirmed && m_objMainWindow.EnteredIPAddressExist(PopUp_InputTxtBox.Text) == 0)
+                    if (bIsConfirmed && m_objMainWindow.EnteredIPAddressExist(PopUp_InputTxtBox.Text) == 0)
                         m_objMainWindow.SetManuallyEnteredIPAddress(PopUp_InputTxtBox.Text);
                     break;
                 case WindowType.OverrideFileConfirmationScreen:
                 case WindowType.OverrideDirConfirmationScreen:
-                    m_objMainWindow.SetFileDirOverWriteOption((int)(m_bIsConfirmed ? T_E_FILEDIR_OVER_WRITE_OPTION.eFILE_DIR_OVER_WRITE_YES : T_E_FILEDIR_OVER_WRITE_OPTION.eFILE_DIR_OVER_WRITE_NO));
+                    m_objMainWindow.SetFileDirOverWriteOption((int)(bIsConfirmed ? T_E_FILEDIR_OVER_WRITE_OPTION.eFILE_DIR_OVER_WRITE_YES : T_E_FILEDIR_OVER_WRITE_OPTION.eFILE_DIR_OVER_WRITE_NO));
                     break;
                 case WindowType.NoSpaceOnServerPathScreen:
                     m_objMainWindow.SetFileDirOverWriteOption((int)T_E_FILEDIR_OVER_WRITE_OPTION.eFILE_DIR_NOT_ENOUGH_SPACE_ON_SERVER);
@@ -213,6 +215,11 @@ namespace Dual_Controller_2._0.PopUpWindow
                     m_objMainWindow.SetFileDirOverWriteOption((int)T_E_FILEDIR_OVER_WRITE_OPTION.eFILE_DIR_OVER_WRITE_ABORTED);
                     break;
             }
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            StopCountDownTimer();
         }
     }
 }
