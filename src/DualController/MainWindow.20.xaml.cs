@@ -387,26 +387,24 @@ namespace DualController
         private void PlaceTheSubPCAtTheBottomOfHistoryDevices(T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST stSubPC)
         {
             string strIPAddress = stSubPC.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress;
-            int nDiscoveredIndex = -1;
-            for (int i = 0; i < PCListBox.Items.Count; i++)
+            for (int i = PCListBox.Items.Count - 1; i >= 0; i--)
             {
                 StackPanel stackpanel = PCListBox.Items.GetItemAt(i) as StackPanel;
                 if (stackpanel.Children.Count > 1 && (stackpanel.Children[1] as TextBlock).Text == strIPAddress)
                 {
                     PCListBox.Items.RemoveAt(i);
-                    i--;
-                    continue;
-                }
-                if ((stackpanel.Children[0] as TextBlock).Text == Dual_Controller_2._0.Properties.Resources.Discovered)
-                {
-                    nDiscoveredIndex = i;
                 }
             }
-            if (nDiscoveredIndex > 0)
+            RemoveNoDeviceTextUnderHistoryLabel();
+            for (int i = 0; i < PCListBox.Items.Count; i++)
             {
-                RemoveNoDeviceTextUnderHistoryLabel();
-                nDiscoveredIndex = PCListBox.Items.IndexOf(PCListBox.Items.Cast<object>().First(x => ((x as StackPanel).Children[0] as TextBlock).Text == Dual_Controller_2._0.Properties.Resources.Discovered));
-                InsertConnectedSubPCOrMobileAtPosition(strIPAddress, stSubPC.stSubPCInfoForList.stDeviceConfiguration.ucarrHostName, nDiscoveredIndex, false);
+                StackPanel stackpanel = PCListBox.Items.GetItemAt(i) as StackPanel;
+                if ((stackpanel.Children[0] as TextBlock).Text == Dual_Controller_2._0.Properties.Resources.Discovered)
+                {
+                    // The last History row is the one just above the Discovered label.
+                    InsertConnectedSubPCOrMobileAtPosition(strIPAddress, stSubPC.stSubPCInfoForList.stDeviceConfiguration.ucarrHostName, i, false);
+                    break;
+                }
             }
         }
 
