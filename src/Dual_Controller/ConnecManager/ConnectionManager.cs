@@ -219,8 +219,7 @@ namespace Dual_Controller.ConnecManager
 
         public void StopNetworkConnectionTCPClientManager(string strIPAddress)
         {
-            DCAppManagerWrapper.RemoveSubPCIPFromTCPClientArray(strIPAddress, 0, 0);
-            m_lstConnectedSubPCIPAddress.Remove(strIPAddress);
+            DisconnectSubPC(strIPAddress, 0);
         }
 
         public void DisconnectSubPC(string strIPAddress, int nForced)
