@@ -411,6 +411,7 @@ namespace DualController
             {
                 // DDC/CI is uninitialized before server mode is set up.
                 m_objDDCCICommunication.UnInitializeDDCCI();
+                StopSubPCStackOnModeChange();
                 UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode = DualDual_Controller.Common.DualControllerCommon.T_E_CONNECTION_MODE.eServerMode;
                 UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode = DualDual_Controller.Common.DualControllerCommon.T_E_DCModeInfo.eMainPCMode;
                 UIStatusManager.m_stDCCurrentModeInformation.bIsCloneModeEnabled = m_objTopologyManager.IsCloneModeDetected();

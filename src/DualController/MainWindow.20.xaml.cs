@@ -225,7 +225,7 @@ namespace DualController
                 new SoftwareDownload().CheckSoftwareUpdateAvailability(ref eStatus, ref strDownloadURL);
                 if (eStatus == UIStatusManager.TE_SOFTWARE_UPDATE_ERROR.eHigherVersionAvailbale)
                 {
-                    Dispatcher.BeginInvoke(new Action(() => ShowBalloonMessage("A newer version is available: " + strDownloadURL)));
+                    Dispatcher.BeginInvoke(new Action(() => ShowBalloonMessage(string.Format(Dual_Controller_2._0.Properties.Resources.SoftwareUpdateAvailable, strDownloadURL))));
                 }
             });
         }
@@ -271,6 +271,10 @@ namespace DualController
 
         public void TrayMenuPcToPC_MainPCMode()
         {
+            if (m_nUserAgreementStatus != (int)E_BUTTON_MODE.eAgree)
+            {
+                return;
+            }
             TrayMenuDCStart();
             Chk_PCtoPC_MainPC.IsChecked = true;
             Chk_PCtoPC_MainPC_Click(Chk_PCtoPC_MainPC, new RoutedEventArgs());
@@ -278,6 +282,10 @@ namespace DualController
 
         public void TrayMenuPcToPC_SubPCMode()
         {
+            if (m_nUserAgreementStatus != (int)E_BUTTON_MODE.eAgree)
+            {
+                return;
+            }
             TrayMenuDCStart();
             Chk_PCtoPC_SubPC.IsChecked = true;
             Chk_PCtoPC_SubPC_Click(Chk_PCtoPC_SubPC, new RoutedEventArgs());
@@ -292,9 +300,49 @@ namespace DualController
             }
             m_notifySystemTrayIcon.Visible = false;
             m_notifySystemTrayIcon.Dispose();
+            StopThreadsAndTrayHook();
             Application.Current.Shutdown();
         }
+
+        /// <summary>
+        /// The network check and pinger threads are foreground loops: the process ends only once
+        /// they are asked to stop.
+        /// </summary>
+        private void StopThreadsAndTrayHook()
+        {
+            m_objDCNetworkCardInfo.StopNWConnCheckThread();
+            m_objConnectionManager.StopPinger();
+            DualController.TrayMenuMouseHook.TrayMenuMouseHookImpl.UnInstallMouseHook();
+        }
         #endregion
+
+        /// <summary>
+        /// The main PC's ON/OFF switch: on starts the main PC stack and enables the page, as the
+        /// network's return does; off disconnects the sub PCs, stops the stack and dims the page.
+        /// </summary>
+        private void MainPCSubPC_OnOff_ChkBtn_Click(object sender, RoutedEventArgs e)
+        {
+            bool bIsOn = MainPCSubPC_OnOff_ChkBtn.IsChecked == true;
+            m_objToggleButtonMgr.SetMainPCToggleButtonParameterValue(bIsOn);
+            if (bIsOn)
+            {
+                InitializeDualControlStackAsMaster(UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode == T_E_DCModeInfo.eMobileMode, true);
+                PCConfigShadowBackground.Visibility = Visibility.Collapsed;
+                UpdateEnabledImageForSubPCInPCConfigurationArea();
+                UpdateEnabledImageForHistoryDevicesOnToggleButtonOff();
+            }
+            else
+            {
+                m_objConnectionManager.ProcessSubPCDisconnectRoutineOnMasterModeChange(T_E_DISCONNECT_EVENT_TYPE.eDisconnect_ToggleOff);
+                UninitializeDualControlSppStack();
+                PCConfigShadowBackground.Visibility = Visibility.Visible;
+                RemoveDiscoveredDevicesOnMainPCToggleButtonOff();
+                UpdateDisabledImageForHistoryDevicesOnToggleButtonOff();
+            }
+            EnableDisableMainPCPageRefreshButton(bIsOn);
+            UpdateEnterPCNameStatus(bIsOn);
+            PCListBox.IsEnabled = bIsOn;
+        }
 
         #region PC list
         public void AddHeaderToList(string strHeaderName)

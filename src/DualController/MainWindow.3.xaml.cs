@@ -134,6 +134,19 @@ namespace DualController
         /// still exists, and only after that tears the manager down. Reversing the last two steps
         /// would leave no manager to remove clients from.
         /// </summary>
+        /// <summary>
+        /// The sub PC stack still running from sub PC mode is stopped before the main PC stack
+        /// starts, as the sub PC path does with the main PC stack.
+        /// </summary>
+        private void StopSubPCStackOnModeChange()
+        {
+            if (UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer && m_objConnectionManager.IsAppManagerInitialized())
+            {
+                m_objConnectionManager.ProcessMainPCDisconnectRoutineOnClientModeChange();
+                UninitializeDualControlSppStack();
+            }
+        }
+
         private void UninitializeDualControlSppStack()
         {            
             UIStatusManager.m_stDCCurrentModeInformation.iDCNWConnectionStatus = false;
@@ -177,6 +190,7 @@ namespace DualController
             if (UIStatusManager.m_stDCCurrentModeInformation.eCurrentMode != UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode)
             {
                 m_objDDCCICommunication.UnInitializeDDCCI();
+                StopSubPCStackOnModeChange();
                 UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode = DualControllerCommon.T_E_CONNECTION_MODE.eServerMode;
                 UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode = DualControllerCommon.T_E_DCModeInfo.eMobileMode;
 
@@ -494,6 +508,7 @@ namespace DualController
 
                 Chk_PCtoPC_MainPC.IsChecked = false;
                 Chk_PCtoPC_SubPC.IsChecked = false;
+                Chk_PCtoMobile.IsChecked = true;
 
                 Stk_PCtoPC_SubPCSide_Panel.Visibility = Visibility.Collapsed;
                 Stk_MaintoSubPCConn_Panel.Visibility = Visibility.Visible;
@@ -514,15 +529,29 @@ namespace DualController
                     m_objModeInfo.SetPCMobileLaunchFirstTimeSettingsParameterValue(1);
                 }
             }
+            else
+            {
+                Chk_PCtoMobile.IsChecked = false;
+            }
+        }
+
+        private void Chk_PCtoMobile_Click(object sender, RoutedEventArgs e)
+        {
+            bool bToogleStatusForPCtoMobile = UpdateDCModeInfoInUI(DualControllerCommon.T_E_DCModeInfo.eMobileMode);
+            if (true == bToogleStatusForPCtoMobile)
+            {
+                UIStatusManager.m_stDCCurrentModeInformation.nMainPCLocation = m_objModeInfo.GetMainPCLocationSettingsParameterValueInPCToMobileMode();
+                StartDualControllerInMobileMode();
+            }
         }
         #endregion
 
         /// <summary>
         /// Applies a mode selection. With no previous page or the same mode, it is accepted and
         /// saved directly. Otherwise the confirmation dialog sets m_bShouldModeChange through
-        /// ShouldModeNeedToBeUpdated. When that dialog accepts, this returns false, so the caller
-        /// does not start the mode. When it is declined, the UI is unchecked and eCurrentMode
-        /// reverts to the previous mode, yet true is returned.
+        /// ShouldModeNeedToBeUpdated. When that dialog accepts, the mode is saved and applied as a
+        /// first selection is. When it is declined, the UI is unchecked and eCurrentMode reverts
+        /// to the previous mode, yet true is returned.
         /// </summary>
         private bool UpdateDCModeInfoInUI(DualControllerCommon.T_E_DCModeInfo i_eCurrentModeInfo)
         {
@@ -536,10 +565,11 @@ namespace DualController
             else
             {
                 DisplayModeSelctionDlg((int)i_eCurrentModeInfo, (int)UIStatusManager.m_stDCCurrentModeInformation.ePreviousMode);
+                EnableTrayMenuItems();
 
                 if (m_bShouldModeChange)
                 {
-                    return false;
+                    SaveCurrentModeInfoInFile();
                 }
             }
 
@@ -630,6 +660,7 @@ namespace DualController
 
                 Chk_PCtoPC_MainPC.IsChecked = true;
                 Chk_PCtoPC_SubPC.IsChecked = false;
+                Chk_PCtoMobile.IsChecked = false;
 
                 Stk_PCtoPC_SubPCSide_Panel.Visibility = Visibility.Collapsed;
                 Stk_MaintoSubPCConn_Panel.Visibility = Visibility.Visible;
@@ -665,6 +696,7 @@ namespace DualController
 
                 Chk_PCtoPC_SubPC.IsChecked = true;
                 Chk_PCtoPC_MainPC.IsChecked = false;
+                Chk_PCtoMobile.IsChecked = false;
 
                 Stk_MaintoSubPCConn_Panel.Visibility = Visibility.Collapsed;
                 Stk_PCtoPC_SubPCSide_Panel.Visibility = Visibility.Visible;

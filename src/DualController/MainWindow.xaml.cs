@@ -275,7 +275,6 @@ namespace DualController
             // Runs after InitializeComponent because it sizes Application.Current.MainWindow.
             InitializeDPIValue();
 
-            IsSoftwareUpdateAvailable();
             VerifyApplicationLaunchMode();
 
             InstallDispatchEvent();
@@ -423,6 +422,7 @@ namespace DualController
         {
             // Stopped first so the tick cannot repeat while shutdown is under way.
             m_objDCCloseTimer.Stop();
+            StopThreadsAndTrayHook();
             System.Windows.Application.Current.Shutdown();
         }
         #endregion
@@ -540,6 +540,7 @@ namespace DualController
             {
                 return;
             }
+            IsSoftwareUpdateAvailable();
             SetFileEncryptionFlag("1");
             LaunchDCInPrevMode();
             this.Opacity = 1.0;

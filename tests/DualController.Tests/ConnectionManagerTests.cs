@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using Dual_Controller.ConnecManager;
 using Dual_Controller.Error;
 using Dual_Controller.Pinger;
@@ -167,10 +168,24 @@ namespace DualController.Tests
             Assert.Empty(PingerList());
         }
 
+        [Fact]
+        public void PingerThreadEndsOnceStoppedSoTheProcessCanExit()
+        {
+            m_objConnectionManager.StartPinger();
+            Thread objThread = (Thread)PingerField("m_NetPingerThread");
+            m_objConnectionManager.StopPinger();
+            Assert.True(objThread.Join(10000));
+        }
+
         private IEnumerable PingerList()
         {
+            return (IEnumerable)PingerField("m_lstNetPingerList");
+        }
+
+        private object PingerField(string strName)
+        {
             object objPinger = typeof(ConnectionManager).GetField("m_objNetPinger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_objConnectionManager);
-            return (IEnumerable)typeof(NetPinger).GetField("m_lstNetPingerList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objPinger);
+            return typeof(NetPinger).GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objPinger);
         }
     }
 }

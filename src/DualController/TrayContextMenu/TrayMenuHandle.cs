@@ -420,9 +420,9 @@ namespace DualController.TrayContextMenu
                 }
             }
 
-            if ((nSelectedMenu == 1) ||
+            if (obMenuItem != null && ((nSelectedMenu == 1) ||
                 (nSelectedMenu == 2) ||
-                (nSelectedMenu == 3))
+                (nSelectedMenu == 3)))
             {
                 //update the currently selected icon
                 StackPanel obTempStackPanel = (StackPanel)obMenuItem.Icon;

@@ -753,6 +753,11 @@ namespace Dual_Controller.ConnecManager
             m_objNetPinger.Start();
         }
 
+        public void StopPinger()
+        {
+            m_objNetPinger.Stop();
+        }
+
         public void AddIPToPingerList(string strIPAddress)
         {
             m_objNetPinger.UpdatePingerList(strIPAddress);

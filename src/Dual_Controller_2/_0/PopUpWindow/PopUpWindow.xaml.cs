@@ -62,8 +62,13 @@ namespace Dual_Controller_2._0.PopUpWindow
                 case WindowType.ModeChangeConfirmationScreen:
                 case WindowType.OverrideFileConfirmationScreen:
                 case WindowType.OverrideDirConfirmationScreen:
-                    PopUp_OKBtn.Content = "Yes";
-                    PopUp_CancelBtn.Content = "No";
+                    PopUp_OKBtn.Content = Properties.Resources.PopUpYes;
+                    PopUp_CancelBtn.Content = Properties.Resources.PopUpNo;
+                    PopUp_CancelBtn.Visibility = Visibility.Visible;
+                    break;
+                case WindowType.SubPCShowPINScreen:
+                    // The PIN is accepted on the main PC; here the user can only refuse.
+                    PopUp_OKBtn.Visibility = Visibility.Collapsed;
                     PopUp_CancelBtn.Visibility = Visibility.Visible;
                     break;
                 case WindowType.MainPCEnterPINScreen:
@@ -79,43 +84,14 @@ namespace Dual_Controller_2._0.PopUpWindow
             }
         }
 
+        /// <summary>
+        /// The message of each option is the resource "PopUp" + its name; the PIN or another text
+        /// given fills its {0}. An option without a message shows the text given.
+        /// </summary>
         public static string GetMessage(WindowType eWindowType, string strText)
         {
-            switch (eWindowType)
-            {
-                case WindowType.ModeChangeConfirmationScreen:
-                    return "Changing the mode disconnects the current connections. Do you want to change the mode?";
-                case WindowType.SubPCShowPINScreen:
-                    return "Enter this PIN on the main PC: " + strText;
-                case WindowType.MainPCEnterPINScreen:
-                    return "Enter the PIN shown on the sub PC.";
-                case WindowType.SubPCBusyScreen:
-                    return "The sub PC is busy with another main PC.";
-                case WindowType.NotSupportedMonitorScreen:
-                    return "This monitor does not support the monitor settings.";
-                case WindowType.SubPCNotReachableScreen:
-                    return "The sub PC could not be reached. Check that it is on the network and in sub PC mode.";
-                case WindowType.OverrideFileConfirmationScreen:
-                    return "The file already exists at the destination. Do you want to overwrite it?";
-                case WindowType.OverrideDirConfirmationScreen:
-                    return "The folder already exists at the destination. Do you want to overwrite it?";
-                case WindowType.NoSpaceOnServerPathScreen:
-                    return "There is not enough disk space at the destination.";
-                case WindowType.MaxNumberFilesOrFoldersScreen:
-                    return "At most 10 files or folders can be transferred at once.";
-                case WindowType.MaxFolderDepthScreen:
-                    return "The folder depth is more than 10.";
-                case WindowType.MaxFileSizeScreen:
-                    return "The file size is more than 2 GB.";
-                case WindowType.SubPCConnectionFailedScreen:
-                    return "The connection to the sub PC failed.";
-                case WindowType.SubPCAlreadyConnectedScreen:
-                    return "This sub PC is already connected.";
-                case WindowType.ManualIPAddressInputScreen:
-                    return "Enter the IP address of the sub PC.";
-                default:
-                    return strText;
-            }
+            string strMessage = Properties.Resources.ResourceManager.GetString("PopUp" + eWindowType, Properties.Resources.Culture);
+            return strMessage == null ? strText : string.Format(strMessage, strText);
         }
 
         private void StartCountDownTimer()

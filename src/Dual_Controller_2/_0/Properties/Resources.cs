@@ -71,5 +71,19 @@ namespace Dual_Controller_2._0.Properties
         public static string SubPC => ResourceManager.GetString("SubPC", Culture);
 
         public static string SubPCConnectionPageHeading => ResourceManager.GetString("SubPCConnectionPageHeading", Culture);
+
+        public static string LicenseNoteHeader => ResourceManager.GetString("LicenseNoteHeader", Culture);
+
+        public static string LicenseNote => ResourceManager.GetString("LicenseNote", Culture);
+
+        public static string LicenseCheckboxCaption => ResourceManager.GetString("LicenseCheckboxCaption", Culture);
+
+        public static string LicenseScrollNote => ResourceManager.GetString("LicenseScrollNote", Culture);
+
+        public static string PopUpYes => ResourceManager.GetString("PopUpYes", Culture);
+
+        public static string PopUpNo => ResourceManager.GetString("PopUpNo", Culture);
+
+        public static string SoftwareUpdateAvailable => ResourceManager.GetString("SoftwareUpdateAvailable", Culture);
     }
 }
