@@ -19,6 +19,11 @@ namespace Dual_Controller.DCStackAPI
 
         private static string m_strActiveSubPCIPAddress = "";
 
+        /// <summary>
+        /// The last message sent to each address.
+        /// </summary>
+        private static readonly Dictionary<string, object> m_dictLastDataSent = new Dictionary<string, object>();
+
         public static DualControlError.T_E_KM_ERROR InitializeAppManager(DualControllerCommon.T_S_CONNECTION_CONFIGURATION stConfig, string strSourceIPAddress)
         {
             if (string.IsNullOrEmpty(strSourceIPAddress))
@@ -87,6 +92,14 @@ namespace Dual_Controller.DCStackAPI
             }
         }
 
+        public static List<string> GetTCPClients()
+        {
+            lock (m_objLock)
+            {
+                return new List<string>(m_lstTCPClients);
+            }
+        }
+
         public static void CloseAllTCPClients()
         {
             lock (m_objLock)
@@ -114,7 +127,7 @@ namespace Dual_Controller.DCStackAPI
         /// A message to a connected PC: refused before the stack starts and when no TCP link to
         /// that PC is open.
         /// </summary>
-        public static DualControlError.T_E_KM_ERROR SendDataToPC(string strIPAddress)
+        public static DualControlError.T_E_KM_ERROR SendDataToPC(string strIPAddress, object objData)
         {
             if (!m_bAppManagerInitialized)
             {
@@ -126,6 +139,7 @@ namespace Dual_Controller.DCStackAPI
                 {
                     return DualControlError.T_E_KM_ERROR.eKMERROR_NW_SERVER_DOWN;
                 }
+                m_dictLastDataSent[strIPAddress] = objData;
             }
             return DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS;
         }

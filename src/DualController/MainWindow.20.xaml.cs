@@ -137,6 +137,13 @@ namespace DualController
             UpdateEnterPCNameStatus(true);
             ModifyConnectionStatusValueInPCConfigurationList(m_strSubPCstrIPAddress, (int)T_CONNECTION_STATUS_VALUE.Red);
             RemoveIPFromTCPClientArray(m_strSubPCstrIPAddress, 9, 0);
+            // As the other failure paths do: the silent sub PC leaves the auto-connect queue and
+            // the next one is asked.
+            m_lstSubPCAutoConnList.RemoveAll(x => x.strIPAddress == m_strSubPCstrIPAddress);
+            if (m_lstSubPCAutoConnList.Count > 0)
+            {
+                OnStartControlSubPC(m_lstSubPCAutoConnList[0]);
+            }
         }
         #endregion
 
@@ -483,6 +490,12 @@ namespace DualController
         /// </summary>
         private void PCListBox_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            // The delete icon (the third child of a row) only deletes.
+            TextBlock objSource = e.OriginalSource as TextBlock;
+            if (objSource != null && objSource.Parent is StackPanel objRow && objRow.Children.IndexOf(objSource) == 2)
+            {
+                return;
+            }
             StackPanel stackpanel = PCListBox.SelectedItem as StackPanel;
             if (stackpanel == null || stackpanel.Children.Count < 3 || m_nControlMouseUpEventInProgressInPCList != 0 || UIStatusManager.bIsControllingPCInProgress)
             {
@@ -510,7 +523,14 @@ namespace DualController
             string strIPAddress = (stackpanel.Children[1] as TextBlock).Text;
             DeleteOTPInfoOnHistoryDeviceDelete(strIPAddress);
             RemoveGivenIPDeviceFromList(strIPAddress);
+            // The "no device" row goes under whichever section became empty.
+            RemoveNoDeviceTextUnderHistoryLabel();
             AddNoDeviceTextUnderHistoryLabel();
+            StackPanel objLastRow = PCListBox.Items.GetItemAt(PCListBox.Items.Count - 1) as StackPanel;
+            if ((objLastRow.Children[0] as TextBlock).Text == Dual_Controller_2._0.Properties.Resources.Discovered)
+            {
+                AddNoDeviceTextUnderDiscoveryLabel();
+            }
         }
 
         private void OnDeletetxtBlockMouseEnter(object sender, MouseEventArgs e)
@@ -533,11 +553,18 @@ namespace DualController
         }
 
         /// <summary>
-        /// Asks the sub PC for control and waits for its answer.
+        /// Asks the sub PC for control and waits for its answer. A
+        /// sub PC already connected is not asked again.
         /// </summary>
         private void ControlSelectedSubPC(string strIPAddress, string strHostName, int nOption)
         {
             UIStatusManager.m_bIsSubPCResponded = false;
+            if (m_objConnectionManager.IsSubPCConnected(strIPAddress))
+            {
+                UIStatusManager.bIsControllingPCInProgress = false;
+                m_nControlMouseUpEventInProgressInPCList = 0;
+                return;
+            }
             InitiateTCPConnection(strIPAddress, strHostName);
             m_objMonitorSub_PCResponse.Start();
         }

@@ -110,6 +110,13 @@ namespace DualController
             if (m_objConnectionManager.IsAppManagerInitialized())
             {
                 DualControlError.T_E_KM_ERROR eError = m_objConnectionManager.StartNetworkConnectionTCPClientManager(i_strIPAddress, i_strHostName);
+                // The request carries the sub PC's saved pairing key: an approval keeps that key.
+                if (eError == DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS)
+                {
+                    DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK stRequest = new DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK();
+                    m_objConnectionManager.GetLatestControlledSubPCStatusInfo(ref stRequest);
+                    UIStatusManager.m_AuthenticationPin = stRequest.stDeviceConfiguration.iKeyPair;
+                }
                 // Only the already-connected result re-enables the PC name entry; any other result
                 // leaves it disabled until something else turns it back on.
                 if (eError == DualControlError.T_E_KM_ERROR.eKMERROR_SUBPC_ALREADY_CONNECTED)
@@ -312,9 +319,8 @@ namespace DualController
         /// <summary>
         /// Each saved autostart entry overwrites the same shared record and is added to the
         /// connection manager's list. After the loop, only the last entry remains as the last
-        /// controlled Sub PC. Entries are marked connected here, so
-        /// InitateCommuWithLastControlledSubPC will not dial them until their state changes to
-        /// disconnected.
+        /// controlled Sub PC. No link is open at start, so entries are marked disconnected and
+        /// InitateCommuWithLastControlledSubPC asks the last one again.
         /// </summary>
         private void UpdateLastControlledSubPCInfo()
         {
@@ -329,7 +335,7 @@ namespace DualController
                 UIStatusManager.m_stLastControlledSubPCInfo.bApplyBtnStatus = 0;
                 UIStatusManager.m_stLastControlledSubPCInfo.bConnStatus = 0;
 
-                UIStatusManager.m_stLastControlledSubPCInfo.bIsState = DualControllerCommon.T_E_SUBPC_STATE.eCONNECTEDSTATE;
+                UIStatusManager.m_stLastControlledSubPCInfo.bIsState = DualControllerCommon.T_E_SUBPC_STATE.eDISCONNECTEDSTATE;
                 UIStatusManager.m_stLastControlledSubPCInfo.eOSType = (DualControllerCommon.T_E_OS_TYPE)row.OsType;
                 UIStatusManager.m_stLastControlledSubPCInfo.strIPAddress = string.Copy(row.subPCIPAddress);
                 UIStatusManager.m_stLastControlledSubPCInfo.strSubPCDomainName = string.Copy(row.strHostName);
@@ -343,6 +349,7 @@ namespace DualController
             if (UIStatusManager.m_stLastControlledSubPCInfo.strIPAddress.Length > 0)
             {
                 m_objConnectionManager.SetLastControlledSubPC(UIStatusManager.m_stLastControlledSubPCInfo);
+                InitateCommuWithLastControlledSubPC();
             }
         }
 

@@ -340,6 +340,7 @@ namespace DualController
 				        // This flag is cleared before the popup opens so that a cancellation from
 				        // an earlier PIN exchange cannot end this one.
 				        UIStatusManager.bIsPinTransactionCancelled = false;
+				        m_bIsAuthenticationPopupShown = true;
 
 				        ShowShadowWindow();
                         PopUpWindow newFrameRedirection = new PopUpWindow((MainWindow)this, 4, true,"")

@@ -266,8 +266,8 @@ namespace DualController
                                 SetOpacityWindow(true, AutoEdgeHandler.m_iDualMonitorXPos, AutoEdgeHandler.m_finaloriginy, AutoEdgeHandler.m_totalwidthOpacity, AutoEdgeHandler.m_totalheight);
                                 SetMousePositonOnSubPCControl(DualControllerCommon.T_E_SET_MOUSE_POSITION.eMousePositionCenter);
                             }
+                            m_objConnectionManager.SetActiveSubPCIPAddressUsingHotKey();
                         }
-                        m_objConnectionManager.SetActiveSubPCIPAddressUsingHotKey();
                     }                    
                 }
             }

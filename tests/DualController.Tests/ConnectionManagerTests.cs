@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using Dual_Controller.ConnecManager;
+using Dual_Controller.DCStackAPI;
 using Dual_Controller.Error;
 using Dual_Controller.Pinger;
 using DualDual_Controller.Common;
@@ -77,8 +78,41 @@ namespace DualController.Tests
             m_objConnectionManager.GetLatestControlledSubPCStatusInfo(ref stLatest);
             Assert.Equal(SUBPC_IP, stLatest.stDeviceConfiguration.ucarrMacAddress);
 
-            m_objConnectionManager.StopNetworkConnectionTCPClientManager(SUBPC_IP);
+            // A rejected sub PC's link is closed straight through the stack.
+            DCAppManagerWrapper.RemoveSubPCIPFromTCPClientArray(SUBPC_IP, 9, 0);
             Assert.Equal(0, m_objConnectionManager.GetConnectedSubPCCount());
+            Assert.False(m_objConnectionManager.IsSubPCConnected(SUBPC_IP));
+        }
+
+        [Fact]
+        public void AnnouncedSubPCIsNewKnownToReconnectOrAnAlreadyListedMobile()
+        {
+            DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION stDevice = Device("SUBPC-ID", SUBPC_IP);
+            Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.AddNewClient(ref stDevice, false));
+            Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.AddNewClient(ref stDevice, false));
+            Assert.Equal(KM.eKMERROR_SUB_PC_ADDRESS_ALREADY_EXIST, m_objConnectionManager.AddNewClient(ref stDevice, true));
+
+            DualControllerCommon.T_S_DUALCONTROL_SUBPC_CONNECTION stLastConnected = new DualControllerCommon.T_S_DUALCONTROL_SUBPC_CONNECTION();
+            stLastConnected.Clear();
+            stLastConnected.strIPAddress = "10.0.0.30";
+            stLastConnected.strSubPCUniqueID = "LAST-ID";
+            m_objConnectionManager.AddLastConnectedClientToList(stLastConnected);
+            DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION stLast = Device("LAST-ID", "10.0.0.31");
+            Assert.Equal(KM.eKMERROR_SUB_PC_ADDRESS_EXIST_CONNECT, m_objConnectionManager.AddNewClient(ref stLast, false));
+        }
+
+        [Fact]
+        public void ConnectionRequestCarriesTheSavedKeyOfAKnownSubPC()
+        {
+            string strUniqueID = "SUBPC-ID";
+            m_objConnectionManager.SaveKeyInformation(ref strUniqueID, "2468");
+            DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION stDevice = Device(strUniqueID, SUBPC_IP);
+            m_objConnectionManager.AddNewClient(ref stDevice, false);
+
+            m_objConnectionManager.StartNetworkConnectionTCPClientManager(SUBPC_IP, "SUBPC");
+            DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK stRequest = (DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK)LastDataSentTo(SUBPC_IP);
+            Assert.Equal(1, stRequest.stDeviceConfiguration.bKeyExists);
+            Assert.Equal(2468, stRequest.stDeviceConfiguration.iKeyPair);
         }
 
         [Fact]
@@ -90,7 +124,9 @@ namespace DualController.Tests
             Assert.Equal(KM.eKMERROR_NW_SERVER_DOWN, m_objConnectionManager.SendAuthenticationKeyInfo(ref stSubPC));
 
             m_objConnectionManager.StartNetworkConnectionTCPClientManager(SUBPC_IP, "SUBPC");
+            stSubPC.stDeviceConfiguration.iKeyPair = 4321;
             Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.SendAuthenticationKeyInfo(ref stSubPC));
+            Assert.Equal(4321, ((DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK)LastDataSentTo(SUBPC_IP)).stDeviceConfiguration.iKeyPair);
 
             m_objConnectionManager.ProcessSubPCDisconnectRoutineOnMasterModeChange(DualControllerCommon.T_E_DISCONNECT_EVENT_TYPE.eDisconnect_ToggleOff);
             Assert.Equal(0, m_objConnectionManager.GetConnectedSubPCCount());
@@ -101,17 +137,25 @@ namespace DualController.Tests
         public void KeyboardAndMouseGoToTheSubPCAndComeBack()
         {
             m_objConnectionManager.StartNetworkConnectionTCPClientManager(SUBPC_IP, "SUBPC");
-            Assert.True(m_objConnectionManager.IsControlwithMainPC());
+            Assert.False(m_objConnectionManager.IsControlwithMainPC());
 
             m_objConnectionManager.SetActiveSubPCIPAddressUsingHotKey();
             Assert.Equal(SUBPC_IP, m_objConnectionManager.GetSubPCControlIPAddress());
+            Assert.True(ConnectionManager.GetPreviousHotKeyControlState());
             m_objConnectionManager.SetActiveSubPCIPAddressUsingHotKey();
+            Assert.False(m_objConnectionManager.IsControlwithMainPC());
+            Assert.False(ConnectionManager.GetPreviousHotKeyControlState());
+
+            m_objConnectionManager.SetActiveSubPCUsingAutoEdge(SUBPC_IP, DualControllerCommon.T_E_OS_TYPE.eWINDOWS_OS_10);
             Assert.True(m_objConnectionManager.IsControlwithMainPC());
+            Assert.True(ConnectionManager.GetPreviousHotKeyControlState());
+            m_objConnectionManager.SetActiveSubPCUsingAutoEdge("", DualControllerCommon.T_E_OS_TYPE.eNOOS);
+            Assert.False(ConnectionManager.GetPreviousHotKeyControlState());
 
             m_objConnectionManager.SetActivePCIPAddress(SUBPC_IP, (int)DualControllerCommon.T_E_OS_TYPE.eWINDOWS_OS_10, false);
-            Assert.False(m_objConnectionManager.IsControlwithMainPC());
-            m_objConnectionManager.ReSetActiveSubPCIPAddressOnConnectionReject(false);
             Assert.True(m_objConnectionManager.IsControlwithMainPC());
+            m_objConnectionManager.ReSetActiveSubPCIPAddressOnConnectionReject(false);
+            Assert.False(m_objConnectionManager.IsControlwithMainPC());
         }
 
         [Fact]
@@ -126,10 +170,12 @@ namespace DualController.Tests
             m_objConnectionManager.UpdateCurrentConntrolledMasterInfo(ref stMainPC, true);
             Assert.True(m_objConnectionManager.IsControlledbyMainPC());
             Assert.True(m_objConnectionManager.IfPreviousMasterPCConnectionExist());
+            Assert.Single(PingerList());
 
             m_objConnectionManager.RemoveMasterPC("10.0.0.9");
             Assert.False(m_objConnectionManager.IsControlledbyMainPC());
             Assert.False(m_objConnectionManager.IfPreviousMasterPCConnectionExist());
+            Assert.Empty(PingerList());
             Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.NotifyMasterIPAddressReceived("10.0.0.9"));
         }
 
@@ -175,6 +221,20 @@ namespace DualController.Tests
             Thread objThread = (Thread)PingerField("m_NetPingerThread");
             m_objConnectionManager.StopPinger();
             Assert.True(objThread.Join(10000));
+        }
+
+        private static DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION Device(string strUniqueID, string strIPAddress)
+        {
+            DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION stDevice = new DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION();
+            stDevice.Clear();
+            stDevice.ucarrUniqueID = strUniqueID;
+            stDevice.ucarrMacAddress = strIPAddress;
+            return stDevice;
+        }
+
+        private static object LastDataSentTo(string strIPAddress)
+        {
+            return ((IDictionary)typeof(DCAppManagerWrapper).GetField("m_dictLastDataSent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[strIPAddress];
         }
 
         private IEnumerable PingerList()

@@ -52,8 +52,6 @@ namespace Dual_Controller.ConnecManager
 
         private List<DualControllerCommon.T_S_DUALCONTROL_SUBPC_CONNECTION> m_lstSubPCConnection = new List<DualControllerCommon.T_S_DUALCONTROL_SUBPC_CONNECTION>();
 
-        private List<string> m_lstConnectedSubPCIPAddress = new List<string>();
-
         private List<DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION> m_lstDeviceInfo = new List<DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION>();
 
         private DualControllerCommon.T_S_DUALCONTROL_SUBPC_CONNECTION m_stLastControlledSubPC;
@@ -86,7 +84,6 @@ namespace Dual_Controller.ConnecManager
         public void InitializeConnectionManager()
         {
             m_lstSubPCConnection.Clear();
-            m_lstConnectedSubPCIPAddress.Clear();
             m_lstDeviceInfo.Clear();
             m_lstMasterPCIPAddress.Clear();
             m_stLastControlledSubPC.Clear();
@@ -123,7 +120,6 @@ namespace Dual_Controller.ConnecManager
         public void UnInititializeDualControlStackAppManager()
         {
             DCAppManagerWrapper.UnInitializeAppManager();
-            m_lstConnectedSubPCIPAddress.Clear();
             m_bPreviousHotKeyControlState = false;
             g_bIsAppManagerInitialized = false;
         }
@@ -158,9 +154,15 @@ namespace Dual_Controller.ConnecManager
             DCAppManagerWrapper.BroadcastMasterIPAddress();
         }
 
+        /// <summary>
+        /// The network is back in sub PC mode: the sub PC announces itself again.
+        /// </summary>
         public void BroadcastSubPC_Network_ReInIt()
         {
-            DCAppManagerWrapper.StopMulticastServer();
+            DualControllerCommon.T_S_CONNECTION_CONFIGURATION stConfig = new DualControllerCommon.T_S_CONNECTION_CONFIGURATION();
+            stConfig.Clear();
+            stConfig.eConncetionMode = DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer;
+            DCAppManagerWrapper.StartMulticastServer(stConfig, Dual_Controller_2._0.UIConstants.UIStatusManager.m_stDCCurrentModeInformation.IPAddress);
         }
 
         public void SetFileEncryptionFlag(string strFileEncryptionMode)
@@ -185,12 +187,12 @@ namespace Dual_Controller.ConnecManager
 
         public void SendFileTranferInfoToConnectedPC(string strIPAddress, DualControllerCommon.T_S_SHARE_DRAG_FILE_TRANSFER_INFO stFileTransferInfo)
         {
-            DCAppManagerWrapper.SendDataToPC(strIPAddress);
+            DCAppManagerWrapper.SendDataToPC(strIPAddress, stFileTransferInfo);
         }
 
         public void SendSubPCLocationFromMasterPC(string strIPAddress, int nSelectedPosition)
         {
-            DCAppManagerWrapper.SendDataToPC(strIPAddress);
+            DCAppManagerWrapper.SendDataToPC(strIPAddress, nSelectedPosition);
         }
 
         public void SetMouseMoveCommand(int nX, int nY)
@@ -201,20 +203,31 @@ namespace Dual_Controller.ConnecManager
 
         #region Sub PCs of this main PC
         /// <summary>
-        /// Opens the TCP client to a sub PC and counts it as connected; it becomes the latest sub
-        /// PC that was asked for control.
+        /// Opens the TCP client to a sub PC and sends it the connection request, with the pairing
+        /// key saved for that sub PC if there is one; it becomes the latest sub PC that was asked
+        /// for control.
         /// </summary>
         public DualControlError.T_E_KM_ERROR StartNetworkConnectionTCPClientManager(string strIPAddress, string strHostName)
         {
             DualControlError.T_E_KM_ERROR eError = DCAppManagerWrapper.StartTCPClient(strIPAddress);
             if (eError == DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS)
             {
-                m_lstConnectedSubPCIPAddress.Add(strIPAddress);
                 m_stLatestControlledSubPC.Clear();
+                m_stLatestControlledSubPC.eConnRequestStatus = DualControllerCommon.T_E_MASTER_PC_CONNECTION_REQUEST_ACK.eMASTERPC_REQUEST_VALIDATE_PIN;
                 m_stLatestControlledSubPC.stDeviceConfiguration.ucarrMacAddress = strIPAddress;
                 m_stLatestControlledSubPC.stDeviceConfiguration.ucarrHostName = strHostName;
+                GetSubPCUniqueID(strIPAddress, ref m_stLatestControlledSubPC.stDeviceConfiguration.ucarrUniqueID);
+                int nSavedKey = 0;
+                m_stLatestControlledSubPC.stDeviceConfiguration.bKeyExists = IsKeyExists(m_stLatestControlledSubPC.stDeviceConfiguration.ucarrUniqueID, ref nSavedKey) ? 1 : 0;
+                m_stLatestControlledSubPC.stDeviceConfiguration.iKeyPair = nSavedKey;
+                eError = DCAppManagerWrapper.SendDataToPC(strIPAddress, m_stLatestControlledSubPC);
             }
             return eError;
+        }
+
+        public bool IsSubPCConnected(string strIPAddress)
+        {
+            return DCAppManagerWrapper.GetTCPClients().Contains(strIPAddress);
         }
 
         public void StopNetworkConnectionTCPClientManager(string strIPAddress)
@@ -225,7 +238,6 @@ namespace Dual_Controller.ConnecManager
         public void DisconnectSubPC(string strIPAddress, int nForced)
         {
             DCAppManagerWrapper.RemoveSubPCIPFromTCPClientArray(strIPAddress, 0, nForced);
-            m_lstConnectedSubPCIPAddress.Remove(strIPAddress);
         }
 
         public void RemoveClientOnUninitialize(string strIPAddress)
@@ -235,12 +247,15 @@ namespace Dual_Controller.ConnecManager
 
         public int GetConnectedSubPCCount()
         {
-            return m_lstConnectedSubPCIPAddress.Count;
+            return DCAppManagerWrapper.GetTCPClients().Count;
         }
 
+        /// <summary>
+        /// The count is that of the links the stack holds: none is left.
+        /// </summary>
         public void ResetSubPCCount()
         {
-            m_lstConnectedSubPCIPAddress.Clear();
+            DCAppManagerWrapper.CloseAllTCPClients();
         }
 
         /// <summary>
@@ -248,7 +263,7 @@ namespace Dual_Controller.ConnecManager
         /// </summary>
         public void ProcessSubPCDisconnectRoutineOnMasterModeChange(DualControllerCommon.T_E_DISCONNECT_EVENT_TYPE eDisconnectType)
         {
-            foreach (string strIPAddress in m_lstConnectedSubPCIPAddress.ToList())
+            foreach (string strIPAddress in DCAppManagerWrapper.GetTCPClients())
             {
                 DisconnectSubPC(strIPAddress, 1);
             }
@@ -314,24 +329,23 @@ namespace Dual_Controller.ConnecManager
         }
 
         /// <summary>
-        /// A sub PC that announced itself over TCP: a sub PC already known by its unique ID and
-        /// already connected is reported as such; otherwise it is kept, under its current address.
+        /// A sub PC that announced itself over TCP is kept under its current address. One of the
+        /// connection list (the last session's or a refresh's sub PCs) is to be connected again; a
+        /// mobile seen before is already listed; any other is newly found.
         /// </summary>
         public DualControlError.T_E_KM_ERROR AddNewClient(ref DualControllerCommon.T_S_CONNECTED_DEVICE_CONFIGURATION stDeviceConfiguration, bool bIsMobile)
         {
             string strUniqueID = stDeviceConfiguration.ucarrUniqueID;
-            int nIndex = m_lstDeviceInfo.FindIndex(x => x.ucarrUniqueID == strUniqueID);
-            if (nIndex >= 0)
+            bool bIsKnown = m_lstDeviceInfo.RemoveAll(x => x.ucarrUniqueID == strUniqueID) > 0;
+            m_lstDeviceInfo.Add(stDeviceConfiguration);
+            if (m_lstSubPCConnection.Any(x => x.strSubPCUniqueID == strUniqueID))
             {
-                string strIPAddress = m_lstDeviceInfo[nIndex].ucarrMacAddress;
-                m_lstDeviceInfo[nIndex] = stDeviceConfiguration;
-                if (m_lstConnectedSubPCIPAddress.Contains(strIPAddress))
-                {
-                    return DualControlError.T_E_KM_ERROR.eKMERROR_SUB_PC_ADDRESS_EXIST_CONNECT;
-                }
+                return DualControlError.T_E_KM_ERROR.eKMERROR_SUB_PC_ADDRESS_EXIST_CONNECT;
+            }
+            if (bIsMobile && bIsKnown)
+            {
                 return DualControlError.T_E_KM_ERROR.eKMERROR_SUB_PC_ADDRESS_ALREADY_EXIST;
             }
-            m_lstDeviceInfo.Add(stDeviceConfiguration);
             return DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS;
         }
 
@@ -433,9 +447,12 @@ namespace Dual_Controller.ConnecManager
             return stControlledIP.strCurrentControlledIPAddress ?? "";
         }
 
+        /// <summary>
+        /// True while this main PC drives a sub PC, the reading of OnRecieveHotKeyPressedGetNextPC.
+        /// </summary>
         public bool IsControlwithMainPC()
         {
-            return GetSubPCControlIPAddress() == "";
+            return GetSubPCControlIPAddress() != "";
         }
 
         public void SetActivePCIPAddress(string strIPAddress, DualControllerCommon.T_E_OS_TYPE eOSType, bool bIsMainPC)
@@ -455,16 +472,20 @@ namespace Dual_Controller.ConnecManager
         {
             bool bIsMainPC = string.IsNullOrEmpty(strIPAddress) || strIPAddress == Dual_Controller_2._0.UIConstants.UIStatusManager.m_stDCCurrentModeInformation.IPAddress;
             DCAppManagerWrapper.SetActiveSubPCIPAddressToControl(bIsMainPC ? "" : strIPAddress, bIsMainPC, eOSType);
+            m_bPreviousHotKeyControlState = !bIsMainPC;
         }
 
         /// <summary>
-        /// The hot key with one sub PC: control goes to it from this PC, and back again.
+        /// The hot key with one sub PC: control goes to it from this PC, and back again; the hot
+        /// key state follows.
         /// </summary>
         public void SetActiveSubPCIPAddressUsingHotKey()
         {
-            if (IsControlwithMainPC() && m_lstConnectedSubPCIPAddress.Count > 0)
+            List<string> lstSubPCIPAddress = DCAppManagerWrapper.GetTCPClients();
+            m_bPreviousHotKeyControlState = !IsControlwithMainPC() && lstSubPCIPAddress.Count > 0;
+            if (m_bPreviousHotKeyControlState)
             {
-                string strIPAddress = m_lstConnectedSubPCIPAddress[0];
+                string strIPAddress = lstSubPCIPAddress[0];
                 DualControllerCommon.T_E_OS_TYPE eOSType = m_lstSubPCConnection.Find(x => x.strIPAddress == strIPAddress).eOSType;
                 DCAppManagerWrapper.SetActiveSubPCIPAddressToControl(strIPAddress, false, eOSType);
             }
@@ -566,7 +587,7 @@ namespace Dual_Controller.ConnecManager
 
         #region The main PC of this sub PC
         /// <summary>
-        /// A main PC announced its address to this sub PC.
+        /// A main PC announced its address to this sub PC: the link to it is opened.
         /// </summary>
         public DualControlError.T_E_KM_ERROR NotifyMasterIPAddressReceived(string strMasterIPAddress)
         {
@@ -579,7 +600,7 @@ namespace Dual_Controller.ConnecManager
                 return DualControlError.T_E_KM_ERROR.eKMERROR_SUBPC_ALREADY_CONNECTED;
             }
             m_lstMasterPCIPAddress.Add(strMasterIPAddress);
-            return DualControlError.T_E_KM_ERROR.eKMERROR_SUCCESS;
+            return DCAppManagerWrapper.StartTCPClient(strMasterIPAddress);
         }
 
         public void RemoveTCPDirectConnnectionOnConnectionAcceptedForSubPC(ref string strIPAddress)
@@ -596,6 +617,10 @@ namespace Dual_Controller.ConnecManager
             m_stCurrentControlledMasterPC = stMasterPCInfo;
             m_bIsControlledByMainPC = bIsControlled;
             m_objConnectionStatusManager.AddMasterPCInToExceptionList(stMasterPCInfo.stDeviceConfiguration.ucarrMacAddress);
+            if (bIsControlled)
+            {
+                m_objNetPinger.UpdatePingerList(stMasterPCInfo.stDeviceConfiguration.ucarrMacAddress);
+            }
         }
 
         public DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK GetCurrentControllerdMasterPCInfo()
@@ -626,6 +651,8 @@ namespace Dual_Controller.ConnecManager
         public void RemoveMasterPC(string strMasterIPAddress)
         {
             m_objConnectionStatusManager.RemoveMasterPCFromExceptionList(strMasterIPAddress);
+            m_objNetPinger.RemoveExitedMainPCIPFromPingerList(strMasterIPAddress);
+            DCAppManagerWrapper.RemoveSubPCIPFromTCPClientArray(strMasterIPAddress, 0, 0);
             m_lstMasterPCIPAddress.Remove(strMasterIPAddress);
             if (m_stCurrentControlledMasterPC.stDeviceConfiguration.ucarrMacAddress == strMasterIPAddress)
             {
@@ -678,7 +705,7 @@ namespace Dual_Controller.ConnecManager
         public void SendAckMessageOnMasterPCRequest(ref DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK stMasterPCInfo, DualControllerCommon.T_E_MASTER_PC_CONNECTION_REQUEST_ACK eAck)
         {
             stMasterPCInfo.eConnRequestStatus = eAck;
-            DCAppManagerWrapper.SendDataToPC(stMasterPCInfo.stDeviceConfiguration.ucarrMacAddress);
+            DCAppManagerWrapper.SendDataToPC(stMasterPCInfo.stDeviceConfiguration.ucarrMacAddress, stMasterPCInfo);
         }
         #endregion
 
@@ -743,7 +770,7 @@ namespace Dual_Controller.ConnecManager
         public DualControlError.T_E_KM_ERROR SendAuthenticationKeyInfo(ref DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK stSubPCInfo)
         {
             m_stLatestControlledSubPC = stSubPCInfo;
-            return DCAppManagerWrapper.SendDataToPC(stSubPCInfo.stDeviceConfiguration.ucarrMacAddress);
+            return DCAppManagerWrapper.SendDataToPC(stSubPCInfo.stDeviceConfiguration.ucarrMacAddress, stSubPCInfo);
         }
         #endregion
 
