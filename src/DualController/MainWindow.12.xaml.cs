@@ -192,6 +192,8 @@ namespace DualController
             else if (NotifyFileTraferSharedInfo.m_nFileTransferInfoType == (int)T_E_FILE_TRANSFER_INFO_TYPE.eFileType_DragDrop)
             {
                 m_nFileMouseDragDrop = 1;
+                // The paste handler reads the transfer it starts from the shared info.
+                m_stFileTransferSharedInfo = NotifyFileTraferSharedInfo;
                 // SendMessage is synchronous, so the paste message is handled before this handler
                 // returns.
                 Win32API.SendMessage(m_Handle, (int)DCWinMsg.WM_FILEMANAGER_RECEIVE_PASTE_CLIPBOARD_MESSAGE_FROM_TCP_QUEUE, (IntPtr)m_nFileMouseDragDrop, IntPtr.Zero);

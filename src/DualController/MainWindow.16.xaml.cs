@@ -216,6 +216,70 @@ namespace DualController
         }
 
        
+        /// <summary>
+        /// Builds the tile of a sub PC: its name, ON/OFF switch and X button.
+        /// </summary>
+        private Canvas CreateSubPCCanvas(string objSubPCToFitCanvasName, int nSubPCCanvasPriority)
+        {
+            // Creation of Canvas On Device Connection
+
+            Canvas objSubPCToFitCanvas = new Canvas();
+            objSubPCToFitCanvas.Name = objSubPCToFitCanvasName;
+            // Width and height must match the 120x68 used in CalculateDefaultPositions,
+            // CheckIntersection and the drag start. Change all of them together.
+            objSubPCToFitCanvas.Width = 120;
+            objSubPCToFitCanvas.Height = 68; //This change of sought dimension bcoz of fix issue, UI after restore to previous canvas position
+            objSubPCToFitCanvas.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Canvas_PreviewMouseLeftButtonDown);
+            objSubPCToFitCanvas.PreviewMouseMove += new MouseEventHandler(Canvas_PreviewMouseMove);
+            objSubPCToFitCanvas.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(Canvas_PreviewMouseLeftButtonUp);
+            objSubPCToFitCanvas.MouseEnter += new MouseEventHandler(Canvas_MouseEnter);
+            objSubPCToFitCanvas.MouseLeave += new MouseEventHandler(Canvas_MouseLeave);
+            objSubPCToFitCanvas.MouseMove += new MouseEventHandler(Canvas_MouseMove);
+            Canvas.SetZIndex(objSubPCToFitCanvas, 0);
+
+            // Create an ImageBrush.
+            string strImagePath = m_strAppPath + "\\Images\\PC_EDGE_SUB.png";
+            ImageBrush myBrush = new ImageBrush();
+            myBrush.ImageSource = new BitmapImage(new Uri(strImagePath, UriKind.Relative));
+
+            // Use the brush to paint the button's background.
+            objSubPCToFitCanvas.Background = myBrush;
+
+            TextBlock txtblkSubPCName = new TextBlock();
+            // The label is "SubPC" plus the priority, the same pattern used to build the
+            // destination display name during file transfer.
+            txtblkSubPCName.Text = Dual_Controller_2._0.Properties.Resources.SubPC + " " + nSubPCCanvasPriority;
+            txtblkSubPCName.Style = (Style)FindResource("PcConfig_SubPC_TextBlock");
+            Canvas.SetTop(txtblkSubPCName, 10);
+
+            CheckBox chkToggleToConnectOrDisconnect = new CheckBox();
+           
+            Canvas.SetLeft(chkToggleToConnectOrDisconnect, 35);
+            Canvas.SetTop(chkToggleToConnectOrDisconnect, 30);
+            chkToggleToConnectOrDisconnect.Style = (Style)FindResource("PCConfig_SubPC_ToggleButton");
+            // A newly fitted sub PC always starts in the connected state, matching
+            // bToggleButtonStatus = true in its saved entry.
+            chkToggleToConnectOrDisconnect.IsChecked = true;
+            chkToggleToConnectOrDisconnect.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(SubPCCheckBox_PreviewMouseLeftButtonDown);
+            chkToggleToConnectOrDisconnect.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(SubPCCheckBox_PreviewMouseLeftButtonUp);
+
+            Button btnXToConnectOrDisconnect = new Button();
+            btnXToConnectOrDisconnect.Width = 20;
+            btnXToConnectOrDisconnect.Height = 20;
+            Canvas.SetTop(btnXToConnectOrDisconnect, 3);
+            Canvas.SetLeft(btnXToConnectOrDisconnect, 96);
+            btnXToConnectOrDisconnect.Style = (Style)FindResource("PCConfiguration_PC_X_Btn");
+            btnXToConnectOrDisconnect.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(SubPC_X_PreviewMouseLeftButtonDown);
+            btnXToConnectOrDisconnect.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(SubPC_X_PreviewMouseLeftButtonUp);
+
+            // The order of these three Add calls is a contract. Code elsewhere reads
+            // Children[1] as the connect toggle.
+            objSubPCToFitCanvas.Children.Add(txtblkSubPCName);
+            objSubPCToFitCanvas.Children.Add(chkToggleToConnectOrDisconnect);
+            objSubPCToFitCanvas.Children.Add(btnXToConnectOrDisconnect);
+            return objSubPCToFitCanvas;
+        }
+
         private void FitSubPCToAppropriatePosition(string i_strHostName, T_S_MASTER_PC_CONNECTION_REQUEST_ACK stSPCanvasInfo)
         {
             // Fit the new SPC to appropriate position.
@@ -228,63 +292,7 @@ namespace DualController
                 int nSubPCCanvasPriority = -1;
                 string objSubPCToFitCanvasName = GetCorrectSubPCName(m_lstPCConfigurationSubPCData, ref nSubPCCanvasPriority);
 
-                // Creation of Canvas On Device Connection
-
-                Canvas objSubPCToFitCanvas = new Canvas();
-                objSubPCToFitCanvas.Name = objSubPCToFitCanvasName;
-                // Width and height must match the 120x68 used in CalculateDefaultPositions,
-                // CheckIntersection and the drag start. Change all of them together.
-                objSubPCToFitCanvas.Width = 120;
-                objSubPCToFitCanvas.Height = 68; //This change of sought dimension bcoz of fix issue, UI after restore to previous canvas position
-                objSubPCToFitCanvas.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Canvas_PreviewMouseLeftButtonDown);
-                objSubPCToFitCanvas.PreviewMouseMove += new MouseEventHandler(Canvas_PreviewMouseMove);
-                objSubPCToFitCanvas.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(Canvas_PreviewMouseLeftButtonUp);
-                objSubPCToFitCanvas.MouseEnter += new MouseEventHandler(Canvas_MouseEnter);
-                objSubPCToFitCanvas.MouseLeave += new MouseEventHandler(Canvas_MouseLeave);
-                objSubPCToFitCanvas.MouseMove += new MouseEventHandler(Canvas_MouseMove);
-                Canvas.SetZIndex(objSubPCToFitCanvas, 0);
-
-                // Create an ImageBrush.
-                string strImagePath = m_strAppPath + "\\Images\\PC_EDGE_SUB.png";
-                ImageBrush myBrush = new ImageBrush();
-                myBrush.ImageSource = new BitmapImage(new Uri(strImagePath, UriKind.Relative));
-
-                // Use the brush to paint the button's background.
-                objSubPCToFitCanvas.Background = myBrush;
-
-                TextBlock txtblkSubPCName = new TextBlock();
-                // The label is "SubPC" plus the priority, the same pattern used to build the
-                // destination display name during file transfer.
-                txtblkSubPCName.Text = Dual_Controller_2._0.Properties.Resources.SubPC + " " + nSubPCCanvasPriority;
-                txtblkSubPCName.Style = (Style)FindResource("PcConfig_SubPC_TextBlock");
-                Canvas.SetTop(txtblkSubPCName, 10);
-
-                CheckBox chkToggleToConnectOrDisconnect = new CheckBox();
-               
-                Canvas.SetLeft(chkToggleToConnectOrDisconnect, 35);
-                Canvas.SetTop(chkToggleToConnectOrDisconnect, 30);
-                chkToggleToConnectOrDisconnect.Style = (Style)FindResource("PCConfig_SubPC_ToggleButton");
-                // A newly fitted sub PC always starts in the connected state, matching
-                // bToggleButtonStatus = true in its saved entry.
-                chkToggleToConnectOrDisconnect.IsChecked = true;
-                chkToggleToConnectOrDisconnect.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(SubPCCheckBox_PreviewMouseLeftButtonDown);
-                chkToggleToConnectOrDisconnect.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(SubPCCheckBox_PreviewMouseLeftButtonUp);
-
-                Button btnXToConnectOrDisconnect = new Button();
-                btnXToConnectOrDisconnect.Width = 20;
-                btnXToConnectOrDisconnect.Height = 20;
-                Canvas.SetTop(btnXToConnectOrDisconnect, 3);
-                Canvas.SetLeft(btnXToConnectOrDisconnect, 96);
-                btnXToConnectOrDisconnect.Style = (Style)FindResource("PCConfiguration_PC_X_Btn");
-                btnXToConnectOrDisconnect.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(SubPC_X_PreviewMouseLeftButtonDown);
-                btnXToConnectOrDisconnect.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(SubPC_X_PreviewMouseLeftButtonUp);
-
-                // The order of these three Add calls is a contract. Code elsewhere reads
-                // Children[1] as the connect toggle.
-                objSubPCToFitCanvas.Children.Add(txtblkSubPCName);
-                objSubPCToFitCanvas.Children.Add(chkToggleToConnectOrDisconnect);
-                objSubPCToFitCanvas.Children.Add(btnXToConnectOrDisconnect);
-
+                Canvas objSubPCToFitCanvas = CreateSubPCCanvas(objSubPCToFitCanvasName, nSubPCCanvasPriority);
 
                 UIStatusManager.SubPCDefaultPosition eSubPCDefaultPosition = CheckPositionForSubPCToFit();
                 switch (eSubPCDefaultPosition)

@@ -104,6 +104,7 @@ namespace DualController
                 case DCWinMsg.WM_FILEMANAGER_FILE_TRANSFER_UPDATE_UI: lResult = OnReceiveFileTransferUpdateUIMessage(wParam, lParam); break;
                 case DCWinMsg.WM_FILEMANAGER_FILE_TRANSFER_TOTAL_FILE_COUNT: lResult = OnReceiveFileTransferTotalFileCountMessage(wParam, lParam); break;
                 case DCWinMsg.WM_FILEMANAGER_FILE_TRANSFER_BALLOON_MESSAGE: lResult = OnReceiveFileTransferBallonMessage(wParam, lParam); break;
+                case DCWinMsg.WM_FILEMANAGER_RECEIVE_PASTE_CLIPBOARD_MESSAGE_FROM_TCP_QUEUE: lResult = OnReceiveClipboardPasteRegistredMessage((int)wParam, m_stFileTransferSharedInfo); break;
                 case DCWinMsg.WM_FILEMANAGER_RECEIVE_FILE_TRANSFER_STATUS_MESSAGE: lResult = OnReceiveFileStatusRegistredMessage(wParam, lParam); break;
                 default: handled = false; break;
             }
@@ -335,7 +336,6 @@ namespace DualController
             {
                 InitializeDualControlStackAsMaster(UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode == T_E_DCModeInfo.eMobileMode, true);
                 PCConfigShadowBackground.Visibility = Visibility.Collapsed;
-                UpdateEnabledImageForSubPCInPCConfigurationArea();
                 UpdateEnabledImageForHistoryDevicesOnToggleButtonOff();
             }
             else
@@ -590,6 +590,38 @@ namespace DualController
         #endregion
 
         #region PC configuration canvas
+        /// <summary>
+        /// Draws each sub PC of the saved arrangement, dimmed until it connects, at its saved
+        /// place.
+        /// </summary>
+        private void DrawSavedPCConfiguration()
+        {
+            string strError = "";
+            List<T_S_SUBPCCANVASPOSITION> lstSavedSubPCData = new List<T_S_SUBPCCANVASPOSITION>();
+            m_objSubPCCanvasInfo.GetSubPCCanvasInfoFromConfigFile(ref lstSavedSubPCData, ref strError);
+            foreach (T_S_SUBPCCANVASPOSITION stSubPC in lstSavedSubPCData.Where(x => x.strCanvasName != "MainPC"))
+            {
+                Canvas objSubPCCanvas = CreateSubPCCanvas(stSubPC.strCanvasName, stSubPC.nSubPCPriority);
+                (objSubPCCanvas.Children[1] as CheckBox).IsChecked = stSubPC.bToggleButtonStatus;
+                Canvas.SetLeft(objSubPCCanvas, stSubPC.nSubPCCanvasLeft);
+                Canvas.SetTop(objSubPCCanvas, stSubPC.nSubPCCanvasTop);
+                MainCanvas.Children.Add(objSubPCCanvas);
+
+                T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST stTile = new T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST();
+                stTile.Clear();
+                stTile.objSubPCCanvas = objSubPCCanvas;
+                stTile.strSubPCCanvasName = stSubPC.strCanvasName;
+                stTile.stSubPCInfoForList.stDeviceConfiguration.ucarrHostName = stSubPC.strSubPCName;
+                stTile.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress = stSubPC.strSubPCIPAddr;
+                stTile.stSubPCInfoForList.stDeviceConfiguration.ucarrUniqueID = stSubPC.strSubPCUniqueAddr;
+                stTile.stSubPCInfoForList.stDeviceConfiguration.eOSType = (T_E_OS_TYPE)stSubPC.eSubPCOSType;
+                m_lstAllControls.Add(stTile);
+                m_lstSubPCControls.Add(stTile);
+                m_lstPCConfigurationSubPCData.Add(stSubPC);
+                UpdateDimmedImageForSubPCBackground(stSubPC.strSubPCIPAddr, true);
+            }
+        }
+
         public static List<T_S_SUBPCCANVASPOSITION> GetSubPCPCConfigurationList()
         {
             return m_lstPCConfigurationSubPCData;
@@ -613,7 +645,7 @@ namespace DualController
         {
             foreach (T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST stItem in m_lstSubPCControls)
             {
-                (stItem.objSubPCCanvas as Canvas).Opacity = 1.0;
+                UpdateDimmedImageForSubPCBackground(stItem.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, false);
             }
         }
 
@@ -653,15 +685,12 @@ namespace DualController
         }
 
         /// <summary>
-        /// Tells each connected sub PC on which side of the main PC it stands.
+        /// Tells the connected sub PCs the main PC location setting, as the stack's drag and drop
+        /// request does.
         /// </summary>
         private void SendSubPCDetailstoSubPC()
         {
-            foreach (T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST stItem in m_lstSubPCControls)
-            {
-                T_E_FRAME_DIRECTION eDirection = FindDirectionOfConnectionForSubPC(stItem.objSubPCCanvas, MainPCCanvas);
-                m_objConnectionManager.SendSubPCLocationFromMasterPC(stItem.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, (int)eDirection);
-            }
+            m_objConnectionManager.SendSubPCLocationFromMasterPC(UIStatusManager.m_stDCCurrentModeInformation.IPAddress, m_objModeInfo.GetMainPCLocationSettingsParameterValueInPCToPCMode());
         }
 
         /// <summary>
@@ -750,16 +779,16 @@ namespace DualController
             {
                 m_strSubPCstrIPAddress = strIPAddress;
                 m_SubPCstrHostName = stItem.stSubPCInfoForList.stDeviceConfiguration.ucarrHostName;
+                // Counted here: the reconnection does not count it again.
+                m_IsConnectedFromSubPCCheckButton = true;
+                IncrementCurrentConnectedSubPCCount();
                 ControlSelectedSubPC(strIPAddress, m_SubPCstrHostName, 1);
             }
             else
             {
-                m_objConnectionManager.StopNetworkConnectionTCPClientManager(strIPAddress);
-                ModifyConnectionStatusValueInPCConfigurationList(strIPAddress, (int)T_CONNECTION_STATUS_VALUE.Red);
-                UpdateDimmedImageForSubPCBackground(strIPAddress, true);
-                RemoveSubPCEntryFromDirectionDictionary(strIPAddress);
+                HandleConnectedSubPCDisconnection(strIPAddress);
+                FindAndSaveNeighboursInPCConfigurationAreaOnSubPCToggleOff();
             }
-            FindAndSaveNeighboursInPCConfigurationArea();
             SaveSubPCDetailsAndCanvasPositionDataInConfigFile();
         }
 
@@ -777,8 +806,7 @@ namespace DualController
             Canvas objCanvas = (sender as Button).Parent as Canvas;
             T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST stItem = m_lstSubPCControls.FirstOrDefault(x => x.objSubPCCanvas == objCanvas);
             string strIPAddress = stItem.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress;
-            m_objConnectionManager.DisconnectSubPC(strIPAddress, 1);
-            RemoveSubPCEntryFromDirectionDictionary(strIPAddress);
+            HandleConnectedSubPCDisconnection(strIPAddress);
             MainCanvas.Children.Remove(objCanvas);
             m_lstSubPCControls.Remove(stItem);
             m_lstAllControls.RemoveAll(x => x.objSubPCCanvas == objCanvas);

@@ -339,6 +339,15 @@ namespace DualController
             m_objCanvasForXBtnClick = new Canvas();
             nRelativeX = 0;
             nRelativeY = 0;
+
+            // The main PC's own entry, which the hot key and the edge switch look for.
+            SubPCCanvasPositionInfo.T_S_SUBPCCANVASPOSITION stMainPCEntry = new SubPCCanvasPositionInfo.T_S_SUBPCCANVASPOSITION();
+            stMainPCEntry.Clear();
+            stMainPCEntry.strCanvasName = "MainPC";
+            stMainPCEntry.strSubPCIPAddr = stMainPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress;
+            stMainPCEntry.bIsState = 1;
+            m_lstPCConfigurationSubPCData.Add(stMainPCEntry);
+            DrawSavedPCConfiguration();
         }
         #endregion
 

@@ -159,6 +159,14 @@ namespace DualController.Tests
         }
 
         [Fact]
+        public void EndOfATransferIsTheCompleteTypeTheCancelPasses()
+        {
+            // The cancel buttons pass 5; the completion branch of the transfer router must match.
+            Assert.Equal(5, (int)T_E_FILETRANSFER_OPERATION.FILETRANSFER_STATUS);
+            Assert.Equal(5, (int)DualControllerCommon.T_E_FILE_TRANSFER_INFO_TYPE.eFileType_Completed);
+        }
+
+        [Fact]
         public void SubPCKeepsTheMainPCThatControlsItUntilItIsRemoved()
         {
             Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.NotifyMasterIPAddressReceived("10.0.0.9"));

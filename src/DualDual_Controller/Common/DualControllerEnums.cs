@@ -86,11 +86,11 @@ namespace DualDual_Controller.Common
     }
 
     /// <summary>
-    /// Info types of the file-transfer router beyond DualControllerCommon.T_E_FILE_TRANSFER_INFO_TYPE.
+    /// The info type that tells the file-transfer router a transfer has ended.
     /// </summary>
     public enum T_E_FILETRANSFER_OPERATION
     {
-        FILETRANSFER_STATUS = 100
+        FILETRANSFER_STATUS = (int)DualDual_Controller.Common.DualControllerCommon.T_E_FILE_TRANSFER_INFO_TYPE.eFileType_Complete
     }
 
     public enum T_E_FILEDIR_OVER_WRITE_OPTION

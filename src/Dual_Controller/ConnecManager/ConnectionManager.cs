@@ -190,9 +190,15 @@ namespace Dual_Controller.ConnecManager
             DCAppManagerWrapper.SendDataToPC(strIPAddress, stFileTransferInfo);
         }
 
+        /// <summary>
+        /// The main PC at strIPAddress tells each linked sub PC its location setting.
+        /// </summary>
         public void SendSubPCLocationFromMasterPC(string strIPAddress, int nSelectedPosition)
         {
-            DCAppManagerWrapper.SendDataToPC(strIPAddress, nSelectedPosition);
+            foreach (string strSubPCIPAddress in DCAppManagerWrapper.GetTCPClients())
+            {
+                DCAppManagerWrapper.SendDataToPC(strSubPCIPAddress, nSelectedPosition);
+            }
         }
 
         public void SetMouseMoveCommand(int nX, int nY)

@@ -23,15 +23,6 @@ namespace Dual_Controller.KeyHandler
         private const uint MOD_CONTROL = 0x0002;
         private const uint MOD_SHIFT = 0x0004;
 
-        /// <summary>
-        /// The keys that nKeyCodeIndex of the hot-key settings selects.
-        /// </summary>
-        private static readonly Keys[] m_arrHotKeyCodes =
-        {
-            Keys.F1, Keys.F2, Keys.F3, Keys.F4, Keys.F5, Keys.F6,
-            Keys.F7, Keys.F8, Keys.F9, Keys.F10, Keys.F11, Keys.F12
-        };
-
         private Window m_objWindow;
 
         [DllImport("user32.dll", SetLastError = true)]
@@ -66,13 +57,9 @@ namespace Dual_Controller.KeyHandler
             if (stHotKeyValues.bShiftKeyState)
                 unModifiers |= MOD_SHIFT;
 
-            int nIndex = stHotKeyValues.nKeyCodeIndex;
-            if (nIndex < 0 || nIndex >= m_arrHotKeyCodes.Length)
-            {
-                return false;
-            }
-
-            return RegisterHotKey(GetWindowHandle(), GetHotKeyID(bIsFileTransferHotKey), unModifiers, (uint)m_arrHotKeyCodes[nIndex]);
+            // The keys the settings window shows: the right arrow to switch, F7 for file transfer.
+            Keys eKey = bIsFileTransferHotKey ? Keys.F7 : Keys.Right;
+            return RegisterHotKey(GetWindowHandle(), GetHotKeyID(bIsFileTransferHotKey), unModifiers, (uint)eKey);
         }
 
         public bool UnRegisterHotKeys(bool bIsFileTransferHotKey)
