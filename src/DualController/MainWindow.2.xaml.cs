@@ -459,6 +459,8 @@ namespace DualController
 
         private void UpdateDC_UI_Based_On_MonitorConfig(DualDual_Controller.Common.DualControllerCommon.T_E_DC_SUPPORTED_MONITOR_CONFIG i_eCurrentConfig, bool i_bIsCloneModeEnabled)
         {
+            // The monitor settings are offered only for a supported configuration.
+            Btn_MonitorSettings.IsEnabled = !i_bIsCloneModeEnabled && i_eCurrentConfig == DualDual_Controller.Common.DualControllerCommon.T_E_DC_SUPPORTED_MONITOR_CONFIG.eMonitor_Supported_Config;
             // Clone mode takes precedence over the monitor configuration. The configuration is
             // then ignored.
             if (false == i_bIsCloneModeEnabled)

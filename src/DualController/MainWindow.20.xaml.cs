@@ -209,15 +209,15 @@ namespace DualController
             }
             ShowShadowWindow();
             NetworkCardSelect objNetworkCardSelect = new NetworkCardSelect(this);
-            objNetworkCardSelect.UpdateNetworkCardInfo(m_objDCNetworkCardInfo.GetPreviousNetworkMacAddress());
             objNetworkCardSelect.Owner = this;
             objNetworkCardSelect.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             objNetworkCardSelect.Show();
         }
 
         /// <summary>
-        /// With auto update on, a newer version is announced in the tray. The check runs off the
-        /// UI thread, since it asks the update server.
+        /// With auto update on, a newer version is announced in the tray; a click on the
+        /// announcement downloads it. The check runs off the UI thread, since it asks the update
+        /// server.
         /// </summary>
         private void IsSoftwareUpdateAvailable()
         {
@@ -233,7 +233,18 @@ namespace DualController
                 new SoftwareDownload().CheckSoftwareUpdateAvailability(ref eStatus, ref strDownloadURL);
                 if (eStatus == UIStatusManager.TE_SOFTWARE_UPDATE_ERROR.eHigherVersionAvailbale)
                 {
-                    Dispatcher.BeginInvoke(new Action(() => ShowBalloonMessage(string.Format(Dual_Controller_2._0.Properties.Resources.SoftwareUpdateAvailable, strDownloadURL))));
+                    string strAnnouncement = string.Format(Dual_Controller_2._0.Properties.Resources.SoftwareUpdateAvailable, strDownloadURL);
+                    Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        m_notifySystemTrayIcon.BalloonTipClicked += (sender, e) =>
+                        {
+                            if (m_notifySystemTrayIcon.BalloonTipText == strAnnouncement)
+                            {
+                                new SoftwareDownload().DownloadLatestSoftwareVersion(strDownloadURL);
+                            }
+                        };
+                        ShowBalloonMessage(strAnnouncement);
+                    }));
                 }
             });
         }

@@ -456,6 +456,7 @@ namespace DualController
             UIStatusManager.m_stLastControlledSubPCInfo.Clear();
             UIStatusManager.g_bDirectConnectionInProgress = false;
             m_objConnectionManager.InitializeConnectionManager();
+            m_objConnectionManager.InitializeAutoEdgeHandler();
         }
 
         /// <summary>

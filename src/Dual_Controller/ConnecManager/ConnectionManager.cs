@@ -110,6 +110,15 @@ namespace Dual_Controller.ConnecManager
             }
         }
 
+        /// <summary>
+        /// The edge handler enumerates the displays as it is made; the monitor check reads that
+        /// list, so it is made as the main window starts, beside InitializeConnectionManager.
+        /// </summary>
+        public void InitializeAutoEdgeHandler()
+        {
+            m_objAutoEdgeHandler = new AutoEdgeHandler();
+        }
+
         public DualControlError.T_E_KM_ERROR InitializeDualControlStackForMasterSlaveMode(DualControllerCommon.T_S_CONNECTION_CONFIGURATION stConfig, string strDestinationAddress, string strSourceAddress)
         {
             DualControlError.T_E_KM_ERROR eResult = DCAppManagerWrapper.InitializeAppManager(stConfig, strSourceAddress);

@@ -31,8 +31,8 @@ namespace Dual_Controller.DCNetworkCardInfo
         private static DualControllerCommon.DCNetworkAdapterInformation m_strCurrentSelectedAdapter = new DualControllerCommon.DCNetworkAdapterInformation();
         private static String m_strPreviousSelectedCardMACAddress;
         /// <summary>
-        /// Last IPv4 address found by CheckDCNetworkStatus_Info. CheckDCNetworkStatus_Update_True
-        /// compares the selected adapter against it. It stays empty until a connected adapter is
+        /// Last IPv4 address of the chosen card found by CheckDCNetworkStatus_Info.
+        /// CheckDCNetworkStatus_Update_True compares the selected adapter against it. It stays empty until a connected adapter is
         /// seen.
         /// </summary>
         private static String m_strIPAddress = "";
@@ -306,8 +306,8 @@ namespace Dual_Controller.DCNetworkCardInfo
         public bool CheckDCNetworkStatus_Info()
         {
             // Runs on the check thread, so it only records the IP and posts a window message; it
-            // does not touch the window. The first qualifying address wins, using the same filters
-            // as EnumerateAllNetworkAdapters.
+            // does not touch the window. It looks at the chosen card (any card while none is
+            // chosen), using the same filters as EnumerateAllNetworkAdapters.
             if (NetworkInterface.GetIsNetworkAvailable())
             {
                 foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
@@ -317,15 +317,14 @@ namespace Dual_Controller.DCNetworkCardInfo
                         if (ip.Address.AddressFamily == AddressFamily.InterNetwork && adapter.OperationalStatus == OperationalStatus.Up)
                         {
                             if (adapter.NetworkInterfaceType != NetworkInterfaceType.Tunnel
-                                && adapter.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                                && adapter.NetworkInterfaceType != NetworkInterfaceType.Loopback
+                                && (string.IsNullOrEmpty(m_strCurrentSelectedAdapter.strMacAddress) || adapter.GetPhysicalAddress().ToString() == m_strCurrentSelectedAdapter.strMacAddress))
                             {
                                 IPv4InterfaceStatistics stats = adapter.GetIPv4Statistics();
                                 if (stats.BytesReceived > 0 && stats.BytesSent > 0)
                                 {
                                     npsLogger.Logger.Tracer_Log("[JDOE] CheckDCNetworkStatus IP in m_strCurrentSelectedAdapter ====" + m_strCurrentSelectedAdapter.strNetworkIPAddress);
                                     npsLogger.Logger.Tracer_Log("[JDOE] CheckDCNetworkStatus IP comparing ====" + ip.Address.ToString());
-                                    // This can be the address of any qualifying adapter, not
-                                    // necessarily the selected one.
                                     m_strIPAddress = ip.Address.ToString();
                                     Win32API.PostMessage(DualController.MainWindow.m_Handle, (int)DCWinMsg.WM_DUALCONTROL_CHECK_NETWORK_CONNECTION_TRUE, IntPtr.Zero, IntPtr.Zero);
                                     return true;

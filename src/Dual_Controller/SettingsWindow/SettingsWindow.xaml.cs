@@ -157,8 +157,17 @@ namespace Dual_Controller.SettingsWindow
             objSettings.SetAutoStartSettingsParameterValue(bIsAutoStart);
             objSettings.SetAutoUpdateSettingsParameterValue(bIsAutoUpdate);
 
+            // The program starts with Windows through its value under the user's Run key.
+            const string strRunKeyPath = @"Software\Microsoft\Windows\CurrentVersion\Run";
+            string strErrorMsg = "";
+            DualController.FileIOHadlerImpl.FileIOHandler objFileIOHandler = new DualController.FileIOHadlerImpl.FileIOHandler();
+            if (bIsAutoStart)
+                objFileIOHandler.WriteRegistrykeyValue(DualController.FileIOHadlerImpl.FileIOHandler.eREGPATH.eCURRENTUSER, strRunKeyPath, "DualController", "\"" + System.Reflection.Assembly.GetExecutingAssembly().Location + "\"", ref strErrorMsg);
+            else
+                objFileIOHandler.DeleteRegistrykeyValue(DualController.FileIOHadlerImpl.FileIOHandler.eREGPATH.eCURRENTUSER, strRunKeyPath, "DualController", "", ref strErrorMsg);
+
             m_objMainWindow.CollapseShadowBackgroudVisibility();
-            m_objMainWindow.m_bAppSettingWindow = true;
+            m_objMainWindow.m_bAppSettingWindow = false;
             this.Close();
         }
 
