@@ -564,8 +564,8 @@ namespace DualController
         }
 
         /// <summary>
-        /// Asks the sub PC for control and waits for its answer. A
-        /// sub PC already connected is not asked again.
+        /// Asks the sub PC for control and waits for its answer. A sub PC already connected is not
+        /// asked again.
         /// </summary>
         private void ControlSelectedSubPC(string strIPAddress, string strHostName, int nOption)
         {

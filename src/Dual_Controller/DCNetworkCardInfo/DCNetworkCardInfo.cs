@@ -32,7 +32,8 @@ namespace Dual_Controller.DCNetworkCardInfo
         private static String m_strPreviousSelectedCardMACAddress;
         /// <summary>
         /// Last IPv4 address of the chosen card found by CheckDCNetworkStatus_Info.
-        /// CheckDCNetworkStatus_Update_True compares the selected adapter against it. It stays empty until a connected adapter is
+        /// CheckDCNetworkStatus_Update_True compares the selected adapter against it. It stays
+        /// empty until a connected adapter is
         /// seen.
         /// </summary>
         private static String m_strIPAddress = "";
