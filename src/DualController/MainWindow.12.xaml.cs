@@ -703,7 +703,7 @@ namespace DualController
         //On clicking Sub On/Off checkbox on main PC GUI page, get status change
         private bool GetSubPCOnOffStatus()
         {
-            bool bConnStatus = true;
+            bool bConnStatus = SubPCSide_Swap_Conn_ChkBtn.IsChecked == true;
 
             return bConnStatus;
         }
@@ -711,7 +711,7 @@ namespace DualController
         //On clicking Sub On/Off checkbox on main PC GUI page, set status change
         private void SetSubPCOnOffStatus(bool i_ConnStatus)
         {
-
+            SubPCSide_Swap_Conn_ChkBtn.IsChecked = i_ConnStatus;
         }
 
         private void ToggleMulticastServerFunctionality(bool i_ConnStatus)

@@ -437,6 +437,7 @@ namespace DualController
                     // The stored toggle state decides whether the stack starts as master. When it
                     // is off, multicast is stopped and the page is covered with a shadow.
                     bool bToggleStatus = m_objToggleButtonMgr.GetMainPCToggleButtonParameterValue(ref strAttributeName);
+                    UpdateMainPCConnOnOffCheckBoxStatus(bToggleStatus);
 
                     if (true == bToggleStatus)
                     {
@@ -645,6 +646,7 @@ namespace DualController
                 // From here on the connection mode is multicast server. The next Main PC start
                 // will see this value.
                 UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode = DualDual_Controller.Common.DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer;
+                SetSubPCOnOffStatus(true);
 
                 // With no network adapter the stack is not initialized and a balloon message is
                 // shown instead.

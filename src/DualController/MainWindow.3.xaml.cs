@@ -141,19 +141,6 @@ namespace DualController
         /// still exists, and only after that tears the manager down. Reversing the last two steps
         /// would leave no manager to remove clients from.
         /// </summary>
-        /// <summary>
-        /// The sub PC stack still running from sub PC mode is stopped before the main PC stack
-        /// starts, as the sub PC path does with the main PC stack.
-        /// </summary>
-        private void StopSubPCStackOnModeChange()
-        {
-            if (UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer && m_objConnectionManager.IsAppManagerInitialized())
-            {
-                m_objConnectionManager.ProcessMainPCDisconnectRoutineOnClientModeChange();
-                UninitializeDualControlSppStack();
-            }
-        }
-
         private void UninitializeDualControlSppStack()
         {            
             UIStatusManager.m_stDCCurrentModeInformation.iDCNWConnectionStatus = false;
@@ -180,6 +167,20 @@ namespace DualController
                     }
                 }
                 m_objConnectionManager.UnInititializeDualControlStackAppManager();
+            }
+        }
+
+        /// <summary>
+        /// The sub PC stack still running from sub PC mode is stopped before the main PC stack
+        /// starts, as the sub PC path does with the main PC stack, whether or not it has taken a
+        /// main PC's address.
+        /// </summary>
+        private void StopSubPCStackOnModeChange()
+        {
+            if ((UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer || UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eClientMode) && m_objConnectionManager.IsAppManagerInitialized())
+            {
+                m_objConnectionManager.ProcessMainPCDisconnectRoutineOnClientModeChange();
+                UninitializeDualControlSppStack();
             }
         }
 
@@ -222,6 +223,7 @@ namespace DualController
                 // The stored Main PC toggle decides whether keyboard/mouse sharing runs in mobile
                 // mode; when it is off, the multicast server is stopped instead.
                 bool bReturn = m_objToggleButtonMgr.GetMainPCToggleButtonParameterValue(ref strOption);
+                UpdateMainPCConnOnOffCheckBoxStatus(bReturn);
                 if(bReturn == true)
                 {
                     //Enable KM for Mobile Mode also

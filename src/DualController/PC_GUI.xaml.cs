@@ -205,6 +205,13 @@ namespace DualController
             {
                 // stop the completed stack.
                 m_objConnectionManager.ProcessSubPCDisconnectRoutineOnMasterModeChange(DualControllerCommon.T_E_DISCONNECT_EVENT_TYPE.eDisconnect_Refresh);
+                // Marked disconnected, as the toggle going off marks them, so that their next
+                // announcement reconnects them.
+                foreach (DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST subPCInfo in m_lstSubPCControls)
+                {
+                    ModifyConnectionStatusValueInPCConfigurationList(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, 2);
+                    UpdateDimmedImageForSubPCBackground(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, true);
+                }
             }
 
             // clear the list.

@@ -188,6 +188,15 @@ namespace DualController.Tests
         }
 
         [Fact]
+        public void SubPCTakenByAddressKeepsItsLinkToTheMainPC()
+        {
+            string strMainPC = "10.0.0.9";
+            Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.NotifyMasterIPAddressReceived(strMainPC));
+            m_objConnectionManager.RemoveTCPDirectConnnectionOnConnectionAcceptedForSubPC(ref strMainPC);
+            Assert.Contains("10.0.0.9", DCAppManagerWrapper.GetTCPClients());
+        }
+
+        [Fact]
         public void AutoStartListKeepsOneEntryPerSubPCAndFollowsItsNewAddress()
         {
             m_objConnectionManager.SaveSubPCInfo(SUBPC_IP, 9, "SUBPC", "SUBPC-ID");

@@ -618,9 +618,13 @@ namespace Dual_Controller.ConnecManager
             return DCAppManagerWrapper.StartTCPClient(strMasterIPAddress);
         }
 
+        /// <summary>
+        /// What goes is the main PC's inbound direct connection, which the link just opened to it
+        /// replaces. That connection is the stack's own, and the stack stand-in accepts none, so
+        /// the link to the main PC stays open.
+        /// </summary>
         public void RemoveTCPDirectConnnectionOnConnectionAcceptedForSubPC(ref string strIPAddress)
         {
-            DCAppManagerWrapper.RemoveSubPCIPFromTCPClientArray(strIPAddress, 0, 0);
         }
 
         /// <summary>

@@ -57,6 +57,8 @@ namespace Dual_Controller.SettingsWindow
         {
             InitializeComponent();
             m_objMainWindow = i_objMainwindow;
+            // This window's own network check thread ends with it, however it closes.
+            Closed += (sender, e) => objDCCardInfo.StopNWConnCheckThread();
             m_ScaleFactor   = MonitorDPIConstants.GetScaleFactor();
 
             // Design-size constants are divided by the DPI scale factor. With a factor of 1.25, a

@@ -28,6 +28,8 @@ namespace Dual_Controller_2._0.NetworkCardSelectWindow
 
             m_objMainWindow = i_objMainWindow;
             m_objNetworkCardInfo = new Dual_Controller.DCNetworkCardInfo.DCNetworkcardInfo(m_objMainWindow);
+            // This window's own network check thread ends with it, however it closes.
+            Closed += (sender, e) => m_objNetworkCardInfo.StopNWConnCheckThread();
             m_objNetworkCardInfo.EnumerateAllNetworkAdapters();
 
             // if count = 0 means there is no network adapter available or it cannot be identified.
