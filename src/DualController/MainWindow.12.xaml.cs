@@ -531,6 +531,12 @@ namespace DualController
                         m_DictonaryFileTransferInfo.Remove(strSourceIPAddress);
                     }
                 }
+                else if (NotifyFileTraferSharedInfo.m_nFileTransferInfoType == (int)T_E_FILE_TRANSFER_INFO_TYPE.eFileType_Completed)
+                {
+                    // The destination sub PC reports the end with its own address as the source,
+                    // and the map is keyed by destination.
+                    m_DictonaryFileTransferInfo.Remove(NotifyFileTraferSharedInfo.m_szSourceIPAddress);
+                }
             }
             return lRet;
         }

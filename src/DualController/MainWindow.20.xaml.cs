@@ -95,6 +95,13 @@ namespace DualController
                 case DCWinMsg.WM_DUALCONTROL_DRAG_DROP_NOTIFY_SUBPC_FOR_FILE_TRANSFER: lResult = OnRecievedDagAndDropNotifySubPCForFileTransferWndRegisteredMessage(wParam, lParam); break;
                 case DCWinMsg.WM_DUALCONTROL_DRAG_DROP_NOTIFY_MASTERPC_FOR_FILE_TRANSFER: lResult = OnRecievedDagAndDropNotifyMasterPCForFileTransferWndRegisteredMessage(wParam, lParam); break;
                 case DCWinMsg.WM_DUALCONTROL_DRAG_DROP_TO_DRAW_WND: lResult = OnRecievedDagAndDropToDrawWndRegisteredMessage(wParam, lParam); break;
+                case DCWinMsg.WM_DUALCONTROL_DRAG_DROP_FILES_DROPPED:
+                    System.Threading.Tasks.Task.Run(() =>
+                    {
+                        RunFileTransferThread();
+                        Dispatcher.BeginInvoke(new Action(StartFileTransferBetweenSourceAndDestination));
+                    });
+                    break;
                 case DCWinMsg.WM_DUALCONTROL_MASTERPC_FILE_TRANSFER_TO_SUBPC: lResult = OnRecievedMasterPCFileTransferToSubPCRegisteredMessage(wParam, lParam); break;
                 case DCWinMsg.WM_DUALCONTROL_SUBPC_FILE_TRANSFER_TO_MASTERPC: lResult = OnRecievedSubPCFileTransferToMasterPCRegisteredMessage(wParam, lParam); break;
                 case DCWinMsg.WM_DUALCONTROL_SEND_FILE_TRANSFER_SHARED_DATA_TO_CONNECTED_PC: lResult = OnRecievedSendFileTransfeSharedDataToConnectedPCWndRegisteredMessage(wParam, lParam); break;

@@ -167,6 +167,12 @@ namespace DualController.Tests
         }
 
         [Fact]
+        public void SubPCAskingWhereItsDropGoesSendsTheMessageTheMainPCAnswers()
+        {
+            Assert.Equal(DualControllerCommon.T_E_FILE_TRANSFER_INFO_TYPE.eFileType_DragDrop_PasteStart, DualControllerCommon.T_E_FILE_TRANSFER_INFO_TYPE.eGET_DESTINATION_PC_IP_ADDRESS);
+        }
+
+        [Fact]
         public void SubPCKeepsTheMainPCThatControlsItUntilItIsRemoved()
         {
             Assert.Equal(KM.eKMERROR_SUCCESS, m_objConnectionManager.NotifyMasterIPAddressReceived("10.0.0.9"));

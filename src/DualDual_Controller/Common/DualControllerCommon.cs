@@ -309,7 +309,7 @@ namespace DualDual_Controller.Common
             eFileType_DragDrop_PasteStart,
             eFileType_PasteEnd,
             eFileProcessRestrict,
-            eGET_DESTINATION_PC_IP_ADDRESS
+            eGET_DESTINATION_PC_IP_ADDRESS = eFileType_DragDrop_PasteStart
         }
 
         public enum T_E_FILE_TRANSFER_ACTION
