@@ -362,6 +362,9 @@ namespace DualController
         #region Tray Icon related with Dual Controller
         public void ShowBalloonMessage(string strMessage, string strTitle = "Dual Controller", int nTimeout = 1000)
         {
+            // This overload leaves BalloonTipText alone; a click handler reads it to tell which
+            // balloon was clicked.
+            m_notifySystemTrayIcon.BalloonTipText = strMessage;
             m_notifySystemTrayIcon.ShowBalloonTip(nTimeout, strTitle, strMessage, ToolTipIcon.Info);
         }
 

@@ -1,4 +1,5 @@
 using DualController.DDCCISDKCommunication;
+using System;
 using System.Collections.Generic;
 
 namespace DualController.DDCCISDKCommand
@@ -36,11 +37,20 @@ namespace DualController.DDCCISDKCommand
         }
         public bool InitializeDDCCI(int i_nDisplayID)
         {
-            // The library is torn down and restarted before every attempt, so a repeated call
-            // starts from a fresh library state.
-            UnInitializeDDCCILib();
-            InitializeDDCCILib();
-            bool bInitialized = DDCCICommunication.DDCCIInitialize(i_nDisplayID);
+            bool bInitialized = false;
+            try
+            {
+                // The library is torn down and restarted before every attempt, so a repeated call
+                // starts from a fresh library state.
+                UnInitializeDDCCILib();
+                InitializeDDCCILib();
+                bInitialized = DDCCICommunication.DDCCIInitialize(i_nDisplayID);
+            }
+            catch (DllNotFoundException)
+            {
+                // Without the DDC/CI library no monitor has a DDC/CI session.
+                npsLogger.Logger.Tracer_Log("[InitializeDDCCI] DDC/CI library is not installed");
+            }
             if (true == bInitialized)
             {
                 m_bDDCCIInitialized = true;
@@ -60,10 +70,18 @@ namespace DualController.DDCCISDKCommand
         {
             // This uses the stored display ID, and the local state is cleared whatever the result
             // is.
-            bool bUninitialized = DDCCICommunication.DDCCIUninitialize(m_nDDCCIDisplayID);
-            m_bDDCCIInitialized = false;
-            m_nDDCCIDisplayID = 0;
-            UnInitializeDDCCILib();
+            bool bUninitialized = false;
+            try
+            {
+                bUninitialized = DDCCICommunication.DDCCIUninitialize(m_nDDCCIDisplayID);
+                m_bDDCCIInitialized = false;
+                m_nDDCCIDisplayID = 0;
+                UnInitializeDDCCILib();
+            }
+            catch (DllNotFoundException)
+            {
+                // Without the library no session was ever opened, so there is none to close.
+            }
             return bUninitialized;
         }
         public bool GetOpcode(DDCCICommunication.T_E_OPCODE eOpcode, ref DDCCICommunication.T_S_MONITOR_OPCODE_INFORMATION stMonitorInfo)
