@@ -29,19 +29,6 @@ namespace DualController
     /// </summary>
     public partial class MainWindow : Window
     {
-
-        // File Transfer Registered Message -> Start
-
-        // File Transfer Registered Message -> End
-
-        
-       
-        
-
-
-
-        // This flag is set on LB-DownLeft and Mouse-Left-Up event
-
         /// <summary>
         /// Handles a sub PC side request from a main PC. All replies go back through
         /// SendAckMessageOnMasterPCRequest, and the return value is always 0 whatever the outcome.

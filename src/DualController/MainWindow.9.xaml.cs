@@ -43,11 +43,6 @@ namespace DualController
         /// </summary>
         Win32API.Win32Point m_ptMouseDuringKMSwich;
         /// <summary>
-        /// Sub PC configuration entries searched by IP address to find the OS type of the switch
-        /// target.
-        /// </summary>
-
-        /// <summary>
         /// Handles the edge-reached message raised by the auto edge handler. wParam carries the
         /// side as a T_E_SUBPC_POSITION value and lParam points to a Win32API.POINT. Returns 0 when
         /// the message is refused (display change in progress, mouse button held, or a key held

@@ -166,6 +166,7 @@ namespace DualController
 
         private Point pMouseDownLoc;
 
+        // This flag is set on LB-DownLeft and Mouse-Left-Up event
         private bool m_bIsLeftButtonDown;
 
         /// <summary>

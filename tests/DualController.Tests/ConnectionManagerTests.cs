@@ -152,7 +152,7 @@ namespace DualController.Tests
             m_objConnectionManager.SetActiveSubPCUsingAutoEdge("", DualControllerCommon.T_E_OS_TYPE.eNOOS);
             Assert.False(ConnectionManager.GetPreviousHotKeyControlState());
 
-            m_objConnectionManager.SetActivePCIPAddress(SUBPC_IP, (int)DualControllerCommon.T_E_OS_TYPE.eWINDOWS_OS_10, false);
+            m_objConnectionManager.SetActivePCIPAddress(SUBPC_IP, DualControllerCommon.T_E_OS_TYPE.eWINDOWS_OS_10, false);
             Assert.True(m_objConnectionManager.IsControlwithMainPC());
             m_objConnectionManager.ReSetActiveSubPCIPAddressOnConnectionReject(false);
             Assert.False(m_objConnectionManager.IsControlwithMainPC());

@@ -64,18 +64,6 @@ namespace Dual_Controller.ConnecManager
 
         private bool m_bIsControlledByMainPC;
 
-        private AutoEdgeHandler EdgeHandler
-        {
-            get
-            {
-                if (m_objAutoEdgeHandler == null)
-                {
-                    m_objAutoEdgeHandler = new AutoEdgeHandler();
-                }
-                return m_objAutoEdgeHandler;
-            }
-        }
-
         #region Start and stack
         /// <summary>
         /// Clears the lists and prepares the files of the shared documents folder: the
@@ -475,11 +463,6 @@ namespace Dual_Controller.ConnecManager
             DCAppManagerWrapper.SetActiveSubPCIPAddressToControl(strIPAddress, bIsMainPC, eOSType);
         }
 
-        public void SetActivePCIPAddress(string strIPAddress, int nOSType, bool bIsMainPC)
-        {
-            SetActivePCIPAddress(strIPAddress, (DualControllerCommon.T_E_OS_TYPE)nOSType, bIsMainPC);
-        }
-
         /// <summary>
         /// The edge switch names this PC's own address to take the keyboard and mouse back.
         /// </summary>
@@ -536,67 +519,67 @@ namespace Dual_Controller.ConnecManager
 
         public void UpdateMousePoints(int nX, int nY)
         {
-            EdgeHandler.UpdateMouseXCordinate(nX, nY);
+            m_objAutoEdgeHandler.UpdateMouseXCordinate(nX, nY);
         }
 
         public bool FindPCInDirection(string strIPAddress, DualControllerCommon.T_E_FRAME_DIRECTION eDirection)
         {
-            return EdgeHandler.CheckForSubPCPresence(eDirection, strIPAddress);
+            return m_objAutoEdgeHandler.CheckForSubPCPresence(eDirection, strIPAddress);
         }
 
         public void SetConnSubDevicePosition(DualControllerCommon.T_E_SUBPC_POSITION ePosition)
         {
-            EdgeHandler.SetSubDevicePosition(ePosition);
+            m_objAutoEdgeHandler.SetSubDevicePosition(ePosition);
         }
 
         public void SetConnectedSubPCPosition(DualControllerCommon.T_E_SUBPC_POSITION ePosition)
         {
-            EdgeHandler.UpdateSubPCPosition(ePosition);
+            m_objAutoEdgeHandler.UpdateSubPCPosition(ePosition);
         }
 
         public DualControllerCommon.T_E_SUBPC_POSITION GetConnectedPCPosition()
         {
-            return EdgeHandler.GetSubDevicePosition();
+            return m_objAutoEdgeHandler.GetSubDevicePosition();
         }
 
         public bool GetValueFromDictionaryForGivenKey(string strKey, ref string strIPAddress)
         {
-            return EdgeHandler.GetValueForGivenKeyFromDictionary(strKey, ref strIPAddress);
+            return m_objAutoEdgeHandler.GetValueForGivenKeyFromDictionary(strKey, ref strIPAddress);
         }
 
         public void RemoveKeyFromDictionary(string strKey)
         {
-            EdgeHandler.RemoveGivenKeyFromDictionary(strKey);
+            m_objAutoEdgeHandler.RemoveGivenKeyFromDictionary(strKey);
         }
 
         public void ClearDictionary()
         {
-            EdgeHandler.ClearDirectionDictionary();
+            m_objAutoEdgeHandler.ClearDirectionDictionary();
         }
 
         public Win32API.RECT GetRectangleForPrimaryMonitor()
         {
-            return EdgeHandler.GetPrimaryMonitorRect();
+            return m_objAutoEdgeHandler.GetPrimaryMonitorRect();
         }
 
         public Win32API.RECT GetRectangleForExtendedMonitor()
         {
-            return EdgeHandler.GetSecondaryMonitorRect();
+            return m_objAutoEdgeHandler.GetSecondaryMonitorRect();
         }
 
         public int GetRectangleWidthForMonitor(Win32API.RECT rect)
         {
-            return EdgeHandler.RectangleWidth(rect);
+            return m_objAutoEdgeHandler.RectangleWidth(rect);
         }
 
         public int GetRectangleHeightForMonitor(Win32API.RECT rect)
         {
-            return EdgeHandler.RectangleHeight(rect);
+            return m_objAutoEdgeHandler.RectangleHeight(rect);
         }
 
         public bool GetMousePointsOnPrimaryOrExtended(Win32API.RECT rectScreen, Win32API.Win32Point ptMouse)
         {
-            return EdgeHandler.GetMouseCordinateOnPrimaryOrExtended(rectScreen, ptMouse);
+            return m_objAutoEdgeHandler.GetMouseCordinateOnPrimaryOrExtended(rectScreen, ptMouse);
         }
         #endregion
 

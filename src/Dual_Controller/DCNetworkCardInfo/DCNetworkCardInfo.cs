@@ -33,8 +33,7 @@ namespace Dual_Controller.DCNetworkCardInfo
         /// <summary>
         /// Last IPv4 address of the chosen card found by CheckDCNetworkStatus_Info.
         /// CheckDCNetworkStatus_Update_True compares the selected adapter against it. It stays
-        /// empty until a connected adapter is
-        /// seen.
+        /// empty until a connected adapter is seen.
         /// </summary>
         private static String m_strIPAddress = "";
         private NetworkCardPopUpSettings m_objNetworkCard = new NetworkCardPopUpSettings();

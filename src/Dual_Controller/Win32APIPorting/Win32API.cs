@@ -207,9 +207,6 @@ namespace Dual_Controller.Win32APIPorting
         public static extern bool GetCursorPos(ref Win32Point pt);
 
         [DllImport("user32.dll")]
-        public static extern bool GetCursorPos(ref POINT pt);
-
-        [DllImport("user32.dll")]
         public static extern bool SetCursorPos(int X, int Y);
 
         [DllImport("user32.dll")]
