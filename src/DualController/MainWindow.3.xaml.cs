@@ -177,7 +177,9 @@ namespace DualController
         /// </summary>
         private void StopSubPCStackOnModeChange()
         {
-            if ((UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer || UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eClientMode) && m_objConnectionManager.IsAppManagerInitialized())
+            DualControllerCommon.T_E_CONNECTION_MODE eConnectionMode = UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode;
+            bool bIsSubPCStack = eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eMultiCastServer || eConnectionMode == DualControllerCommon.T_E_CONNECTION_MODE.eClientMode;
+            if (bIsSubPCStack && m_objConnectionManager.IsAppManagerInitialized())
             {
                 m_objConnectionManager.ProcessMainPCDisconnectRoutineOnClientModeChange();
                 UninitializeDualControlSppStack();
