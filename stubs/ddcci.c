@@ -49,7 +49,7 @@ static T_S_MONITOR *FindMonitor(int nDisplayID, int bAdd)
     return NULL;
 }
 
-static T_S_MONITOR *OpenSession(int nDisplayID, int nOpcode)
+static T_S_MONITOR *FindOpenSession(int nDisplayID, int nOpcode)
 {
     T_S_MONITOR *monitor = FindMonitor(nDisplayID, 0);
     if (monitor == NULL || !monitor->bSessionOpen || nOpcode < 0 || nOpcode > 0xFF)
@@ -88,7 +88,7 @@ int DDCCIUninitialize(int nDisplayID)
 
 long long SetOpcode(int nDisplayID, int nOpcode, int *pnCurrentValue, int bIsGetOperationNeeded)
 {
-    T_S_MONITOR *monitor = OpenSession(nDisplayID, nOpcode);
+    T_S_MONITOR *monitor = FindOpenSession(nDisplayID, nOpcode);
     if (monitor == NULL)
         return 1;
     monitor->arrValues[nOpcode] = (unsigned short)*pnCurrentValue;
@@ -99,7 +99,7 @@ long long SetOpcode(int nDisplayID, int nOpcode, int *pnCurrentValue, int bIsGet
 
 long long GetOpcode(int nDisplayID, int nOpcode, T_S_MONITOR_OPCODE_INFORMATION *pstInfo)
 {
-    T_S_MONITOR *monitor = OpenSession(nDisplayID, nOpcode);
+    T_S_MONITOR *monitor = FindOpenSession(nDisplayID, nOpcode);
     if (monitor == NULL)
         return 1;
     pstInfo->eOpcode = nOpcode;
