@@ -19,6 +19,7 @@ namespace DualController.Tests
             int nPBPMode = 0;
             DDCCICommunication.T_S_MONITOR_OPCODE_INFORMATION stMonitorInfo = new DDCCICommunication.T_S_MONITOR_OPCODE_INFORMATION();
             Assert.False(objDDCCICommand.GetOpcode(DDCCICommunication.T_E_OPCODE.eMCCS_OPCODE_MISC_AUXILLARY_POWER_OUTPUT, ref stMonitorInfo));
+            Assert.False(objDDCCICommand.GetCurrentPBPMode(ref nPBPMode));
 
             Assert.True(objDDCCICommand.InitializeDDCCI(1));
             Assert.False(objDDCCICommand.IsUSB_C_SupportedMonitor());

@@ -149,7 +149,11 @@ namespace DualController.DDCCISDKCommand
         {
             nCurrentValue = 0;
             DualController.DDCCISDKCommunication.DDCCICommunication.T_S_MONITOR_OPCODE_INFORMATION stMonitorOpCodeInfo = new DDCCICommunication.T_S_MONITOR_OPCODE_INFORMATION();
-            GetOpcode(DDCCICommunication.T_E_OPCODE.eMCCS_OPCODE_MISC_AUXILLARY_POWER_OUTPUT, ref stMonitorOpCodeInfo);
+            bool bRetVal = GetOpcode(DDCCICommunication.T_E_OPCODE.eMCCS_OPCODE_MISC_AUXILLARY_POWER_OUTPUT, ref stMonitorOpCodeInfo);
+            if (false == bRetVal)
+            {
+                return false;
+            }
             nCurrentValue = (int)stMonitorOpCodeInfo.unCurrentValue;
             return true;
         }
@@ -161,7 +165,11 @@ namespace DualController.DDCCISDKCommand
             // The caller's list is emptied first, so it holds only the result of this read.
             listSupportedPBPList.Clear();
             DualController.DDCCISDKCommunication.DDCCICommunication.T_S_MONITOR_OPCODE_INFORMATION stMonitorOpCodeInfo = new DDCCICommunication.T_S_MONITOR_OPCODE_INFORMATION();
-            GetOpcode(DDCCICommunication.T_E_OPCODE.eMCCS_OPCODE_DPVL_POWER_ON_OFF, ref stMonitorOpCodeInfo);
+            bool bRetVal = GetOpcode(DDCCICommunication.T_E_OPCODE.eMCCS_OPCODE_DPVL_POWER_ON_OFF, ref stMonitorOpCodeInfo);
+            if (false == bRetVal)
+            {
+                return false;
+            }
             nOpcodelist = (int)stMonitorOpCodeInfo.unCurrentValue;
 
             // Only bits 0 to 2 are examined, and each set bit i adds i itself to the list. For
