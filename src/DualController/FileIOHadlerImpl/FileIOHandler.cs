@@ -433,6 +433,7 @@ namespace DualController.FileIOHadlerImpl
             {
                 strErrorMsg = "Unable to create directory due to:[{0}]";
                 strErrorMsg = String.Format(strErrorMsg, ex.ToString());
+                return false;
             }
 
             return true; 
