@@ -224,12 +224,13 @@ namespace DualController
 
         /// <summary>
         /// Returns true if any Shift, Ctrl, Alt, Windows or Tab key is currently down on this
-        /// machine. It also returns true if g_bSpecialKeyPressStatus is set by the time the key
-        /// checks finish.
+        /// machine. It also returns true if g_bSpecialKeyPressStatus was set when the check
+        /// began.
         /// </summary>
         private bool CheckfAnyKeyPressedOnMasterPC()
         {
 
+            bool bSpecialKeyPressStatus = g_bSpecialKeyPressStatus;
             g_bSpecialKeyPressStatus = false;
             Int32 nKeyPressState = 0;
             nKeyPressState = Win32API.GetAsyncKeyState((int)System.Windows.Forms.Keys.LShiftKey);
@@ -318,7 +319,7 @@ namespace DualController
                 return true;
             }
 
-            if (g_bSpecialKeyPressStatus == true)
+            if (bSpecialKeyPressStatus == true)
             {
                 return true;
             }
