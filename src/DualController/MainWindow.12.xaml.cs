@@ -772,8 +772,18 @@ namespace DualController
             string strMainPCName = "";
             Ping PingConnection = new Ping();
             // Connetion test using ping to valdiate connection to IP address is exists 
-            PingReply IPAddrPingStatus = PingConnection.Send(m_strUserEnteredIPAddress);
-            if(IPAddrPingStatus.Status == IPStatus.Success)
+            PingReply IPAddrPingStatus = null;
+            try
+            {
+                IPAddrPingStatus = PingConnection.Send(m_strUserEnteredIPAddress);
+            }
+            catch (PingException)
+            {
+            }
+            catch (ArgumentException)
+            {
+            }
+            if(IPAddrPingStatus != null && IPAddrPingStatus.Status == IPStatus.Success)
             {
                 // The cursor is restored before connecting, so it is not left as a wait cursor
                 // during the connection.
