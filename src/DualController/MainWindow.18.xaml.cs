@@ -191,8 +191,8 @@ namespace DualController
             {
                 Canvas i_objPCCanvas = i_stPCItem.objSubPCCanvas as Canvas;
                 ImageBrush pobjImageBrush = new ImageBrush();
-                // The path is absolute, though UriKind.Relative is given.
-                pobjImageBrush.ImageSource = new BitmapImage(new Uri(pstrImage, UriKind.Relative));
+                // The path is normally absolute, so either kind of URI is accepted.
+                pobjImageBrush.ImageSource = new BitmapImage(new Uri(pstrImage, UriKind.RelativeOrAbsolute));
                 i_objPCCanvas.Background = pobjImageBrush;
             }
         }
