@@ -616,6 +616,7 @@ namespace DualController
             // This guard makes the method do nothing if Sub PC mode is already selected.
             if (UIStatusManager.m_stDCCurrentModeInformation.eCurrentMode != UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode)//Dual Controller is not yet started in SubPC Mode
             {
+                DualDual_Controller.Common.DualControllerCommon.T_E_DCModeInfo eLastSelectedMode = UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode;
                 UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode = DualDual_Controller.Common.DualControllerCommon.T_E_DCModeInfo.eSubPCMode;
                 // An active file transfer client process is closed before switching, but only if
                 // the stack exists.
@@ -626,7 +627,7 @@ namespace DualController
                 }
                 if ((DualDual_Controller.Common.DualControllerCommon.T_E_CONNECTION_MODE.eServerMode == UIStatusManager.m_stDCCurrentModeInformation.eConnectionMode) && m_objConnectionManager.IsAppManagerInitialized())
                 {
-                    if (UIStatusManager.m_stDCCurrentModeInformation.eCurrentSelectedMode == DualDual_Controller.Common.DualControllerCommon.T_E_DCModeInfo.eMobileMode)
+                    if (eLastSelectedMode == DualDual_Controller.Common.DualControllerCommon.T_E_DCModeInfo.eMobileMode)
                     {
                         /* Explicitlty tOGGLE OFF Main PC*/
                         SendMainPCToggleOffToMobile();
