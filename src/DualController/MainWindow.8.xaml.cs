@@ -453,9 +453,9 @@ namespace DualController {
 			// thread's queue, not the live hardware state.
 			short keyStateLeftButton = Win32API.GetKeyState(1);
 
-			// The test keeps only bit 0x100 of the returned short. Any nonzero result counts as
+			// The test keeps only bit 0x8000 of the returned short. Any nonzero result counts as
 			// down.
-			int asyncKeyStateLeftButton = keyStateLeftButton & 0x100;
+			int asyncKeyStateLeftButton = keyStateLeftButton & 0x8000;
 
 			if(asyncKeyStateLeftButton > 0)
 			{
@@ -464,10 +464,10 @@ namespace DualController {
 				return bReturn;
 			}
 
-			// 2 is VK_RBUTTON, tested with the same 0x100 mask as the left button.
+			// 2 is VK_RBUTTON, tested with the same 0x8000 mask as the left button.
 			short keyStateRightButton = Win32API.GetKeyState(2);
 
-			int asyncKeyStateRightButton = keyStateRightButton & 0x100;
+			int asyncKeyStateRightButton = keyStateRightButton & 0x8000;
 
 			if(asyncKeyStateRightButton > 0)
 			{
