@@ -269,11 +269,10 @@ namespace DualController
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // It Handles Alt + F4 and F4 events.
-            if ((Keyboard.Modifiers != (ModifierKeys.Alt) && e.SystemKey != System.Windows.Input.Key.F4))
+            if ((Keyboard.Modifiers == (ModifierKeys.Alt) && e.SystemKey == System.Windows.Input.Key.F4))
             {
-                // A key is marked handled, and so swallowed, only when Alt is not the sole
-                // modifier and the system key is not F4. This covers nearly every plain keystroke
-                // reaching the window.
+                // A key is marked handled, and so swallowed, only when Alt is the sole
+                // modifier and the system key is F4. Other keystrokes pass through.
                 e.Handled = true;
             }
         }
