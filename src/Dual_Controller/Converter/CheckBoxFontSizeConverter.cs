@@ -99,9 +99,9 @@ namespace Dual_Controller.Converter
                         nFontSize = 14;
                     break;
                 case "Portuguese":
-                    // A neutral culture such as plain "Portuguese" has no element 1, so this line
-                    // throws IndexOutOfRangeException. Both branches set the same sizes.
-                    if (strLangConSeparate[1].CompareTo("Brazil") == 0)
+                    // A neutral culture such as plain "Portuguese" has no element 1, so the length
+                    // is checked first. Both branches set the same sizes.
+                    if (strLangConSeparate.Length > 1 && strLangConSeparate[1].CompareTo("Brazil") == 0)
                     {
                         // Portuguese uses 11 for type 1, 18 for type 0, and 14 for any other type.
                         if (iCtrlType == 1)
