@@ -78,9 +78,9 @@ namespace Dual_Controller.Converter
                     nFontSize = 12;
                     break;
                 case "Portuguese":
-                    // A neutral "Portuguese" culture has no region element, so this line throws.
+                    // A neutral "Portuguese" culture has no region element, so the length is checked first.
                     // Both branches give the same result.
-                    if (strLangConSeparate[1].CompareTo("Brazil") == 0)
+                    if (strLangConSeparate.Length > 1 && strLangConSeparate[1].CompareTo("Brazil") == 0)
                     {
                         if (iCtrlType == 0)
                             nFontSize = 10;
