@@ -1333,15 +1333,15 @@ namespace Dual_Controller.EdgeHandler
             int ntoppadding = 0;
             int nrightpadding = 0;
             int nbottompadding = 0;
-            // The same primary insets are read twice and added to both rectangles, so the
-            // secondary rectangle is shifted by the primary screen's insets.
+            // The primary insets are added to the primary rectangle and the extended screen's
+            // insets to the secondary rectangle.
             GetPrimaryScreenTaskBarHeight(ref nleftpadding, ref ntoppadding, ref nrightpadding, ref nbottompadding);
 
             int nleft = 0;
             int ntop = 0;
             int nright = 0;
             int nbottom = 0;
-            GetPrimaryScreenTaskBarHeight(ref nleft, ref ntop, ref nright, ref nbottom);
+            GetExtendedScreenTaskBarHeight(ref nleft, ref ntop, ref nright, ref nbottom);
 
             rectPrimary.Left = rectPrimary.Left + nleftpadding;
             rectPrimary.Top = rectPrimary.Top + ntoppadding;
@@ -2055,7 +2055,7 @@ namespace Dual_Controller.EdgeHandler
                         }
                         else if (rectSecondryMonitor.Top > rectPrimaryMonitor.Top && rectSecondryMonitor.Top < RectangleHeight(rectPrimaryMonitor))
                         {
-                            if (i_XPos > rectPrimaryMonitor.Left + RectangleHeight(rectPrimaryMonitor) - 2 && i_YPos > l_YPos && i_YPos < (rectSecondryMonitor.Top + l_YPos))
+                            if (i_XPos > rectPrimaryMonitor.Left + RectangleWidth(rectPrimaryMonitor) - 2 && i_YPos > l_YPos && i_YPos < (rectSecondryMonitor.Top + l_YPos))
                             {
                                 bResult = true;
                                 bIsSwitchedFromPrimaryScreen = true;
@@ -2063,7 +2063,7 @@ namespace Dual_Controller.EdgeHandler
                         }
                         else if ((rectSecondryMonitor.Top + RectangleHeight(rectSecondryMonitor)) > rectPrimaryMonitor.Top && (rectSecondryMonitor.Top + RectangleHeight(rectSecondryMonitor)) < RectangleHeight(rectPrimaryMonitor))
                         {
-                            if (i_XPos > rectPrimaryMonitor.Left + RectangleHeight(rectPrimaryMonitor) - 2 && i_YPos > (rectSecondryMonitor.Top + RectangleHeight(rectSecondryMonitor) + l_YPos) && i_YPos < (RectangleHeight(rectPrimaryMonitor) - l_YPos))
+                            if (i_XPos > rectPrimaryMonitor.Left + RectangleWidth(rectPrimaryMonitor) - 2 && i_YPos > (rectSecondryMonitor.Top + RectangleHeight(rectSecondryMonitor) + l_YPos) && i_YPos < (RectangleHeight(rectPrimaryMonitor) - l_YPos))
                             {
                                 bResult = true;
                                 bIsSwitchedFromPrimaryScreen = true;
@@ -3364,7 +3364,7 @@ namespace Dual_Controller.EdgeHandler
                         }
                     }
                 }
-                if (l_eSecondryMonitorPosition == T_E_MULTI_MONITOR_POSITION.eSecondryMonitorIsLeftTop)
+                if (l_eSecondryMonitorPosition == T_E_MULTI_MONITOR_POSITION.eSecondryMonitorIsLeftBottom)
                 {
                     if (PtInRect(rectPrimaryMonitor, point) == true)//mouse moves within primary monitor boundary
                     {
@@ -3838,8 +3838,8 @@ namespace Dual_Controller.EdgeHandler
                     {
                         l_XPos = (int)(RectangleWidth(rectPrimaryMonitor) * 0.1);      
                         l_YPos = (int)(RectangleHeight(rectPrimaryMonitor) * 0.1);      
-                        if ((i_XPos > (rectPrimaryMonitor.Left + RectangleWidth(rectPrimaryMonitor) - l_XPos) && i_YPos > (rectPrimaryMonitor.Top + RectangleWidth(rectPrimaryMonitor) - 2)) ||
-                            (i_XPos > (rectPrimaryMonitor.Left + RectangleWidth(rectPrimaryMonitor) - 2) && i_YPos > (rectPrimaryMonitor.Top + RectangleWidth(rectPrimaryMonitor) - l_YPos)))
+                        if ((i_XPos > (rectPrimaryMonitor.Left + RectangleWidth(rectPrimaryMonitor) - l_XPos) && i_YPos > (rectPrimaryMonitor.Top + RectangleHeight(rectPrimaryMonitor) - 2)) ||
+                            (i_XPos > (rectPrimaryMonitor.Left + RectangleWidth(rectPrimaryMonitor) - 2) && i_YPos > (rectPrimaryMonitor.Top + RectangleHeight(rectPrimaryMonitor) - l_YPos)))
                         {
                             bResult = true;
                             bIsSwitchedFromPrimaryScreen = true;
