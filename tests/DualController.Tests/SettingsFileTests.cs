@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text;
 using Dual_Controller.Authentication;
 using Dual_Controller.EdgeHandler;
 using Dual_Controller.MainPCSubPCToggleBtnMgr;
@@ -75,6 +77,9 @@ namespace DualController.Tests
             UIWindowLayoutSettings objNextLaunch = new UIWindowLayoutSettings();
             Assert.Equal(900, objNextLaunch.GetWindowLayoutConfigWidth());
             Assert.Equal(700, objNextLaunch.GetWindowLayoutConfigHeight());
+
+            File.WriteAllText(Path.Combine(m_strFolder, "DualController", "DualControllerFile.txt"), "UI_MAINWINDOW_WIDTH;wide\r\n", Encoding.Unicode);
+            Assert.Equal(0, new UIWindowLayoutSettings().GetWindowLayoutConfigWidth());
         }
 
         [Fact]

@@ -228,10 +228,12 @@ namespace Dual_Controller.MonitorDPISetting
                         }
                         if (jCount == (int)eSETTINGSPARAMARRAY_STARTINDEX.eSETTINGSPARAM_STARTINDEX_VALUE)
                         {
-                            // int.Parse throws on a value that is not an integer, and nothing
-                            // catches it. One bad line makes every get and set throw instead of
-                            // returning false.
-                            stSettingsParameter.strSettingValue = int.Parse(jline);
+                            // A value that is not a valid integer makes the whole parse fail, so
+                            // every get and set returns false.
+                            if (!int.TryParse(jline, out stSettingsParameter.strSettingValue))
+                            {
+                                return false;
+                            }
                         }
                         jCount++;
                     }
