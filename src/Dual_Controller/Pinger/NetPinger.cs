@@ -63,15 +63,16 @@ namespace Dual_Controller.Pinger
         {
             T_S_PINGER_INFO stPingerInfo = new T_S_PINGER_INFO();
             stPingerInfo.strIPAddress = strIPAddress;
-            // Duplicates are ignored; this lookup runs before the lock is taken.
+            // Duplicates are ignored; this lookup runs under the lock.
+            m_objMutexLock.WaitOne();
             foreach (T_S_PINGER_INFO val in m_lstNetPingerList)
             {
                 if (val.strIPAddress == strIPAddress)
                 {
+                    m_objMutexLock.ReleaseMutex();
                     return;
                 }
             }
-            m_objMutexLock.WaitOne();
             m_lstNetPingerList.Add(stPingerInfo);
             String strMessage = String.Format("IP Address Added to Pinger List ==== {0}", stPingerInfo.strIPAddress);
             npsLogger.Logger.Tracer_Log(strMessage);
@@ -170,7 +171,14 @@ namespace Dual_Controller.Pinger
                     // it.
                     for (int index = 0; index < m_lstNetPingerList.Count(); index++)
                     {
+                        m_objMutexLock.WaitOne();
+                        if (index >= m_lstNetPingerList.Count)
+                        {
+                            m_objMutexLock.ReleaseMutex();
+                            break;
+                        }
                         string strIPAddress = m_lstNetPingerList[index].strIPAddress;
+                        m_objMutexLock.ReleaseMutex();
                         bool bStatus = CheckNetworkStatus(strIPAddress);
                         String strMessage = String.Format("Pinged IP Address ==== {0}, return with value ==== {1}", strIPAddress, bStatus);
                         if (bStatus == false)
