@@ -164,8 +164,8 @@ namespace Dual_Controller.SubPCListInfo {
       strFilePath = strTemp + m_strConfigFileName;
 	  
       // STEP 1: CREATE FOLDER AND FILE IF NOT PRESENT
-      if(!Directory.Exists(strTemp)) {
-        Directory.CreateDirectory(strTemp);
+      if(!Directory.Exists(Path.GetDirectoryName(strFilePath))) {
+        Directory.CreateDirectory(Path.GetDirectoryName(strFilePath));
       }
       
       // STEP 2: WRITE DATA
