@@ -136,18 +136,23 @@ namespace QUAROLIX.CCDManager
             uint cy;
         }
 
-        [StructLayout(LayoutKind.Sequential)]
+        [StructLayout(LayoutKind.Explicit)]
         public struct DISPLAYCONFIG_MODE_INFO
         {
             /// <summary>
-            /// Field order must match the native struct exactly, because sequential layout maps
-            /// fields by position. infoType decides whether targetMode or sourceMode holds the
+            /// Field offsets must match the native struct exactly; targetMode and sourceMode
+            /// share one union slot. infoType decides whether targetMode or sourceMode holds the
             /// data.
             /// </summary>
+            [FieldOffset(0)]
             DISPLAYCONFIG_MODE_INFO_TYPE     infoType;
+            [FieldOffset(4)]
             uint                             id;
+            [FieldOffset(8)]
             LUID                             adapterId;
+            [FieldOffset(16)]
             DISPLAYCONFIG_TARGET_MODE        targetMode;
+            [FieldOffset(16)]
             DISPLAYCONFIG_SOURCE_MODE        sourceMode;
         }
 
