@@ -32,6 +32,9 @@ namespace DualController.Tests
             Assert.Equal((int)DualControllerCommon.T_E_DCModeInfo.eMainPCMode, objNextLaunch.GetModeSelectionSettingsParameterValue());
             Assert.Equal(1, objNextLaunch.GetMainPCLocationSettingsParameterValueInPCToPCMode());
             Assert.Equal(0, objNextLaunch.GetMainPCLocationSettingsParameterValueInPCToMobileMode());
+
+            File.WriteAllText(Path.Combine(m_strFolder, "DualController", "DualControllerFile.txt"), "DCACTIVEMODE;main\r\n", Encoding.Unicode);
+            Assert.Equal(0, new ModeInfoManager().GetModeSelectionSettingsParameterValue());
         }
 
         [Fact]

@@ -281,7 +281,7 @@ namespace Dual_Controller.DCModeInfoManager
         /// <summary>
         /// Splits only on "\r\n", the same line ending FormatSettingsParameterData writes.
         /// Whitespace-only lines are skipped. A line with no ';' keeps value 0, and fields after
-        /// the second are ignored.
+        /// the second are ignored. A value that is not an integer makes the whole read fail.
         /// </summary>
         private bool UnFormatSettingsParameterData(String strSettingsParameterData, ref List<T_S_SETTINGS_INFORMATION> listSettingsParameterList)
         {
@@ -304,8 +304,8 @@ namespace Dual_Controller.DCModeInfoManager
                         if (nIndex == 0)
                             vDCGlobalData.strSettingName = strSettingEntity;
 
-                        if (nIndex == 1)
-                            vDCGlobalData.strSettingValue = int.Parse( strSettingEntity);
+                        if (nIndex == 1 && !int.TryParse(strSettingEntity, out vDCGlobalData.strSettingValue))
+                            return false;
 
                         nIndex++;
                     }
