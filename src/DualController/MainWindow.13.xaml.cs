@@ -598,11 +598,11 @@ namespace DualController
 
             imagePath = m_strAppPath + "\\Images\\img_sublist_n.bmp";
             ImageBrush listItemBgImageBrush = new ImageBrush();
-            listItemBgImageBrush.ImageSource = new BitmapImage(new Uri(imagePath, UriKind.Relative));
+            listItemBgImageBrush.ImageSource = new BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute));
 
             ImageBrush deleteImageBrush = new ImageBrush();
             imagePath = m_strAppPath + "\\Images\\list_btn_del_n.png";
-            deleteImageBrush.ImageSource = new BitmapImage(new Uri(imagePath, UriKind.Relative));
+            deleteImageBrush.ImageSource = new BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute));
 
             StackPanel stackpanel = new StackPanel();
             // Each device row has a fixed size of 252 by 74. The delete button's negative top

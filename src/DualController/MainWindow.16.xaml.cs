@@ -240,7 +240,7 @@ namespace DualController
             // Create an ImageBrush.
             string strImagePath = m_strAppPath + "\\Images\\PC_EDGE_SUB.png";
             ImageBrush myBrush = new ImageBrush();
-            myBrush.ImageSource = new BitmapImage(new Uri(strImagePath, UriKind.Relative));
+            myBrush.ImageSource = new BitmapImage(new Uri(strImagePath, UriKind.RelativeOrAbsolute));
 
             // Use the brush to paint the button's background.
             objSubPCToFitCanvas.Background = myBrush;

@@ -310,7 +310,7 @@ namespace DualController
                             strBackGroundImageFile = m_strAppPath + "\\Images\\img_sublist_pc_s.bmp";
                             System.Windows.Media.ImageBrush objConDevice = new System.Windows.Media.ImageBrush();
                             objConDevice.ImageSource = new
-                                        System.Windows.Media.Imaging.BitmapImage(new Uri(@strBackGroundImageFile, UriKind.Relative));
+                                        System.Windows.Media.Imaging.BitmapImage(new Uri(@strBackGroundImageFile, UriKind.RelativeOrAbsolute));
                             objNonConfiguredPC.Background = objConDevice;
                         }
                     }
