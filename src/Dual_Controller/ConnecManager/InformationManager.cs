@@ -116,9 +116,9 @@ namespace Dual_Controller.ConnecManager
             objFileIOHandler.GetWindowsFolderPath(Win32API.eWINDOWSFOLDERPATH.CSIDL_COMMON_DOCUMENTS, ref strDocumentFolderPath);
             strFilePath = strDocumentFolderPath + m_strFileName;
 
-            if (Directory.Exists(strDocumentFolderPath) == false)
+            if (Directory.Exists(Path.GetDirectoryName(strFilePath)) == false)
             {
-                Directory.CreateDirectory(strDocumentFolderPath);
+                Directory.CreateDirectory(Path.GetDirectoryName(strFilePath));
             }
 
             // A list's Count is never negative, so this check never returns; an empty list writes

@@ -361,11 +361,10 @@ namespace Dual_Controller.SubPCCanvasPosition
             objFileIOHandler.GetWindowsFolderPath(Win32API.eWINDOWSFOLDERPATH.CSIDL_COMMON_DOCUMENTS, ref strMyDocPath);
             // To make complete path of the file
             strFilePath = strMyDocPath + m_strFileName;
-            // Only the common documents folder is checked here, not its DualController subfolder,
-            // so creating that subfolder is left to WriteFile or to an earlier run.
-            if (!System.IO.Directory.Exists(strMyDocPath))
+            // The file's own folder, the DualController subfolder, is created when missing.
+            if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(strFilePath)))
             {
-                System.IO.Directory.CreateDirectory(strMyDocPath);
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(strFilePath));
             }
             // A List count is never negative, so this check never returns.
             if (listCanvasData.Count < 0)
