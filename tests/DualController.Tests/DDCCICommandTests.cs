@@ -6,7 +6,7 @@ using Xunit;
 namespace DualController.Tests
 {
     /// <summary>
-    /// The monitor check and the picture-by-picture mode (job 10), on the DDC/CI library's
+    /// The monitor check and the picture-by-picture mode, on the DDC/CI library's
     /// stand-in, where DC_DDCCI_USB_C_DISPLAY names the USB-C monitor.
     /// </summary>
     public class DDCCICommandTests

@@ -872,8 +872,6 @@ namespace DualDual_Controller.Common
             /// </summary>
             public void UpdateUserFriendlyName()
             {
-                /* Bug #15-4910  */
-
                 if (objInterFaceType == NetworkInterfaceType.Ethernet)
                     strUserFriendlyName = "Ethernet";
                 else if (objInterFaceType == NetworkInterfaceType.Wireless80211)
