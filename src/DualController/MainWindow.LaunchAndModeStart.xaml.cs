@@ -241,8 +241,7 @@ namespace DualController
             // The native handle is valid only after the window has been created. The connection
             // manager receives it through a static field, so this tick must come before any code
             // that reads that field.
-            WindowInteropHelper TempVar0 = new WindowInteropHelper(this);
-            m_Handle = TempVar0.Handle;
+            m_Handle = new WindowInteropHelper(this).Handle;
 
             Dual_Controller.ConnecManager.ConnectionManager.m_hMainWndHandle = m_Handle;
             HwndSource.FromHwnd(m_Handle).AddHook(WndProc);

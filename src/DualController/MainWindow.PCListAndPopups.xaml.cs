@@ -233,7 +233,7 @@ namespace DualController
                 string strHistoryNoData = textBlockHistoryLabel.Text;
                 // Section labels are found by their display text, so any change to the resource
                 // strings changes which rows are matched.
-                if (strHistoryNoData == (string)Dual_Controller_2._0.Properties.Resources.Discovered)
+                if (strHistoryNoData == Dual_Controller_2._0.Properties.Resources.Discovered)
                 {
                     nIndex = i;
                     break;
@@ -270,7 +270,7 @@ namespace DualController
                 string strHistoryNoData = textBlockHistoryLabel.Text;
                 // Label rows and placeholder rows have only one child. Filtering them out first
                 // keeps Children[1] from being read on them.
-                if ((strHistoryNoData != (string)Dual_Controller_2._0.Properties.Resources.History) && (strHistoryNoData != (string)Dual_Controller_2._0.Properties.Resources.Discovered) && (strHistoryNoData != (string)Dual_Controller_2._0.Properties.Resources.NoDevice))
+                if ((strHistoryNoData != Dual_Controller_2._0.Properties.Resources.History) && (strHistoryNoData != Dual_Controller_2._0.Properties.Resources.Discovered) && (strHistoryNoData != Dual_Controller_2._0.Properties.Resources.NoDevice))
                 {
                     TextBlock textBlockIPAddress = stackpanel.Children[1] as TextBlock;
                     string strIPAddress = textBlockIPAddress.Text;
@@ -291,7 +291,7 @@ namespace DualController
             StackPanel discoveredLabelStackPanel = PCListBox.Items.GetItemAt(PCListBox.Items.Count - 1) as StackPanel;
             TextBlock textBlockDiscoveredLabel = discoveredLabelStackPanel.Children[0] as TextBlock;
             string strDiscoveredLabelText = textBlockDiscoveredLabel.Text;
-            if (strDiscoveredLabelText == (string)Dual_Controller_2._0.Properties.Resources.Discovered)
+            if (strDiscoveredLabelText == Dual_Controller_2._0.Properties.Resources.Discovered)
             {
                 AddNoDeviceTextUnderDiscoveryLabel();
             }
@@ -408,7 +408,7 @@ namespace DualController
                 StackPanel stackpanel = PCListBox.Items.GetItemAt(i) as StackPanel;
                 TextBlock textBlock = stackpanel.Children[0] as TextBlock;
                 string strText = textBlock.Text;
-                if ((strText != (string)Dual_Controller_2._0.Properties.Resources.History) && (strText != (string)Dual_Controller_2._0.Properties.Resources.Discovered) && (strText != (string)Dual_Controller_2._0.Properties.Resources.NoDevice))
+                if ((strText != Dual_Controller_2._0.Properties.Resources.History) && (strText != Dual_Controller_2._0.Properties.Resources.Discovered) && (strText != Dual_Controller_2._0.Properties.Resources.NoDevice))
                 {
                     TextBlock textBlockAddress = stackpanel.Children[1] as TextBlock;
                     string IPAddress = textBlockAddress.Text;
@@ -450,7 +450,7 @@ namespace DualController
             StackPanel discoveredLabelStackPanel = PCListBox.Items.GetItemAt(PCListBox.Items.Count - 1) as StackPanel;
             TextBlock textBlockDiscoveredLabel = discoveredLabelStackPanel.Children[0] as TextBlock;
             string strDiscoveredLabelText = textBlockDiscoveredLabel.Text;
-            if (strDiscoveredLabelText == (string)Dual_Controller_2._0.Properties.Resources.Discovered)
+            if (strDiscoveredLabelText == Dual_Controller_2._0.Properties.Resources.Discovered)
             {
                 AddNoDeviceTextUnderDiscoveryLabel();
             }
@@ -697,7 +697,7 @@ namespace DualController
             StackPanel stackpanel = PCListBox.Items.GetItemAt(1) as StackPanel;
             TextBlock textBlock = stackpanel.Children[0] as TextBlock;
             string strText = textBlock.Text;
-            if (strText == (string)Dual_Controller_2._0.Properties.Resources.NoDevice)
+            if (strText == Dual_Controller_2._0.Properties.Resources.NoDevice)
             {
                 PCListBox.Items.RemoveAt(1);
             }
@@ -737,7 +737,7 @@ namespace DualController
             StackPanel stackpanel = PCListBox.Items.GetItemAt(PCListBox.Items.Count - 1) as StackPanel;
             TextBlock textBlock = stackpanel.Children[0] as TextBlock;
             string strText = textBlock.Text;
-            if (strText == (string)Dual_Controller_2._0.Properties.Resources.NoDevice)
+            if (strText == Dual_Controller_2._0.Properties.Resources.NoDevice)
             {
                 PCListBox.Items.RemoveAt(PCListBox.Items.Count - 1);
             }

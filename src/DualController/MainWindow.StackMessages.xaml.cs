@@ -48,7 +48,7 @@ namespace DualController
 
             // Nothing in the connection manager may be queried before the app manager is up, so an
             // uninitialised manager simply falls through and returns 1.
-            if ((bool)m_objConnectionManager.IsAppManagerInitialized())
+            if (m_objConnectionManager.IsAppManagerInitialized())
             {
 
                 DualControllerCommon.T_E_SUBPC_POSITION nSubpcWithAutoEdgeSwitch = (DualControllerCommon.T_E_SUBPC_POSITION)(int)(wParam);
@@ -65,7 +65,7 @@ namespace DualController
                 // guard and every switch below are skipped.
                 if (count > 0)
                 {
-                    bool autoEdgeAppliedOnSelectedPC = (bool)m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
+                    bool autoEdgeAppliedOnSelectedPC = m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
                     if (autoEdgeAppliedOnSelectedPC == true)
                     {
                         //To avoid if any special key pressed due to pap switch on, return
@@ -86,7 +86,7 @@ namespace DualController
                         // 1) while hot-key control is off turns control over to the sub PC.
                         if (x < 2 && count > 0)
                         {
-                            bool autoEdgeAppliedOnSelectedPC = (bool)m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
+                            bool autoEdgeAppliedOnSelectedPC = m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
                             if (autoEdgeAppliedOnSelectedPC == true)
                             {
                                 bool isHotKeyEnableOrNot = ConnectionManager.GetPreviousHotKeyControlState();
@@ -137,7 +137,7 @@ namespace DualController
 
                             if (count > 0)
                             {
-                                bool autoEdgeAppliedOnSelectedPC = (bool)m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
+                                bool autoEdgeAppliedOnSelectedPC = m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
                                 if (autoEdgeAppliedOnSelectedPC == true)
                                 {
                                     bool isHotKeyEnableOrNot = ConnectionManager.GetPreviousHotKeyControlState();
@@ -174,7 +174,7 @@ namespace DualController
 
                             if (count > 0)
                             {
-                                bool autoEdgeAppliedOnSelectedPC = (bool)m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
+                                bool autoEdgeAppliedOnSelectedPC = m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
                                 if (autoEdgeAppliedOnSelectedPC == true)
                                 {
                                     bool isHotKeyEnableOrNot = ConnectionManager.GetPreviousHotKeyControlState();
@@ -203,7 +203,7 @@ namespace DualController
                         // below 2.
                         if (x < 2 && count > 0)
                         {
-                            bool autoEdgeAppliedOnSelectedPC = (bool)m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
+                            bool autoEdgeAppliedOnSelectedPC = m_objConnectionManager.GetApplyButtonStateOnSelectedSubPC();
                             if (autoEdgeAppliedOnSelectedPC == true)
                             {
                                 bool isHotKeyEnableOrNot = ConnectionManager.GetPreviousHotKeyControlState();

@@ -416,77 +416,77 @@ namespace Dual_Controller.EdgeHandler
             // shrink to the origin.
             int width = RectangleWidth(primaryRect);
             int height = RectangleHeight(primaryRect);
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte1 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte1.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_LEFT;
-            pufte1.Rect.Left = primaryRect.Left;
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stLeftEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stLeftEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_LEFT;
+            stLeftEdge.Rect.Left = primaryRect.Left;
             // The left and right zones are centred on half of Bottom rather than on the middle of
             // Top and Bottom, and span 20% of the height on each side. Example: 0,0,1920,1040
             // gives Top 520 - 208 = 312 and Bottom 728.
-            pufte1.Rect.Top = (Int32)(primaryRect.Bottom / 2 - height * 0.2);
+            stLeftEdge.Rect.Top = (Int32)(primaryRect.Bottom / 2 - height * 0.2);
             // The side strips are 3% of the width deep (57 px at 1920). The corner zones further
             // down are 5% by 5%.
-            pufte1.Rect.Right =(Int32) (primaryRect.Left + width * 0.03);
-            pufte1.Rect.Bottom = (Int32)(primaryRect.Bottom / 2 + height * 0.2);
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte1);
+            stLeftEdge.Rect.Right =(Int32) (primaryRect.Left + width * 0.03);
+            stLeftEdge.Rect.Bottom = (Int32)(primaryRect.Bottom / 2 + height * 0.2);
+            m_lstPrimaryMonitorFileTransferEdges.Add(stLeftEdge);
 
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte2 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte2.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_LEFT_TOP;
-            pufte2.Rect.Left = primaryRect.Left;
-            pufte2.Rect.Top = primaryRect.Top;
-            pufte2.Rect.Right = (Int32)(primaryRect.Left + width * 0.05);
-            pufte2.Rect.Bottom = (Int32)(primaryRect.Top + height * 0.05);
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte2);
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stLeftTopEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stLeftTopEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_LEFT_TOP;
+            stLeftTopEdge.Rect.Left = primaryRect.Left;
+            stLeftTopEdge.Rect.Top = primaryRect.Top;
+            stLeftTopEdge.Rect.Right = (Int32)(primaryRect.Left + width * 0.05);
+            stLeftTopEdge.Rect.Bottom = (Int32)(primaryRect.Top + height * 0.05);
+            m_lstPrimaryMonitorFileTransferEdges.Add(stLeftTopEdge);
 
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte3 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte3.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_LEFT_BOTTOM;
-            pufte3.Rect.Left = primaryRect.Left;
-            pufte3.Rect.Top = (Int32)(primaryRect.Bottom - height * 0.05);
-            pufte3.Rect.Right =(Int32) (primaryRect.Left + width * 0.05);
-            pufte3.Rect.Bottom = primaryRect.Bottom;
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte3);
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stLeftBottomEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stLeftBottomEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_LEFT_BOTTOM;
+            stLeftBottomEdge.Rect.Left = primaryRect.Left;
+            stLeftBottomEdge.Rect.Top = (Int32)(primaryRect.Bottom - height * 0.05);
+            stLeftBottomEdge.Rect.Right =(Int32) (primaryRect.Left + width * 0.05);
+            stLeftBottomEdge.Rect.Bottom = primaryRect.Bottom;
+            m_lstPrimaryMonitorFileTransferEdges.Add(stLeftBottomEdge);
       
 
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte4 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte4.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_RIGHT;
-            pufte4.Rect.Left = (Int32)(primaryRect.Right - width * 0.03);
-            pufte4.Rect.Top = (Int32)(primaryRect.Bottom / 2 - height * 0.2);
-            pufte4.Rect.Right = primaryRect.Right;
-            pufte4.Rect.Bottom = (Int32)(primaryRect.Bottom / 2 + height * 0.2);
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte4);
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stRightEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stRightEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_RIGHT;
+            stRightEdge.Rect.Left = (Int32)(primaryRect.Right - width * 0.03);
+            stRightEdge.Rect.Top = (Int32)(primaryRect.Bottom / 2 - height * 0.2);
+            stRightEdge.Rect.Right = primaryRect.Right;
+            stRightEdge.Rect.Bottom = (Int32)(primaryRect.Bottom / 2 + height * 0.2);
+            m_lstPrimaryMonitorFileTransferEdges.Add(stRightEdge);
 
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte5 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte5.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_RIGHT_TOP;
-            pufte5.Rect.Left = (Int32) (primaryRect.Right - width * 0.05);
-            pufte5.Rect.Top = primaryRect.Top;
-            pufte5.Rect.Right = primaryRect.Right;
-            pufte5.Rect.Bottom = (Int32)(primaryRect.Top + height * 0.05);
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte5);
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stRightTopEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stRightTopEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_RIGHT_TOP;
+            stRightTopEdge.Rect.Left = (Int32) (primaryRect.Right - width * 0.05);
+            stRightTopEdge.Rect.Top = primaryRect.Top;
+            stRightTopEdge.Rect.Right = primaryRect.Right;
+            stRightTopEdge.Rect.Bottom = (Int32)(primaryRect.Top + height * 0.05);
+            m_lstPrimaryMonitorFileTransferEdges.Add(stRightTopEdge);
 
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte6 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte6.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_RIGHT_BOTTOM;
-            pufte6.Rect.Left = (Int32)(primaryRect.Right - width * 0.05);
-            pufte6.Rect.Top = (Int32)(primaryRect.Bottom - height * 0.05);
-            pufte6.Rect.Right = primaryRect.Right;
-            pufte6.Rect.Bottom = primaryRect.Bottom;
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte6);
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stRightBottomEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stRightBottomEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_RIGHT_BOTTOM;
+            stRightBottomEdge.Rect.Left = (Int32)(primaryRect.Right - width * 0.05);
+            stRightBottomEdge.Rect.Top = (Int32)(primaryRect.Bottom - height * 0.05);
+            stRightBottomEdge.Rect.Right = primaryRect.Right;
+            stRightBottomEdge.Rect.Bottom = primaryRect.Bottom;
+            m_lstPrimaryMonitorFileTransferEdges.Add(stRightBottomEdge);
 
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte7 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte7.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_TOP;
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stTopEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stTopEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_TOP;
             // The top and bottom zones are centred on half of Right, with 20% of the width on each
             // side. Example: Right 1920 gives 960 - 384 = 576 to 1344.
-            pufte7.Rect.Left = (Int32)(primaryRect.Right / 2 - width * 0.2);
-            pufte7.Rect.Top = primaryRect.Top;
-            pufte7.Rect.Right = (Int32)( primaryRect.Right / 2 + width * 0.2);
-            pufte7.Rect.Bottom =(Int32) (primaryRect.Top + height * 0.03);
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte7);
+            stTopEdge.Rect.Left = (Int32)(primaryRect.Right / 2 - width * 0.2);
+            stTopEdge.Rect.Top = primaryRect.Top;
+            stTopEdge.Rect.Right = (Int32)( primaryRect.Right / 2 + width * 0.2);
+            stTopEdge.Rect.Bottom =(Int32) (primaryRect.Top + height * 0.03);
+            m_lstPrimaryMonitorFileTransferEdges.Add(stTopEdge);
 
-            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES pufte8 = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
-            pufte8.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_BOTTOM;
-            pufte8.Rect.Left = (Int32)(primaryRect.Right / 2 - width * 0.2);
-            pufte8.Rect.Top = (Int32)(primaryRect.Bottom - height * 0.03);
-            pufte8.Rect.Right =(Int32) (primaryRect.Right / 2 + width * 0.2);
-            pufte8.Rect.Bottom = primaryRect.Bottom;
-            m_lstPrimaryMonitorFileTransferEdges.Add(pufte8);
+            T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES stBottomEdge = new T_S_PRIMARY_MONITOR_FILETRANSFER_EDGES();
+            stBottomEdge.m_eFileTransferEdge = DualControllerCommon.T_E_FRAME_DIRECTION.e_BOTTOM;
+            stBottomEdge.Rect.Left = (Int32)(primaryRect.Right / 2 - width * 0.2);
+            stBottomEdge.Rect.Top = (Int32)(primaryRect.Bottom - height * 0.03);
+            stBottomEdge.Rect.Right =(Int32) (primaryRect.Right / 2 + width * 0.2);
+            stBottomEdge.Rect.Bottom = primaryRect.Bottom;
+            m_lstPrimaryMonitorFileTransferEdges.Add(stBottomEdge);
 
             // bResult is never set to true, so callers always receive false even though the list
             // is filled.
