@@ -303,7 +303,7 @@ namespace DualController
                     {
                         // A bIsState of 1 marks the SubPC as connected. Only those rows get the
                         // connected bitmap, and other rows are left unchanged rather than reset.
-                        if (1 == positionInfo.bIsState)
+                        if ((int)T_CONNECTION_STATUS_VALUE.Green == positionInfo.bIsState)
                         {
                             // The image path is built from the application folder, so the Images
                             // folder must be present next to the executable.

@@ -140,7 +140,7 @@ namespace DualController
                 {
                     // A bIsState of 2 leaves a sub PC out of the neighbour map; the main PC tile
                     // is never skipped.
-                    if (2 == init.bIsState)
+                    if ((int)T_CONNECTION_STATUS_VALUE.Red == init.bIsState)
                         continue;
                 }
 
@@ -152,7 +152,7 @@ namespace DualController
                     init1 = m_lstPCConfigurationSubPCData.Find(x => x.strSubPCIPAddr.Equals(stItem2.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress));
                     if (!stItem2.objSubPCCanvas.Equals(MainPCCanvas))
                     {
-                        if (2 == init1.bIsState)
+                        if ((int)T_CONNECTION_STATUS_VALUE.Red == init1.bIsState)
                             continue;
                     }
 

@@ -531,7 +531,7 @@ namespace DualController
                             /// Update connectionStatus in PCConfigurationList so that latest IP is maintained.
                             ModifyConnectionStatusValueInPCConfigurationList(
                                                 stSubPC.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress,
-                                                2);
+                                                (int)T_CONNECTION_STATUS_VALUE.Red);
 
 
                             /// Remove the subpc entry from Dictionary to free up the left over canvas area.

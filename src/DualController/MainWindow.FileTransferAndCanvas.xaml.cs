@@ -346,7 +346,7 @@ namespace DualController
                 stSubPCInfo.bToggleButtonStatus = true;
                 stSubPCInfo.eSubPCOSType = (int)stSPCanvasInfo.stDeviceConfiguration.eOSType;
 
-                stSubPCInfo.bIsState = 1;
+                stSubPCInfo.bIsState = (int)T_CONNECTION_STATUS_VALUE.Green;
 
                 stSubPCInfo.nSubPCPriority = nSubPCCanvasPriority;
 
@@ -385,7 +385,7 @@ namespace DualController
                     m_lstPCConfigurationSubPCData.RemoveAt(nIndex);
                     objCanvasPositionInfo.bToggleButtonStatus = true;
 
-                    objCanvasPositionInfo.bIsState = 1;
+                    objCanvasPositionInfo.bIsState = (int)T_CONNECTION_STATUS_VALUE.Green;
 
                     m_nControlMouseUpEventInProgressInPCList = 0;
                     m_lstPCConfigurationSubPCData.Insert(nIndex, objCanvasPositionInfo);

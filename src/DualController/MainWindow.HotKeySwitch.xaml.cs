@@ -42,7 +42,7 @@ namespace DualController
         {
             foreach (var item in m_lstPCConfigurationSubPCData)
             {
-                if (item.bIsState == 1)
+                if (item.bIsState == (int)T_CONNECTION_STATUS_VALUE.Green)
                 {
                     return true;
                 }
@@ -71,7 +71,7 @@ namespace DualController
             int k = 0;
             foreach (var subpc in m_lstPCConfigurationSubPCData)
             {
-                if (subpc.bIsState == 1 && subpc.strCanvasName != "MainPC")
+                if (subpc.bIsState == (int)T_CONNECTION_STATUS_VALUE.Green && subpc.strCanvasName != "MainPC")
                 {
                     priorityTable[k].strCanvasName = subpc.strCanvasName;
                     priorityTable[k].strSubPCIPAddr = subpc.strSubPCIPAddr;
@@ -198,7 +198,7 @@ namespace DualController
 
             foreach (var subpc in m_lstPCConfigurationSubPCData)
             {
-                if (subpc.bIsState == 1 && subpc.strCanvasName != "MainPC")
+                if (subpc.bIsState == (int)T_CONNECTION_STATUS_VALUE.Green && subpc.strCanvasName != "MainPC")
                 {
                     iSubPCCount++;
                 }

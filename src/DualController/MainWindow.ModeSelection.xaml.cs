@@ -156,7 +156,7 @@ namespace DualController
                     {
                         // A state of 0x01 marks a row as connected; rows with no address are
                         // skipped because there is nothing to remove.
-                        if(row.bIsState == (byte)0x01)
+                        if(row.bIsState == (int)T_CONNECTION_STATUS_VALUE.Green)
                         {
                             if(row.strSubPCIPAddr != null && row.strSubPCIPAddr.Length > 0)
                             {

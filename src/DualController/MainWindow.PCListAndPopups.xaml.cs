@@ -105,13 +105,13 @@ namespace DualController
             {
                 // A match requires the address, the state and the toggle to agree. An entry whose
                 // state and toggle disagree matches neither branch and is reported as absent.
-                if (stSubPC.strSubPCIPAddr == i_strUserEnteredIPAddr && stSubPC.bIsState == 1 && stSubPC.bToggleButtonStatus == true)
+                if (stSubPC.strSubPCIPAddr == i_strUserEnteredIPAddr && stSubPC.bIsState == (int)T_CONNECTION_STATUS_VALUE.Green && stSubPC.bToggleButtonStatus == true)
                 {
                     // Entered IP Address is already inside PC configuration AND it is connected.                    
                     nSubPCPosition = 1;
                     break;
                 }
-                else if (stSubPC.strSubPCIPAddr == i_strUserEnteredIPAddr && stSubPC.bIsState == 2 && stSubPC.bToggleButtonStatus == false)
+                else if (stSubPC.strSubPCIPAddr == i_strUserEnteredIPAddr && stSubPC.bIsState == (int)T_CONNECTION_STATUS_VALUE.Red && stSubPC.bToggleButtonStatus == false)
                 {
                     // Entered IP Address is already inside PC configuration AND it is not connected.                    
                     nSubPCPosition = 2;

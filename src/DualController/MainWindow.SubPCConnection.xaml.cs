@@ -27,6 +27,7 @@ using static Dual_Controller.SubPCListInfo.HistoryDiscoveredSubPCInfo;
 using Dual_Controller_2._0.Properties;
 using Dual_Controller_2._0.UIConstants;
 using System.Dynamic;
+using DualDual_Controller.Common;
 using static DualDual_Controller.Common.DualControllerCommon;
 using System.Windows.Forms;
 namespace DualController
@@ -58,7 +59,7 @@ namespace DualController
                     // The full teardown runs only for a configured entry whose bIsState is 1. An
                     // address without such an entry can still be removed from discovery further
                     // down.
-                    if (null != stTemp.strSubPCIPAddr && 1 == stTemp.bIsState)
+                    if (null != stTemp.strSubPCIPAddr && (int)T_CONNECTION_STATUS_VALUE.Green == stTemp.bIsState)
                     {
                         T_S_CURRENT_CONTROLLED_IP_INFO stPreviousThroughHotKey = new T_S_CURRENT_CONTROLLED_IP_INFO();
                         stPreviousThroughHotKey.strCurrentControlledIPAddress = "";
@@ -503,7 +504,7 @@ namespace DualController
                                         {
                                             if (stTemp.bToggleButtonStatus == true)
                                             {
-                                                if (1 != stTemp.bIsState)
+                                                if ((int)T_CONNECTION_STATUS_VALUE.Green != stTemp.bIsState)
                                                 {
                                                     if (!String.IsNullOrEmpty(stTemp.strSubPCIPAddr))
                                                     {

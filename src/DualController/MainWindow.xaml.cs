@@ -346,7 +346,7 @@ namespace DualController
             stMainPCEntry.Clear();
             stMainPCEntry.strCanvasName = "MainPC";
             stMainPCEntry.strSubPCIPAddr = stMainPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress;
-            stMainPCEntry.bIsState = 1;
+            stMainPCEntry.bIsState = (int)T_CONNECTION_STATUS_VALUE.Green;
             m_lstPCConfigurationSubPCData.Add(stMainPCEntry);
             DrawSavedPCConfiguration();
         }

@@ -209,7 +209,7 @@ namespace DualController
                 // announcement reconnects them.
                 foreach (DualControllerCommon.T_S_MASTER_PC_CONNECTION_REQUEST_ACK_FORLIST subPCInfo in m_lstSubPCControls)
                 {
-                    ModifyConnectionStatusValueInPCConfigurationList(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, 2);
+                    ModifyConnectionStatusValueInPCConfigurationList(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, (int)T_CONNECTION_STATUS_VALUE.Red);
                     UpdateDimmedImageForSubPCBackground(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, true);
                 }
             }
@@ -703,7 +703,7 @@ namespace DualController
 
                             m_objConnectionManager.StopNetworkConnectionTCPClientManager(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress);
 
-                            ModifyConnectionStatusValueInPCConfigurationList(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, 2);
+                            ModifyConnectionStatusValueInPCConfigurationList(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, (int)T_CONNECTION_STATUS_VALUE.Red);
                             UpdateDimmedImageForSubPCBackground(subPCInfo.stSubPCInfoForList.stDeviceConfiguration.ucarrMacAddress, true);
 
                             // IF DISCOVERY-ACK Not Received : No need to post Disconnection request TCP Client will be closed and for the DiscoveryEntity will be erased
