@@ -469,7 +469,8 @@ namespace DualDual_Controller.Common
             eNASTATE,
             eCONNECTEDSTATE,
             eDISCONNECTEDSTATE,
-            eSubPCContextActive
+            // A canvas entry is context active while its sub PC is connected (state 1).
+            eSubPCContextActive = eCONNECTEDSTATE
         }
 
         public enum T_E_DUALCONTROL_PC_CONNECTION_STATE
