@@ -90,13 +90,13 @@ namespace Dual_Controller.DCModeInfoManager
         public int GetModeSelectionSettingsParameterValue()
         {
             // A failed read and a stored 0 both return 0, so callers cannot tell them apart.
-            int strSettingsParamValue = 0;
+            int nSettingsParamValue = 0;
             string STR_SETTINGSPARAM = STR_DCACTIVEMODE;
 
-            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref strSettingsParamValue))
+            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref nSettingsParamValue))
                 return 0;
 
-            return strSettingsParamValue;
+            return nSettingsParamValue;
         }
 
         /// <summary>
@@ -105,13 +105,13 @@ namespace Dual_Controller.DCModeInfoManager
         /// <returns></returns>
          public int GetMainPCLocationSettingsParameterValueInPCToPCMode()
         {
-            int strSettingsParamValue = 0;
+            int nSettingsParamValue = 0;
             string STR_SETTINGSPARAM = STR_MAINPCLOCATIONPCMODE;
 
-            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref strSettingsParamValue))
+            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref nSettingsParamValue))
                 return 0;
 
-            return strSettingsParamValue;
+            return nSettingsParamValue;
         }
 
         /// <summary>
@@ -120,43 +120,43 @@ namespace Dual_Controller.DCModeInfoManager
         /// <returns></returns>
         public int GetMainPCLocationSettingsParameterValueInPCToMobileMode()
         {
-            int strSettingsParamValue = 0;
+            int nSettingsParamValue = 0;
             string STR_SETTINGSPARAM = STR_MAINPCLOCATIONMOBILEMODE;
 
-            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref strSettingsParamValue))
+            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref nSettingsParamValue))
                 return 0;
 
-            return strSettingsParamValue;
+            return nSettingsParamValue;
         }
 
         public int GetSubPCLaunchFirstTimeSettingsParameterValue()
         {
-            int strSettingsParamValue = 0;
+            int nSettingsParamValue = 0;
             string STR_SETTINGSPARAM = STR_SUBPCLAUNCHEDFIRSTTIME;
 
-            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref strSettingsParamValue))
+            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref nSettingsParamValue))
                 return 0;
 
-            return strSettingsParamValue;
+            return nSettingsParamValue;
         }
 
         public int GetPCMobileLaunchFirstTimeSettingsParameterValue()
         {
-            int strSettingsParamValue = 0;
+            int nSettingsParamValue = 0;
             string STR_SETTINGSPARAM = STR_PCMOBILELAUNCHEDFIRSTTIME;
 
-            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref strSettingsParamValue))
+            if (false == GetSettingsParameterValue(STR_SETTINGSPARAM, ref nSettingsParamValue))
                 return 0;
 
-            return strSettingsParamValue;
+            return nSettingsParamValue;
         }
         /// <summary>
         /// Returns false only when the folder path or the read fails. A name that is absent from
         /// the file still returns true with the value 0. With duplicate names, the first line wins.
         /// </summary>
-        private bool GetSettingsParameterValue(string strSettingsParamName, ref int strSettingsParamValue)
+        private bool GetSettingsParameterValue(string strSettingsParamName, ref int nSettingsParamValue)
         {
-            strSettingsParamValue = 0;
+            nSettingsParamValue = 0;
 
             FileIOHandler fileIOHandler = new FileIOHandler();
             string strPublicDocumentFolderPath = "";
@@ -176,7 +176,7 @@ namespace Dual_Controller.DCModeInfoManager
             {
                 if (vSett.strSettingName == strSettingsParamName)
                 {
-                    strSettingsParamValue = vSett.strSettingValue;
+                    nSettingsParamValue = vSett.nSettingValue;
                     break;
                 }
             }
@@ -215,7 +215,7 @@ namespace Dual_Controller.DCModeInfoManager
             T_S_SETTINGS_INFORMATION vSettings = new T_S_SETTINGS_INFORMATION();
 
             vSettings.strSettingName = strSettingParamName;
-            vSettings.strSettingValue = nSelectedMode;
+            vSettings.nSettingValue = nSelectedMode;
 
             for (int i = 0; i < vSettingsInformationList.Count; i++)
             {
@@ -304,7 +304,7 @@ namespace Dual_Controller.DCModeInfoManager
                         if (nIndex == 0)
                             vDCGlobalData.strSettingName = strSettingEntity;
 
-                        if (nIndex == 1 && !int.TryParse(strSettingEntity, out vDCGlobalData.strSettingValue))
+                        if (nIndex == 1 && !int.TryParse(strSettingEntity, out vDCGlobalData.nSettingValue))
                             return false;
 
                         nIndex++;
@@ -359,7 +359,7 @@ namespace Dual_Controller.DCModeInfoManager
             strSettingsParameterData = "";
             foreach (var vConfig in listSettingsParameterList)
             {
-                fulldata += vConfig.strSettingName + STR_DELIMITER + vConfig.strSettingValue + STR_EOL;
+                fulldata += vConfig.strSettingName + STR_DELIMITER + vConfig.nSettingValue + STR_EOL;
             }
 
             strSettingsParameterData = fulldata;
@@ -380,7 +380,7 @@ namespace Dual_Controller.DCModeInfoManager
         public struct T_S_SETTINGS_INFORMATION
         {
             public string strSettingName;
-            public int strSettingValue;
+            public int nSettingValue;
 
             /// <summary>
             /// Resets the entry to an empty name and value 0. This is what a line's missing value
@@ -389,7 +389,7 @@ namespace Dual_Controller.DCModeInfoManager
             public bool InitializeSettingsData()
             {
                 strSettingName = "";
-                strSettingValue = 0;
+                nSettingValue = 0;
                 return true;
             }            
         }

@@ -28,7 +28,7 @@ namespace Dual_Controller.MonitorDPISetting
             /// <summary>
             /// Setting Value
             /// </summary>
-            public int strSettingValue;
+            public int nSettingValue;
 
             /// <summary>
             /// to Clear the Object
@@ -37,7 +37,7 @@ namespace Dual_Controller.MonitorDPISetting
             public bool InitializeSettingsData()
             {
                 strSettingName = "";
-                strSettingValue = (int)Win32API.eHE_CONSTANT.eZERO;
+                nSettingValue = (int)Win32API.eHE_CONSTANT.eZERO;
                 return true;
             }
         }
@@ -64,16 +64,16 @@ namespace Dual_Controller.MonitorDPISetting
         public int GetWindowLayoutConfigWidth()
         {
             int nWndLayoutWidth = (int)Win32API.eHE_CONSTANT.eZERO;
-            int strSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
+            int nSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
             // The returned bool is ignored, and 0 means the value is absent, unreadable or stored
             // as zero. The zero check below only reassigns zero, so callers must treat 0 as "no
             // saved size".
-            GetWindowLayoutConfigData(1, ref strSettingsParamValue);
-            if (strSettingsParamValue == (int)Win32API.eHE_CONSTANT.eZERO)
+            GetWindowLayoutConfigData(1, ref nSettingsParamValue);
+            if (nSettingsParamValue == (int)Win32API.eHE_CONSTANT.eZERO)
             {
-                strSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
+                nSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
             }
-            nWndLayoutWidth = strSettingsParamValue;
+            nWndLayoutWidth = nSettingsParamValue;
             return nWndLayoutWidth;
         }
 
@@ -84,15 +84,15 @@ namespace Dual_Controller.MonitorDPISetting
         public int GetWindowLayoutConfigHeight()
         {
             int nWndLayoutHeight = (int)Win32API.eHE_CONSTANT.eZERO;
-            int strSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
+            int nSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
             // The returned bool is ignored here too, so 0 is the only sign that no height was
             // found.
-            GetWindowLayoutConfigData(2, ref strSettingsParamValue);
-            if (strSettingsParamValue == (int)Win32API.eHE_CONSTANT.eZERO)
+            GetWindowLayoutConfigData(2, ref nSettingsParamValue);
+            if (nSettingsParamValue == (int)Win32API.eHE_CONSTANT.eZERO)
             {
-                strSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
+                nSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
             }
-            nWndLayoutHeight = strSettingsParamValue;
+            nWndLayoutHeight = nSettingsParamValue;
             return nWndLayoutHeight;
         }
 
@@ -100,11 +100,11 @@ namespace Dual_Controller.MonitorDPISetting
         /// to get window layout data
         /// </summary>
         /// <param name="nOption">to decide width (1) or height (2)</param>
-        /// <param name="strSettingsParamValue">value returned</param>
+        /// <param name="nSettingsParamValue">value returned</param>
         /// <returns>true if a non-zero value was found</returns>
-        private bool GetWindowLayoutConfigData(int nOption, ref int strSettingsParamValue)
+        private bool GetWindowLayoutConfigData(int nOption, ref int nSettingsParamValue)
         {
-            strSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
+            nSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
             string strSettingName = "";
 
             // Any option other than 1 or 2 leaves the name empty. No setting will normally match
@@ -117,12 +117,12 @@ namespace Dual_Controller.MonitorDPISetting
             {
                 strSettingName = STR_UIMAINWND_HEIGHT;
             }
-            if (GetSettingsParameterValue(strSettingName, ref strSettingsParamValue) == false)
+            if (GetSettingsParameterValue(strSettingName, ref nSettingsParamValue) == false)
             {
                 return false;
             }
             // A stored zero is treated the same as a missing setting.
-            if (strSettingsParamValue == (int)Win32API.eHE_CONSTANT.eZERO)
+            if (nSettingsParamValue == (int)Win32API.eHE_CONSTANT.eZERO)
             {
                 return false;
             }
@@ -133,11 +133,11 @@ namespace Dual_Controller.MonitorDPISetting
         /// to get the value of the set parameter
         /// </summary>
         /// <param name="strSettingsParamName">the setting parameter</param>
-        /// <param name="strSettingsParamValue">value of the parameter to be set</param>
+        /// <param name="nSettingsParamValue">value of the parameter to be set</param>
         /// <returns>true or false</returns>
-        private bool GetSettingsParameterValue(string strSettingsParamName, ref int strSettingsParamValue)
+        private bool GetSettingsParameterValue(string strSettingsParamName, ref int nSettingsParamValue)
         {
-            strSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
+            nSettingsParamValue = (int)Win32API.eHE_CONSTANT.eZERO;
             FileIOHandler fileIOHelper = new FileIOHandler();
             string strMyDocPath = "";
             if (!fileIOHelper.GetWindowsFolderPath(Win32API.eWINDOWSFOLDERPATH.CSIDL_COMMON_DOCUMENTS, ref strMyDocPath))
@@ -157,7 +157,7 @@ namespace Dual_Controller.MonitorDPISetting
             {
                 if (SettingsParameter.strSettingName == strSettingsParamName)
                 {
-                    strSettingsParamValue = SettingsParameter.strSettingValue;
+                    nSettingsParamValue = SettingsParameter.nSettingValue;
                     break;
                 }
             }
@@ -230,7 +230,7 @@ namespace Dual_Controller.MonitorDPISetting
                         {
                             // A value that is not a valid integer makes the whole parse fail, so
                             // every get and set returns false.
-                            if (!int.TryParse(jline, out stSettingsParameter.strSettingValue))
+                            if (!int.TryParse(jline, out stSettingsParameter.nSettingValue))
                             {
                                 return false;
                             }
@@ -307,7 +307,7 @@ namespace Dual_Controller.MonitorDPISetting
             // Both fields are assigned before use, as C# requires for this uninitialized struct
             // local.
             SettingsData.strSettingName = strSettingName;
-            SettingsData.strSettingValue = eSettingsValue;
+            SettingsData.nSettingValue = eSettingsValue;
             // This replaces the first entry with the same name in place, so other settings in the
             // file are kept and their order is preserved.
             for (int nCount = (int)Win32API.eHE_CONSTANT.eZERO; nCount < listSettingsparameterList.Count; nCount++)
@@ -377,7 +377,7 @@ namespace Dual_Controller.MonitorDPISetting
             {
                 // Each setting is written as "name;value" with CRLF, the format
                 // UnFormatSettingsParameterData splits on.
-                sTemp = sTemp + SettingsParameter.strSettingName + ';' + SettingsParameter.strSettingValue + "\r\n";
+                sTemp = sTemp + SettingsParameter.strSettingName + ';' + SettingsParameter.nSettingValue + "\r\n";
             }
             strSettingsParameterData = sTemp;
             return true;
