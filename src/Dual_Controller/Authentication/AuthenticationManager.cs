@@ -151,7 +151,16 @@ namespace Dual_Controller.Authentication
                             continue;
                         }
 
-                        strDecryptFileData = m_objEncryptDecryptAuthPin.DecryptString(readText[i]);
+                        // A damaged line, such as one cut short, does not decrypt and is dropped
+                        // like any other line that does not give two fields.
+                        try
+                        {
+                            strDecryptFileData = m_objEncryptDecryptAuthPin.DecryptString(readText[i]);
+                        }
+                        catch (Exception ex) when (ex is FormatException || ex is CryptographicException)
+                        {
+                            continue;
+                        }
 
                         char strDelimiter = ';';
                         String[] strFields = strDecryptFileData.Split(strDelimiter);
@@ -204,8 +213,15 @@ namespace Dual_Controller.Authentication
                             continue;
                         }
 
-                        //Decrypt file line and retrieve
-                        strDecryptFileData = m_objEncryptDecryptAuthPin.DecryptString(readText[i]);
+                        //Decrypt file line and retrieve; a damaged line is skipped
+                        try
+                        {
+                            strDecryptFileData = m_objEncryptDecryptAuthPin.DecryptString(readText[i]);
+                        }
+                        catch (Exception ex) when (ex is FormatException || ex is CryptographicException)
+                        {
+                            continue;
+                        }
 
                         char strDelimiter = ';';
                         String[] strFields = strDecryptFileData.Split(strDelimiter);
