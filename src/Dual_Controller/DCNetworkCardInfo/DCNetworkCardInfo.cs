@@ -365,7 +365,8 @@ namespace Dual_Controller.DCNetworkCardInfo
         public bool CheckDCNetworkStatus()
         {
             // Does detection and UI update in one call, so it has to run where the main window and
-            // settings window can be updated directly.
+            // settings window can be updated directly. Like CheckDCNetworkStatus_Info, it looks at
+            // the chosen card (any card while none is chosen).
             if (NetworkInterface.GetIsNetworkAvailable())
             {
                 foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
@@ -375,7 +376,8 @@ namespace Dual_Controller.DCNetworkCardInfo
                         if (ip.Address.AddressFamily == AddressFamily.InterNetwork && adapter.OperationalStatus == OperationalStatus.Up)
                         {
                             if (adapter.NetworkInterfaceType != NetworkInterfaceType.Tunnel
-                                && adapter.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                                && adapter.NetworkInterfaceType != NetworkInterfaceType.Loopback
+                                && (string.IsNullOrEmpty(m_strCurrentSelectedAdapter.strMacAddress) || adapter.GetPhysicalAddress().ToString() == m_strCurrentSelectedAdapter.strMacAddress))
                             {
                                 IPv4InterfaceStatistics stats = adapter.GetIPv4Statistics();
                                 if (stats.BytesReceived > 0 && stats.BytesSent > 0)
@@ -407,9 +409,11 @@ namespace Dual_Controller.DCNetworkCardInfo
         /****************************      StartNWConnCheckThread       ************************/
         public void StartNWConnCheckThread()
         {
-            // A second Start while the thread is running does nothing.
+            // A second Start while the thread is running keeps that thread, and withdraws a stop
+            // request it has not yet seen.
             if (m_bConnCheckThreadRunningState)
             {
+                m_nNWControlThread = 0;
                 return;
             }
             npsLogger.Logger.Tracer_Log(">>>>>>>>>>>>>>>>> Starting Network Conn Status Check Thread >>>>>>>>>>>>>>>>>>>>>");
@@ -424,7 +428,7 @@ namespace Dual_Controller.DCNetworkCardInfo
         {
             // This is only a request: the thread sees it after its current 3-second sleep and
             // check, and clears the running flag itself. Until then, StartNWConnCheckThread
-            // returns early.
+            // withdraws the request instead of starting a second thread.
             m_nNWControlThread = -1;
         }
 

@@ -244,9 +244,10 @@ namespace Dual_Controller.Pinger
         public void Start()
         {
             // The running flag is set by Start and cleared only by the thread when it exits, so
-            // Start right after Stop returns without doing anything.
+            // Start right after Stop withdraws the stop request and keeps the running thread.
             if (m_bPingerRunningState)
             {
+                m_nControlThread = 0;
                 return;
             }
             npsLogger.Logger.Tracer_Log(">>>>>>>>>>>>>>>>> Starting Pinger >>>>>>>>>>>>>>>>>>>>>");
