@@ -265,9 +265,18 @@ namespace QUAROLIX.CCDManager
         [DllImport("User32.dll")]
         public static extern int GetDisplayConfigBufferSizes(uint Flags, out UInt32 NumPathArrayElements, out UInt32 NumModeInfoArrayElements);
 
+        /// <summary>
+        /// The topology ID is given only with QDC_DATABASE_CURRENT; with QDC_ALL_PATHS or
+        /// QDC_ONLY_ACTIVE_PATHS the second form is called with IntPtr.Zero, as the API takes no
+        /// topology pointer for them.
+        /// </summary>
         [DllImport("User32.dll")]
         public static extern int QueryDisplayConfig(UInt32 Flags, [In, Out] ref UInt32 NumPathArrayElements, 
                                                        IntPtr pPathInfoArray, [In, Out] ref UInt32 NumModeInfoArrayElements, IntPtr pModeInfoArray, out UInt32 CurrentTopologyId);
+
+        [DllImport("User32.dll")]
+        public static extern int QueryDisplayConfig(UInt32 Flags, [In, Out] ref UInt32 NumPathArrayElements, 
+                                                       IntPtr pPathInfoArray, [In, Out] ref UInt32 NumModeInfoArrayElements, IntPtr pModeInfoArray, IntPtr CurrentTopologyId);
 
         /// <summary>
         /// The arrays use the same layout as QueryDisplayConfig returns. Flags decide whether the
