@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using Dual_Controller.ConnecManager;
@@ -65,6 +66,24 @@ namespace DualController.Tests
 
             m_objConnectionManager.DeleteKey("MAINPC-ID", "5678");
             Assert.False(m_objConnectionManager.IsKeyExists("MAINPC-ID", ref nSavedKey));
+        }
+
+        [Fact]
+        public void DamagedPairingLineIsSkippedAndTheOtherKeysKept()
+        {
+            m_objConnectionManager.UpdateCurrentAuthenticationKey("MAINPC-ID", "1234");
+            m_objConnectionManager.SaveKeyInformation();
+            m_objConnectionManager.UpdateCurrentAuthenticationKey("OTHER-ID", "5678");
+            m_objConnectionManager.SaveKeyInformation();
+            string strPath = Path.Combine(m_strFolder, "DualController", "AuthenticationInfo.txt");
+            File.AppendAllText(strPath, File.ReadAllText(strPath).Substring(0, 10) + "\r\n");
+
+            int nSavedKey = 0;
+            Assert.True(m_objConnectionManager.IsKeyExists("OTHER-ID", ref nSavedKey));
+            m_objConnectionManager.DeleteKey("MAINPC-ID", "1234");
+            Assert.False(m_objConnectionManager.IsKeyExists("MAINPC-ID", ref nSavedKey));
+            Assert.True(m_objConnectionManager.IsKeyExists("OTHER-ID", ref nSavedKey));
+            Assert.Equal(5678, nSavedKey);
         }
 
         [Fact]
@@ -242,6 +261,18 @@ namespace DualController.Tests
         {
             m_objConnectionManager.StartPinger();
             Thread objThread = (Thread)PingerField("m_NetPingerThread");
+            m_objConnectionManager.StopPinger();
+            Assert.True(objThread.Join(10000));
+        }
+
+        [Fact]
+        public void PingerStartedAgainBeforeItsThreadEndsKeepsRunning()
+        {
+            m_objConnectionManager.StartPinger();
+            Thread objThread = (Thread)PingerField("m_NetPingerThread");
+            m_objConnectionManager.StopPinger();
+            m_objConnectionManager.StartPinger();
+            Assert.False(objThread.Join(4500));
             m_objConnectionManager.StopPinger();
             Assert.True(objThread.Join(10000));
         }
